@@ -3,7 +3,7 @@ using LitJson;
 using System;
 using UnityEngine.SceneManagement;
 
-public class DepartmentModel : WebView
+public partial class DepartmentModel : WebView
 {
     public enum Click_Type { SUBMIT, QUERY };
  

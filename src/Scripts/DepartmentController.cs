@@ -243,7 +243,7 @@ public class DepartmentController : MonoBehaviour
         {
             ratio = 1;
         }
-        string paravalue = (DepartmentView.S_Slider(index)).GetComponent<ParameterList>().para3;
+        string paravalue = (DepartmentView.S_Slider(index)).GetComponent<ParameterList>().get_para3();
         if (paravalue == null)
         {
             paravalue = "";

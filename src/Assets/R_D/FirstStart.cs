@@ -45,6 +45,7 @@ public class FirstStart : MonoBehaviour {
         }
     }
 	public void TestWebService() {
+		DB.ServiceConnect = false;//未应答之前视为未连通
 		Web.form_parameters.Clear ();
 		Web.form_parameters.Add ("strsql", "");
 		WebPage.AjaxGetData3 ("Get_Ping", "Ping", Web.form_parameters, CheckPing);

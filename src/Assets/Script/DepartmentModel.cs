@@ -800,7 +800,7 @@ public partial class DepartmentModel : WebView
         print("刷新lessonname");
     }
 
-    public void Get_KeyValue(string method, string keyvalue)
+    public void Get_KeyValue(string Method, string KeyCode)
     {
 
         WebPage.form_parameters.Clear();
@@ -808,12 +808,12 @@ public partial class DepartmentModel : WebView
         WebPage.form_parameters.Add("useruid", DB.useruid());
         WebPage.form_parameters.Add("iyear", DB.GateYear());
         WebPage.form_parameters.Add("token", DB.GateToken());
-        WebPage.form_parameters.Add("key", keyvalue);
-        WebPage.AjaxGetData3(method, keyvalue, WebPage.form_parameters, Parse_keyvalue);
+        WebPage.form_parameters.Add("key", KeyCode);
+        WebPage.AjaxGetData3(Method, KeyCode, WebPage.form_parameters, Parse_keyvalue);
     }
 
     //获得岛屿的单个字段的汇总值
-    public void Get_IslandValue(string method, string keycode, string islanduid)
+    public void Get_IslandValue(string Method, string KeyCode, string uid)
     {
 
         WebPage.form_parameters.Clear();
@@ -821,8 +821,8 @@ public partial class DepartmentModel : WebView
         WebPage.form_parameters.Add("useruid", DB.useruid());
         WebPage.form_parameters.Add("iyear", DB.GateYear());
         WebPage.form_parameters.Add("token", DB.GateToken());
-        WebPage.form_parameters.Add("key", islanduid);
-        WebPage.AjaxGetData3(method, keycode, WebPage.form_parameters, Parse_keyvalue);
+        WebPage.form_parameters.Add("key", uid);
+        WebPage.AjaxGetData3(Method, KeyCode, WebPage.form_parameters, Parse_keyvalue);
     }
 
 
@@ -855,7 +855,7 @@ public partial class DepartmentModel : WebView
     }
 
     //刷新选项的值：
-    public void Set_QuestionValue(string method, string keycode, string questionuid, string value)
+    public void Set_QuestionValue(string Method, string KeyCode, string questionuid, string KeyValue)
     {
 
         WebPage.form_parameters.Clear();
@@ -864,13 +864,13 @@ public partial class DepartmentModel : WebView
         WebPage.form_parameters.Add("iyear", DB.GateYear());
         WebPage.form_parameters.Add("token", DB.GateToken());
         WebPage.form_parameters.Add("key", questionuid); //第一次是问题ID
-        WebPage.form_parameters.Add("value", value); //如果是列表，只要更新一个值，并记录到表里就可以了。
+        WebPage.form_parameters.Add("value", KeyValue); //如果是列表，只要更新一个值，并记录到表里就可以了。
         WebPage.form_parameters.Add("paperuid", DB.Get_Session("paperuid")); //更新考试的试卷UID
         WebPage.form_parameters.Add("examuid", DB.Get_Session("examuid")); //更新考试的UID
-        WebPage.AjaxGetData3(method, keycode, WebPage.form_parameters, Parse_keyvalue);
+        WebPage.AjaxGetData3(Method, KeyCode, WebPage.form_parameters, Parse_keyvalue);
     }
 
-    public void Set_KeyValue(string method, string keycode, string value)
+    public void Set_KeyValue(string Method, string KeyCode, string KeyValue)
     {
 
         WebPage.form_parameters.Clear();
@@ -878,11 +878,11 @@ public partial class DepartmentModel : WebView
         WebPage.form_parameters.Add("useruid", DB.useruid());
         WebPage.form_parameters.Add("iyear", DB.GateYear());
         WebPage.form_parameters.Add("token", DB.GateToken());        //获得token字段
-        WebPage.form_parameters.Add("key", keycode);
-        WebPage.form_parameters.Add("value", value);
-        WebPage.AjaxSetData(method, keycode, WebPage.form_parameters, Refresh_keyvalue);
-        DB.Set_data(keycode, value);
-        Set_DecLog(keycode, value);//联机考核时，提交决策日志
+        WebPage.form_parameters.Add("key", KeyCode);
+        WebPage.form_parameters.Add("value", KeyValue);
+        WebPage.AjaxSetData(Method, KeyCode, WebPage.form_parameters, Refresh_keyvalue);
+        DB.Set_data(KeyCode, KeyValue);
+        Set_DecLog(KeyCode, KeyValue);//联机考核时，提交决策日志
     }
 
 

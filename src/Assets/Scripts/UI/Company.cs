@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void OnValueChange(string value);
+public delegate void OnValueChangeEventHandle(string value);
 public class Company : MonoBehaviour {
 	public struct TCompany
 	{

@@ -479,7 +479,7 @@ public class Dept4P: DepartmentModel{
 	//对决策的一系列操作
     public void RefClick(string Deccode) {
 		lastclickdeccode =Deccode;
-		Dept4P.transform.parent.GetComponent<Province>().pause = true;//暂停Province脚本
+		Dec4P.transform.parent.GetComponent<Province>().pause = true;//暂停Province脚本
 		GameObject objself = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;//以后的都是获取的这个Deccode，并进行一系列操作
 		objself.transform.GetComponent<ParameterList> ().set_para1 (Deccode);//执行带参数的方法
 		print("点击：" + Deccode);
@@ -532,7 +532,7 @@ public class Dept4P: DepartmentModel{
 
     /* 拖动后执行决策之后的操作*/
 	public void DecClick(string Deccode) {
-		Dept4P.transform.parent.GetComponent<Province>().pause = true;//暂停Province脚本
+		Dec4P.transform.parent.GetComponent<Province>().pause = true;//暂停Province脚本
 		GameObject objself = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;//以后的都是获取的这个Deccode
 		objself.transform.GetComponent<ParameterList> ().set_para1 (Deccode);//执行带参数的方法
 		lastclickdeccode = Deccode;//最后点击的决策项
@@ -690,9 +690,9 @@ public class Dept4P: DepartmentModel{
 	public void HideDec() {
 		Get_BidsList1();//刷新基数确定方框
 		Get_Opportunity1();//刷新商机
-		Dept4P.transform.SetAsFirstSibling();
-		Dept4P.transform.parent.GetComponent<Province>()._bneed_refresh_bidlist=true;//一旦有决策行为，就应该个更新bidlist
-		Dept4P.transform.parent.GetComponent<Province>().pause = false;//继续Province脚本运行
+		Dec4P.transform.SetAsFirstSibling();
+		Dec4P.transform.parent.GetComponent<Province>()._bneed_refresh_bidlist=true;//一旦有决策行为，就应该个更新bidlist
+		Dec4P.transform.parent.GetComponent<Province>().pause = false;//继续Province脚本运行
 
 		string TempBidList2 = DB.Get_SessionDefault ("BidsList2","");
 		max_customers=get_max_customers();//获取潜在客户
@@ -783,7 +783,7 @@ public class Dept4P: DepartmentModel{
 
 	public void ShowDec()//显示决策
 	{
-		Dept4P.transform.SetAsLastSibling();
+		Dec4P.transform.SetAsLastSibling();
 	}
 
 	public override void Init()

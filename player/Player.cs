@@ -1,0 +1,122 @@
+// 启动程序：做 Unity 播放器的那一部分——起服务器替身（或用已在运行的），把网页请求指向它，
+// 载入第一个场景，逐帧运行，读入玩家敲的命令。
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Player
+{
+    public const string FirstScene = "Startup";
+    public GameServer.Server Server;
+    readonly TextWriter output;
+
+    public Player(TextWriter output) { this.output = output; }
+
+    /// <summary>Uses the server named by MAKERGAME_SERVER, else starts the stand-in on a free port; then loads the first scene.</summary>
+    public void Start(string scene = FirstScene)
+    {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("MAKERGAME_SERVER")))
+        {
+            Server = GameServer.Server.Start(0);
+            Environment.SetEnvironmentVariable("MAKERGAME_SERVER", Server.BaseUrl);
+        }
+        SceneManager.Loader = Scenes.Build;
+        SceneManager.LoadScene(scene);
+        Wait(0.5f);
+    }
+
+    /// <summary>Runs frames for that much game time, and on until the web requests under way are answered.</summary>
+    public void Wait(float seconds)
+    {
+        if (SceneManager.PendingScene != null) SceneManager.LoadPending();
+        float end = Time.time + seconds;
+        int idle = 0, frames = (int)(seconds / Engine.FrameTime) + 200;
+        while ((Time.time < end || idle < 3) && frames-- > 0)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(20);
+            while (Engine.Busy && DateTime.Now < limit) System.Threading.Thread.Sleep(2);
+            Engine.Frame();
+            idle = Engine.Busy ? 0 : idle + 1;
+        }
+    }
+
+    /// <summary>One typed command; false when the player should stop.</summary>
+    public bool Execute(string line)
+    {
+        string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return true;
+        string rest = w.Length > 1 ? w[1].Trim() : "";
+        switch (w[0])
+        {
+            case "quit": case "exit": return false;
+            case "scene": SceneManager.LoadScene(rest); Wait(0.5f); break;
+            case "wait": Wait(rest == "" ? 1f : float.Parse(rest)); break;
+            case "click": Click(rest); Wait(0.5f); break;
+            case "type": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<InputField>().text = a.Length > 1 ? a[1] : ""; Wait(0.2f); break; }
+            case "slide": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); Wait(0.2f); break; }
+            case "toggle": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Toggle>().isOn = a.Length < 2 || a[1] != "off"; Wait(0.2f); break; }
+            case "choose": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Wait(0.2f); break; }
+            case "key": Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(0.2f); break;
+            case "show": Show(rest); break;
+            case "scenename": output.WriteLine(SceneManager.GetActiveScene().name); break;
+            case "session": output.WriteLine(rest + " = " + PlayerPrefs.GetString(rest.ToUpper(), "(none)")); break;
+            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
+        }
+        return true;
+    }
+
+    /// <summary>Selects the object and runs what its button is wired to, as a scene's OnClick would.</summary>
+    public void Click(string args)
+    {
+        string[] a = args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = GameObject.Find(a[0]);
+        EventSystem.current.SetSelectedGameObject(go);
+        Button b = go.GetComponent<Button>();
+        if (!b.interactable) { output.WriteLine("(button not interactable)"); return; }
+        b.onClick.Invoke();
+        if (a.Length < 2) return;
+        string[] cm = a[1].Split('.');
+        MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
+            .FirstOrDefault(m => m.GetType().Name == cm[0]);
+        if (target == null) { output.WriteLine("(no " + cm[0] + " in the scene)"); return; }
+        MethodInfo mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .First(m => m.Name == cm[1] && m.GetParameters().Length == (a.Length > 2 ? 1 : 0));
+        object[] p = a.Length > 2 ? new object[] { Convert.ChangeType(a[2], mi.GetParameters()[0].ParameterType) } : new object[0];
+        try { mi.Invoke(mi.IsStatic ? null : target, p); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+    }
+
+    /// <summary>Prints the texts (Text, InputField) under the path, or of the whole scene.</summary>
+    public void Show(string path)
+    {
+        IEnumerable<GameObject> tops = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
+        foreach (GameObject top in tops)
+            foreach (Component c in top.GetComponentsInChildren<Component>())
+            {
+                string v = c is Text t ? t.text : c is InputField f ? f.text : null;
+                if (v != null && v != "") output.WriteLine(PathOf(c.transform) + " = " + v);
+            }
+    }
+
+    public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+    public static void Main(string[] args)
+    {
+        Player player = new Player(Console.Out);
+        player.Start(args.Length > 0 ? args[0] : FirstScene);
+        Console.WriteLine("[player] scene " + SceneManager.GetActiveScene().name + " — type a command (help for the list)");
+        string line;
+        while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            Console.WriteLine("> " + line);
+            if (!player.Execute(line)) break;
+        }
+        player.Server?.Stop();
+    }
+}

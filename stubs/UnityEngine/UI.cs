@@ -1,0 +1,168 @@
+// Plain stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events): the components keep their values and raise
+// their events as Unity's do; nothing is drawn. Only the members the game calls.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        string m_Text = "";
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public TextAnchor alignment;
+        public int fontSize = 14;
+        /// <summary>Width the text needs: a character width per character (nothing is rendered).</summary>
+        public float preferredWidth { get { return System.Text.RegularExpressions.Regex.Replace(m_Text, "<[^>]*>", "").Length * fontSize; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public float fillAmount = 1;
+        public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) { return true; }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        internal override void OnCloned() { onClick = new ButtonClickedEvent(); }
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        bool m_IsOn;
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+        }
+        internal override void OnCloned() { onValueChanged = new ToggleEvent(); }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        float m_Value, m_Min, m_Max = 1;
+        public bool wholeNumbers;
+        public float minValue { get { return m_Min; } set { m_Min = value; this.value = m_Value; } }
+        public float maxValue { get { return m_Max; } set { m_Max = value; this.value = m_Value; } }
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Math.Max(m_Min, Math.Min(m_Max, value));
+                if (wholeNumbers) v = (float)Math.Round(v);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        internal override void OnCloned() { onValueChanged = new SliderEvent(); }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
+        public class OnChangeEvent : UnityEvent<string> { }
+        public class SubmitEvent : UnityEvent<string> { }
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
+        public CharacterValidation characterValidation;
+        public bool isFocused;
+        string m_Text = "";
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                string v = value ?? "";
+                if (v == m_Text) return;
+                m_Text = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        internal override void OnCloned() { onValueChanged = new OnChangeEvent(); onEndEdit = new SubmitEvent(); }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public string text;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+        }
+        public class DropdownEvent : UnityEvent<int> { }
+        public List<OptionData> options = new List<OptionData>();
+        public DropdownEvent onValueChanged = new DropdownEvent();
+        int m_Value;
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                int v = options.Count == 0 ? 0 : Math.Max(0, Math.Min(options.Count - 1, value));
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        internal override void OnCloned() { onValueChanged = new DropdownEvent(); options = new List<OptionData>(options); }
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public float matchWidthOrHeight;
+    }
+}
