@@ -114,13 +114,15 @@ namespace GameServer
         {
             GameRec old = r["compuid"].Length == 0 ? null :
                 Games.FirstOrDefault(x => Same(x.useruid, r.UserUid) && Same(x.compuid, r["compuid"]) && !Same(x.gameuid, r.GameUid));
+            if (r.GameUid.Length == 0) return "0";
             GameRec g = FindGame(r.GameUid);
             if (g == null) { g = new GameRec { gameuid = r.GameUid, useruid = r.UserUid, compuid = r["compuid"] }; Games.Add(g); }
             else ForgetGame(g.gameuid);
             if (old != null)
             {
                 g.company = old.company; g.comptype = old.comptype; g.teamname = old.teamname; g.role = old.role;
-                Games.Remove(old);
+                Games.Remove(g);
+                Games[Games.IndexOf(old)] = g;                  // the company keeps its place in the list
                 ForgetGame(old.gameuid);
             }
             g.iyear = 1;

@@ -144,7 +144,7 @@ namespace GameServer
         void Handle(HttpListenerContext ctx)
         {
             HttpListenerRequest q = ctx.Request;
-            string raw = q.RawUrl ?? "/";
+            string raw = Utf8(q.RawUrl ?? "/");
             int qm = raw.IndexOf('?');
             string path = Uri.UnescapeDataString(qm < 0 ? raw : raw.Substring(0, qm));
             string query = qm < 0 ? "" : raw.Substring(qm + 1);
@@ -186,6 +186,13 @@ namespace GameServer
                 Send(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("game server stand-in"));
             else
                 Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
+        }
+
+        /// <summary>Raw UTF-8 bytes in the request line arrive as Latin-1 characters: read them as UTF-8.</summary>
+        static string Utf8(string s)
+        {
+            if (!s.Any(c => c >= 0x80) || s.Any(c => c > 0xFF)) return s;
+            try { return new UTF8Encoding(false, true).GetString(Encoding.Latin1.GetBytes(s)); } catch (ArgumentException) { return s; }
         }
 
         Req NewReq(string method, bool asmx) { return new Req { Method = method, Asmx = asmx, server = this }; }
@@ -234,7 +241,7 @@ namespace GameServer
 
         static string XmlEscape(string s)
         {
-            return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;");
+            return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
         // ---------------------------------------------------------------- dispatch and envelope
@@ -251,6 +258,7 @@ namespace GameServer
         /// <summary>The value a method answers: its handler's, else the generic Set_/Get_ behaviour.</summary>
         public object Answer(Req r)
         {
+            r.server = this;
             lock (gate)
             {
                 MethodInfo m = Handler(r.Method);
