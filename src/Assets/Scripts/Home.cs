@@ -140,6 +140,7 @@ switch(Method)
     // Update is called once per frame
     void Update()
     {
+    marqueeflash2();
     GameObject obj= EventSystem.current.currentSelectedGameObject ;
         if(Message.onclick)
         {

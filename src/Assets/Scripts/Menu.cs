@@ -721,7 +721,7 @@ public class Menu : MonoBehaviour
 
         print("菜单权限 Noderight=" + AuthorityList);
 
-        if (AuthorityList.IndexOf(node+",1")>0)
+        if (AuthorityList.IndexOf(node+",1")>=0)
         {
             return false;
         }

@@ -53,7 +53,7 @@ public class TaskModel : MonoBehaviour {
 	{
 		print ("解析数据，跟踪...." + resultdata);
 		JsonData js1 = LitJson.JsonMapper.ToObject (resultdata);
-		string Title = js1 ["data"].ToJson ().Replace ("\"", "").Replace ("\"", "");
+		string Title = js1 ["data"].ToJson ();
 		DB.Set_Session ("TaskList", Title);
 	}
 
