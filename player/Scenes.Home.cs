@@ -1,4 +1,4 @@
-// 大屏、任务、设置：HomeModel / HomeView / HomeController 互相 GetComponent，Home、HomeView、Menu、udp 取同一对象上的 Queue，
+// 大屏、任务（设置页 Setting 写在 Scenes.Loading.cs）：HomeModel / HomeView / HomeController 互相 GetComponent，Home、HomeView、Menu、udp 取同一对象上的 Queue，
 // 所以都挂在 Main Camera 上。HomeView 的文本框由检视面板给出（路径取 Islands / Province 顶栏的同名路径）；
 // 队列消息（任务提示、udp）由 Queue 显示在底部消息栏 Canvas/Message/BottomMessage/Text，Home.MessageClick 从那里读“任务”；
 // Home 的 HomeMessageList（菜单检查的提醒）和 HomeView.MessageText 显示在 Menu 写消息的 Canvas/Message/Text。
@@ -14,6 +14,5 @@ public static partial class Scenes
             + " YearText=Canvas/Top/Text_Year GuidImg=Canvas/GuidImg),"
             + "HomeController,Home(Messagebox=Canvas/Message/Text),Queue(Messagebox=Canvas/Message/BottomMessage/Text),Menu,udp",
         "Task = Main Camera:TaskModel,Menu,Queue",
-        "Setting = Main Camera:Menu,Queue",
     };
 }

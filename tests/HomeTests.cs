@@ -67,10 +67,10 @@ public class HomeTests
     public void J13_MenuGoesToItsSceneAndGoBackReturns()
     {
         Player p = EnterHome();
-        p.Execute("click Canvas/Btn_setting Menu.Menu_Setting");
-        Assert.Equal("Setting", Scene());
+        p.Execute("click Canvas/Btn_task Menu.Menu_Task");
+        Assert.Equal("Task", Scene());
         Assert.Equal("Home", Game.Session("oldmenu"));
-        Assert.Equal("Setting", Game.Session("newmenu"));
+        Assert.Equal("Task", Game.Session("newmenu"));
         p.Execute("click Canvas/Btn_back Menu.Menu_GoBack");
         Assert.Equal("Home", Scene());
     }
@@ -117,11 +117,15 @@ public class HomeTests
         DB.Set_Session("GateYear", "7");
         p.Wait(0.5f);
         Assert.Equal(string.Format(Red, "六年经营模拟经营已经结束！"), Game.Text("Canvas/Message/Text"));
-        foreach (string m in new[] { "Menu_Market", "Menu_IslandMap", "Dept_FN", "Dept_GM", "Dept_HR" })
+        foreach (string m in new[] { "Menu_Market", "Menu_IslandMap", "Menu_Question", "Dept_FN", "Dept_GM", "Dept_MR", "Dept_HR", "Dept_RD", "Dept_OP" })
         {
             p.Execute("click Canvas/Btn_x Menu." + m);
             Assert.Equal("Home", Scene());
         }
+        p.Execute("click Canvas/Btn_task Menu.Menu_Task");
+        p.Execute("click Canvas/Btn_island Menu.Menu_IslandMap");
+        Assert.Equal("Task", Scene());
+        Assert.Equal(string.Format(Red, YearOver), Game.Text("Canvas/Message/Text"));
         DB.Set_Session("GateYear", "6");
         p.Execute("click Canvas/Btn_dept_fn Menu.Dept_FN");
         Assert.Equal("Dept_fn", Scene());
