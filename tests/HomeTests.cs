@@ -8,9 +8,9 @@ public class HomeTests
     const string Red = "<color=#FF0000>{0}</color>";
     const string YearOver = "6年模拟经营已经结束，请在设置里重开一局！";
 
-    static Player EnterHome()
+    static Player EnterHome(string serverUrl = null)
     {
-        Player p = Game.Start("Startup");
+        Player p = Game.Start("Startup", serverUrl);
         DB.Set_Session("gameuid", "10000000-0000-0000-0000-000000000001");
         DB.Set_Session("useruid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("company", "星海科技");
@@ -98,12 +98,15 @@ public class HomeTests
     [Fact]
     public void J13_IslandMapNeedsIslands()
     {
-        Player p = EnterHome();
-        DB.Set_Session("IslandList", "");
+        // a server whose teacher has set no islands: Get_IslandList answers ""
+        GameServer.Server noIslands = GameServer.Server.Start(0);
+        noIslands.StartData.Remove("islands");
+        Player p = EnterHome(noIslands.BaseUrl);
         p.Execute("click Canvas/Btn_island Menu.Menu_IslandMap");
         Assert.Equal("Home", Scene());
         string ask = string.Format(Red, "请提醒老师布置测评题目！");
         Assert.Equal(ask, WaitFor(p, "Canvas/Message/Text", ask));
+        noIslands.Stop();
 
         p = EnterHome();
         p.Execute("click Canvas/Btn_island Menu.Menu_IslandMap");

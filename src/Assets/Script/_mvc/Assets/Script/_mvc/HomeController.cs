@@ -162,7 +162,7 @@ public class HomeController : MonoBehaviour
                     print("解析数据，跟踪...." + Method + "===" + resultdata);
                     if (JsonMapper.ToObject(resultdata)["code"].ToJson().Trim(new char[] { '"' }).Equals("0"))
                     {
-                        DB.Set_Session(KeyCode.ToLower(), JsonMapper.ToObject(resultdata)["data"].ToJson());
+                        DB.Set_Session(KeyCode.ToLower(), JsonMapper.ToObject(resultdata)["data"].ToJson().Trim(new char[] { '"' }));
                     }
                     break;
             }
