@@ -162,7 +162,7 @@ public class HomeTests
         p.Execute("click Canvas/Btn_task Menu.Menu_Task");
         Assert.Equal("Task", Scene());
         p.Execute("click Canvas/Button_refresh TaskModel.GetData TaskList");
-        TaskModel.TTaskItem[] tasks = new TaskModel().GetTaskList();
+        TaskModel.TTaskItem[] tasks = UnityEngine.GameObject.Find("Main Camera").GetComponent<TaskModel>().GetTaskList();
         Assert.Equal(9, tasks.Length);
         Assert.Equal("申请贷款", tasks[0].taskname);
         Assert.Equal("Dept_FN", tasks[0].taskmenu);
