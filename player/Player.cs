@@ -63,10 +63,11 @@ public class Player
             case "toggle": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Toggle>().isOn = a.Length < 2 || a[1] != "off"; Wait(0.2f); break; }
             case "choose": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Wait(0.2f); break; }
             case "key": Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(0.2f); break;
+            case "swipe": Input.SimulateSwipe(float.Parse(rest)); Wait(0.2f); break;
             case "show": Show(rest); break;
             case "scenename": output.WriteLine(SceneManager.GetActiveScene().name); break;
             case "session": output.WriteLine(rest + " = " + PlayerPrefs.GetString(rest.ToUpper(), "(none)")); break;
-            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
+            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | swipe DX | wait [S] | show [PATH] | session KEY | quit"); break;
         }
         return true;
     }

@@ -1,5 +1,6 @@
 // 场景表：场景文件不在这里；每个场景一行，写明该场景运行的游戏脚本挂在哪个对象上
-// （取自代码里的 Find 路径和 GetComponent 调用）。格式："场景 = 对象路径:脚本,脚本; 对象路径:脚本"。
+// （取自代码里的 Find 路径和 GetComponent 调用）。格式："场景 = 对象路径:脚本,脚本; 对象路径:脚本"；
+// 检视面板里给的字段值写作 "脚本(字段=值 字段=值)"（GameObject 或组件字段的值是对象路径）。
 // 各部分的场景写在 Scenes.*.cs 里名为 Lines* 的字符串数组中。
 using System;
 using System.Collections.Generic;
@@ -34,15 +35,72 @@ public static partial class Scenes
         Engine.DeferAwake = true;
         try
         {
-            foreach (string part in line.Split(';', StringSplitOptions.RemoveEmptyEntries))
+            string[] parts = line.Split(';', StringSplitOptions.RemoveEmptyEntries);
+            foreach (string part in parts.Where(p => !p.Contains("=\"") && !p.Contains("->")))
             {
                 string[] pc = part.Split(':');
                 GameObject go = GameObject.Find(pc[0].Trim());
-                foreach (string name in pc[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    go.AddComponent(typeof(DB).Assembly.GetType(name.Trim()) ?? throw new ArgumentException("no script " + name));
+                foreach (string entry in pc[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    // "Script(Field=value Field2=value)": the values the scene's inspector gives (a GameObject field takes an object path)
+                    string[] np = entry.Split('(', 2);
+                    string name = np[0].Trim();
+                    Component c = go.AddComponent(typeof(DB).Assembly.GetType(name) ?? throw new ArgumentException("no script " + name));
+                    if (np.Length > 1)
+                        foreach (string a in np[1].TrimEnd(')', ' ').Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            string[] kv = a.Split('=', 2);
+                            FieldInfo f = c.GetType().GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                                ?? throw new ArgumentException("no field " + name + "." + kv[0]);
+                            f.SetValue(c, f.FieldType == typeof(GameObject) ? GameObject.Find(kv[1])
+                                : typeof(Component).IsAssignableFrom(f.FieldType) ? GameObject.Find(kv[1]).GetComponent(f.FieldType)
+                                : Convert.ChangeType(kv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                }
             }
+            foreach (string part in parts.Where(p => p.Contains("=\"") && !p.Contains("->"))) SceneText(part);
+            foreach (string part in parts.Where(p => p.Contains("->"))) SceneEvent(part);
         }
         finally { Engine.DeferAwake = false; }
         Engine.AwakeAll();
+    }
+
+    // What else the scene holds, in the same line (parts separated by ';', set before Awake):
+    //   PATH="TEXT"          the Text there reads TEXT; PATH="A","B",... gives the Dropdown there its options
+    //   PATH->Script.Method  the event of the control there (Dropdown/Toggle/Slider/InputField, else Button) calls the method
+
+    static string[] Quoted(string s) { return s.Split('"').Where((x, i) => i % 2 == 1).ToArray(); }
+
+    static void SceneText(string part)
+    {
+        int eq = part.IndexOf('=');
+        GameObject go = GameObject.Find(part.Substring(0, eq).Trim());
+        string[] q = Quoted(part.Substring(eq + 1));
+        if (q.Length == 1) go.GetComponent<UnityEngine.UI.Text>().text = q[0];
+        else go.GetComponent<UnityEngine.UI.Dropdown>().options = q.Select(t => new UnityEngine.UI.Dropdown.OptionData(t)).ToList();
+    }
+
+    static void SceneEvent(string part)
+    {
+        int at = part.IndexOf("->");
+        GameObject go = GameObject.Find(part.Substring(0, at).Trim());
+        string[] sm = part.Substring(at + 2).Trim().Split('.');
+        MonoBehaviour m = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).FirstOrDefault(x => x.GetType().Name == sm[0])
+            ?? throw new ArgumentException("no script " + sm[0] + " in the scene");
+        MethodInfo mi = m.GetType().GetMethod(sm[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            ?? throw new ArgumentException("no method " + sm[0] + "." + sm[1]);
+        Action<object> call = v =>
+        {
+            object[] args = mi.GetParameters().Length == 0 ? new object[0] : new[] { Convert.ChangeType(v, mi.GetParameters()[0].ParameterType) };
+            try { mi.Invoke(m, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        };
+        Component c = go.GetComponents<Component>().FirstOrDefault(x => x is UnityEngine.UI.Dropdown || x is UnityEngine.UI.Toggle
+            || x is UnityEngine.UI.Slider || x is UnityEngine.UI.InputField);
+        if (c is UnityEngine.UI.Dropdown d) d.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.Toggle t) t.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.Slider s) s.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.InputField i) i.onValueChanged.AddListener(v => call(v));
+        else go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => call(null));
     }
 }

@@ -1,5 +1,5 @@
 // Part of the plain stand-in for the Unity engine (Unity is not rebuilt): Screen, Input and key codes, with only
-// the members the game calls. There is no keyboard or touch screen: the host presses keys with Input.SimulateKey.
+// the members the game calls. There is no keyboard or touch screen: the host presses keys with Input.SimulateKey and swipes with Input.SimulateSwipe.
 using System;
 using System.Collections.Generic;
 
@@ -64,22 +64,33 @@ namespace UnityEngine
         /// <summary>For the host: the key is down (GetKeyDown and GetKey true) until the end of the current frame.</summary>
         public static void SimulateKey(KeyCode key) { lock (s_Lock) s_Pressed.Add(key); }
 
-        /// <summary>For the engine's frame loop, at the end of each frame: simulated keys are released.</summary>
-        public static void EndFrame() { lock (s_Lock) s_Pressed.Clear(); }
+        static float s_SwipeX;
+        static bool s_Swiping;
+
+        /// <summary>For the host: one finger moves across the screen during the current frame (Mouse X = dx, as Unity reports a touch drag).</summary>
+        public static void SimulateSwipe(float dx) { lock (s_Lock) { s_Swiping = true; s_SwipeX = dx; } }
+
+        /// <summary>For the engine's frame loop, at the end of each frame: simulated keys and touches are released.</summary>
+        public static void EndFrame() { lock (s_Lock) { s_Pressed.Clear(); s_Swiping = false; s_SwipeX = 0; } }
 
         public static bool GetKey(KeyCode key) { lock (s_Lock) return s_Pressed.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { lock (s_Lock) return s_Pressed.Contains(key); }
 
-        /// <summary>No mouse or joystick here: the default axes read 0; unknown names throw as Unity's.</summary>
+        /// <summary>No mouse or joystick here: the default axes read 0 (Mouse X: a simulated swipe); unknown names throw as Unity's.</summary>
         public static float GetAxis(string axisName)
         {
             if (Array.IndexOf(s_Axes, axisName) < 0) throw new ArgumentException("Input Axis " + axisName + " is not setup.");
-            return 0f;
+            lock (s_Lock) return axisName == "Mouse X" ? s_SwipeX : 0f;
         }
 
-        public static int touchCount { get { return 0; } }
+        public static int touchCount { get { lock (s_Lock) return s_Swiping ? 1 : 0; } }
 
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+        public static Touch GetTouch(int index)
+        {
+            lock (s_Lock)
+                if (s_Swiping && index == 0) return new Touch { fingerId = 0, phase = TouchPhase.Moved };
+            throw new ArgumentException("Index out of bounds.");
+        }
     }
 
     public enum KeyCode

@@ -134,10 +134,10 @@ public class Report : WebView
 		else if(title.Equals("损益表")){
 		 
 			if(Int32.Parse(year) >= Int32.Parse(DB.GateYear())) { 
-				GameObject.Find("Canvas/Report/Msg_Alert").SetActive(true);
+				GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(true);
             }			
 			else{
-				GameObject.Find("Canvas/Report/Msg_Alert").SetActive(false);
+				GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(false);
             }			
 			Refresh_GLChange(year);
 		}
@@ -153,6 +153,7 @@ public class Report : WebView
         print(" 决策记录");
     	Dropdown choise = GameObject.Find("Canvas/Report/Dropdown").GetComponent<Dropdown>();//下拉列表
  		string tyear= (choise.value+1).ToString();
+ 		iyear = tyear;
  		Refresh_Declog(tyear);
 	}
 
@@ -204,7 +205,7 @@ public class Report : WebView
                               SetView_GLBalance(response);
                          }
          //发送请求，http请求？
-         		string codes= "1002,1131,1211,1243,1501,2121,3101,3131,4105,5101,5501,5502";//操作员余额表，关注的科目清单，
+         		string codes= "1002,1131,1211,1243,150101,150102,2121,3101,3131,4105,5101,5501,5502";//操作员余额表，关注的科目清单，
                 WebPage.form_parameters.Clear();
                 WebPage.form_parameters.Add("gameuid",DB.gameuid());
                 WebPage.form_parameters.Add("useruid", DB.useruid());
@@ -358,7 +359,7 @@ public class Report : WebView
         //本年决策未完成，不显示本年损益
         if (Int32.Parse(iyear) >= Int32.Parse(DB.GateYear()) && (Int32.Parse(DB.Get_CodeBalance("1002", "0")) > 0))
             {
-                GameObject.Find("Canvas/Report/Msg_Alert").SetActive(true);
+                GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(true);
                 ReportText_4101.GetComponent<Text>().text = "0.00";
                 ReportText_4105.GetComponent<Text>().text = "0.00";
                 ReportText_5101.GetComponent<Text>().text = "0.00";
@@ -373,7 +374,7 @@ public class Report : WebView
             }
             else
             {
-                GameObject.Find("Canvas/Report/Msg_Alert").SetActive(false);
+                GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(false);
                 string tsales = DB.Get_CodeChange("4101", "W");
                 string tpunish = DB.Get_CodeChange("4105", "W");
                 string tgpm = DB.Get_CodeChange("5101", "W");
@@ -444,7 +445,7 @@ public class Report : WebView
         //本年决策未完成，不显示本年损益
         if (Int32.Parse(iyear) >= Int32.Parse(DB.GateYear()) && (Int32.Parse(DB.Get_CodeBalance("1002","0")) > 0))
         {
-          GameObject.Find("Canvas/Report/Msg_Alert").SetActive(true);             
+          GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(true);             
           ReportItem_1002.GetComponent<Text>().text = "0.00";
           ReportItem_2121.GetComponent<Text>().text = "0.00";
           ReportItem_3101.GetComponent<Text>().text = "0.00";
@@ -467,7 +468,7 @@ public class Report : WebView
         }
         else
         {
-            GameObject.Find("Canvas/Report/Msg_Alert").SetActive(false);             
+            GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.SetActive(false);             
 
 
           ReportItem_1002.GetComponent<Text>().text = DB.Get_CodeBalance("1002", "W");//D 借方 ,C 贷方  ,W 方向决定的  

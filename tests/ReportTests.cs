@@ -1,0 +1,74 @@
+// J32-J36: reports, lessons, screen helpers, pay, alerts — through the player and the game's own code.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ReportTests
+{
+    /// <summary>A report scene of a game in its second year (year 1 closed, cash on hand as the home screen keeps it), showing the year asked.</summary>
+    static Player Report(string scene, string year)
+    {
+        Player p = Game.Start(scene);
+        DB.Set_Session("GateYear", "2");
+        DB.Set_CodeBalance("1002", "10000000");
+        p.Execute("click Canvas/ButtonToggleList/ButtonToggle" + year + "/Button0 Report.ChangButtonToggle " + year);
+        return p;
+    }
+
+    static GameObject[] Rows() { return GameObject.Find("Canvas/Report/Table").transform.Cast<Transform>().Skip(1).Select(t => t.gameObject).ToArray(); }
+
+    [Fact]
+    public void BalanceSheetShowsTheClosedYearInTenThousands()
+    {
+        Report("Report_BS", "1");
+        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_1002"));
+        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_flowassests"));
+        Assert.Equal("0.00", Game.Text("Canvas/Report/Text_fixassests"));
+        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_sum2"));
+        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_capital"));
+        Assert.Equal("0", Game.Session("GL_150101"));        // the fixed-asset sub-accounts are asked for and kept
+    }
+
+    [Fact]
+    public void ProfitAndLossHidesTheOpenYearAndShowsAClosedOneAgain()
+    {
+        Player p = Report("Report_PL", "2");                   // the open year: zeros and the alert
+        Assert.Equal("0.00", Game.Text("Canvas/Report/Right_text/Text_4101"));
+        Assert.True(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
+        p.Execute("click Canvas/ButtonToggleList/ButtonToggle1/Button0 Report.ChangButtonToggle 1");
+        Assert.False(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
+        Assert.Equal("320.00", Game.Text("Canvas/Report/Right_text/Text_4101"));
+        Assert.Equal("160.00", Game.Text("Canvas/Report/Right_text/Text_sum1"));   // 5101 - 4101
+        Assert.Equal("140.00", Game.Text("Canvas/Report/Right_text/Text_sum2"));   // - 4105 - 5501 - 5502 - 5503
+        Assert.Equal("136.00", Game.Text("Canvas/Report/Right_text/Text_sum3"));   // + 5301 - 5601
+    }
+
+    [Fact]
+    public void BankJournalRowsAreFormattedAsNumbers()
+    {
+        Report("Report_BANK", "1");
+        GameObject row = Assert.Single(Rows());
+        Assert.Equal("期初资金", row.transform.Find("Cell1").GetComponent<Text>().text);
+        Assert.Equal("10,000,000.00", row.transform.Find("Cell2").GetComponent<Text>().text);
+        Assert.Equal("0.00      ", row.transform.Find("Cell3").GetComponent<Text>().text);
+        Assert.Equal("____", row.transform.Find("Cell1/Underline").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void DecisionLogFollowsTheDropdownAndTheSwipe()
+    {
+        Player p = Game.Start("Report");
+        DB.Set_Session("GateYear", "2");
+        WebView.LogDec("Set_Loan1", "500000");
+        p.Wait(0.5f);
+        p.Execute("choose Canvas/Report/Dropdown 1");         // 第2年
+        Assert.Equal("Loan1", Assert.Single(Rows()).transform.Find("Cell1").GetComponent<Text>().text);
+        Assert.Equal("500,000.00", Rows()[0].transform.Find("Cell2").GetComponent<Text>().text);
+        Assert.Equal("Loan1|500000", Game.Session("DecLog@2"));
+        Assert.Equal("", Game.Session("DecLog@1"));          // kept under the year shown, not the year before
+        p.Execute("swipe -3");                                 // back to 第1年: no decisions
+        Assert.Equal(0, GameObject.Find("Canvas/Report/Dropdown").GetComponent<Dropdown>().value);
+        Assert.Empty(Rows());
+    }
+}
