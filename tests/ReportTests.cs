@@ -71,4 +71,59 @@ public class ReportTests
         Assert.Equal(0, GameObject.Find("Canvas/Report/Dropdown").GetComponent<Dropdown>().value);
         Assert.Empty(Rows());
     }
+
+    /// <summary>The text of the QR code a sprite shows (rows flipped: Unity's row 0 is the bottom).</summary>
+    static string DecodeQr(Sprite sprite)
+    {
+        int w = (int)sprite.rect.width, h = (int)sprite.rect.height;
+        Color[] px = sprite.texture.GetPixels((int)sprite.rect.x, (int)sprite.rect.y, w, h);
+        byte[] gray = new byte[w * h];
+        for (int y = 0; y < h; y++)
+            for (int x = 0; x < w; x++)
+            {
+                Color c = px[(h - 1 - y) * w + x];
+                gray[y * w + x] = (byte)((c.r + c.g + c.b) / 3f * 255f);
+            }
+        var result = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(gray, w, h, ZXing.RGBLuminanceSource.BitmapFormat.Gray8));
+        return result?.Text;
+    }
+
+    [Fact]
+    public void NewLessonShowsItsCodeAndAQrCodeOfItsUid()
+    {
+        GameServer.Server server = GameServer.Server.Start(0);
+        Player p = Game.Start("Lesson", server.BaseUrl);
+        p.Execute("type Canvas/Panel/PanelR/Panel1/InputField 30");
+        p.Execute("toggle Canvas/Panel/PanelR/Panel2/Toggle3 on");
+        p.Execute("click Canvas/Panel/PanelR/Button_Create Lesson.CreateNewLesson");
+        string code = Game.Text("Canvas/Text");
+        Assert.Matches("^动态码：[0-9]{4}$", code);
+        string qr = DecodeQr(GameObject.Find("Canvas/Image_QR").GetComponent<Image>().sprite);
+        Assert.StartsWith("lessonuid:", qr);
+        Assert.Equal(code.Substring(4) + "|30,2,3|" + DB.useruid(), server.ReadExact("lesson:" + qr.Substring(10), "", "Lesson"));
+        server.Stop();
+    }
+
+    [Fact]
+    public void NewLessonGamesStartAtTheirDifficultyKeepingTheTokenAndCompany()
+    {
+        GameServer.Server server = GameServer.Server.Start(0);
+        Player p = Game.Start("Lesson", server.BaseUrl);
+        DB.Set_Session("token", "T-1");
+        DB.Set_Session("company", "星海科技");
+        p.Execute("click Canvas/Background/Panel/PanelR/Button_Hard Lesson.CreateNewLessonGame3");
+        string hard = DB.gameuid();
+        Assert.Equal("3,3,3,1,2", server.ReadExact(hard, "", "LessonParameters"));
+        Assert.Equal("3,3,,3,1", Game.Session("PEST"));
+        Assert.Equal(1, server.FindGame(hard).iyear);
+
+        p.Execute("toggle Canvas/Background/Panel/PanelR/Panel1/Toggle1 on");     // custom: Def1 = 1, devices = 3 (Start's default)
+        p.Execute("click Canvas/Background/Panel/PanelR/Button_Custom Lesson.CreateNewLessonGame");
+        Assert.NotEqual(hard, DB.gameuid());
+        Assert.Equal("2,2,1,2,3", server.ReadExact(DB.gameuid(), "", "LessonParameters"));
+        Assert.Equal("0", Game.Session("startupgate"));
+        Assert.Equal("T-1", Game.Session("token"));
+        Assert.Equal("星海科技", Game.Session("company"));
+        server.Stop();
+    }
 }

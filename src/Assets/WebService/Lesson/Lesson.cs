@@ -135,6 +135,7 @@ public partial class Lesson : MonoBehaviour
     {
         string useruid = DB.useruid();
         string username = DB.Get_SessionDefault("username", "");
+        string token = DB.Get_Session("token");
         string compuid = DB.Get_Session("compuid");
         string company = DB.Get_Session("company");
         string comptype = DB.Get_Session("comptype");
@@ -150,6 +151,7 @@ public partial class Lesson : MonoBehaviour
         DB.Set_Session("GateYear", "1");
         DB.Set_Session("4PPolicy", p4s);
         DB.Set_Session("MessageList", msgs);
+        DB.Set_Session("token", token);
         print("4PPolicy:=" + p4s);
 
         string s1 = Guid.NewGuid().ToString();
@@ -235,6 +237,7 @@ public partial class Lesson : MonoBehaviour
         DB.bLost = false;
         DB.Set_Session("compuid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("comptype", comptype);
+        DB.Set_Session("company", company);
         Config.LoadDeptPolicy("FN");
         Config.LoadDeptPolicy("GM");
         Config.LoadDeptPolicy("HR");
@@ -296,6 +299,7 @@ public partial class Lesson : MonoBehaviour
         DB.bLost = false;
         DB.Set_Session("compuid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("comptype", comptype);
+        DB.Set_Session("company", company);
         Config.LoadDeptPolicy("FN");
         Config.LoadDeptPolicy("GM");
         Config.LoadDeptPolicy("HR");
@@ -422,6 +426,7 @@ public partial class Lesson : MonoBehaviour
         DB.bLost = false;
         DB.Set_Session("compuid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("comptype", comptype);
+        DB.Set_Session("company", company);
         Config.LoadDeptPolicy("FN");
         Config.LoadDeptPolicy("GM");
         Config.LoadDeptPolicy("HR");
@@ -482,6 +487,7 @@ public partial class Lesson : MonoBehaviour
         DB.bLost = false;
         DB.Set_Session("compuid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("comptype", comptype);
+        DB.Set_Session("company", company);
         Config.LoadDeptPolicy("FN");
         Config.LoadDeptPolicy("GM");
         Config.LoadDeptPolicy("HR");
