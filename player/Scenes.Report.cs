@@ -1,14 +1,14 @@
 // 报表、课程和小界面的场景。Report 挂在 Canvas 上（SetView_BankJournal 从 "Canvas" 取它）；报表种类由
 // Canvas/Report/Text_title 的文字决定；Table 是表体，其第一个子对象 Row3 是行模板（SetTable 从第 2 个子对象起清除）。
 // Report 场景是带年度下拉框（Refresh_Log）和手指滑动（NumberTouchInput）的决策记录。
-// Lesson 与它用的 DepartmentModel 同在 Main Camera（Awake: GetComponent<DepartmentModel>()）。
+// FullScreen 可在任何 Canvas 上（按屏幕宽高比设 CanvasScaler）。Lesson 与它用的 DepartmentModel 同在 Main Camera（Awake: GetComponent<DepartmentModel>()）。
 using System.Linq;
 
 public static partial class Scenes
 {
     static string ReportLine(string scene, string title)
     {
-        return scene + " = Canvas:Report(Row3=Canvas/Report/Table/Row3 Table=Canvas/Report/Table); Canvas/Report/Text_title=\"" + title + "\"";
+        return scene + " = Canvas:FullScreen,Report(Row3=Canvas/Report/Table/Row3 Table=Canvas/Report/Table); Canvas/Report/Text_title=\"" + title + "\"";
     }
 
     static readonly string[] LinesReport =
@@ -19,6 +19,6 @@ public static partial class Scenes
         ReportLine("Report_PL", "损益表"),
         ReportLine("Report_BANK", "资金流水账"),
         ReportLine("Report_DEC", "决策记录"),
-        "Lesson = Main Camera:DepartmentModel,Lesson",
+        "Lesson = Main Camera:DepartmentModel,Lesson; Canvas:FullScreen",
     };
 }

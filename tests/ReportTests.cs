@@ -126,4 +126,108 @@ public class ReportTests
         Assert.Equal("星海科技", Game.Session("company"));
         server.Stop();
     }
+
+    [Fact]
+    public void FullScreenMatchesTheCanvasToTheScreensAspect()
+    {
+        Screen.SetResolution(2560, 1080, true);                 // wider than 2:1 -> match the height
+        try
+        {
+            Game.Start("Report_BS");
+            Assert.Equal(1f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
+        }
+        finally { Screen.SetResolution(1920, 1080, true); }
+        Game.Start("Report_BS");
+        Assert.Equal(0f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
+    }
+
+    [Fact]
+    public void SceneButtonsReachTheirScenesAndKeysChangeTheResolution()
+    {
+        Player p = Game.Start("Startup");
+        new GameObject("Canvas").AddComponent<UGUIOnClick>();
+        p.Execute("key B");
+        Assert.Equal((1366, 768), (Screen.width, Screen.height));
+        p.Execute("key A");                                      // the largest mode, full screen
+        Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
+        p.Execute("click Canvas/Menu/Button_Report UGUIOnClick.OnbtnReport_Click");
+        Assert.Equal("Report", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("决策记录", Game.Text("Canvas/Report/Text_title"));
+    }
+
+    [Fact]
+    public void ImagePlusHitsOnlyInsideItsPolygon()
+    {
+        Game.Start("Startup");
+        GameObject go = new GameObject("china_clickarea");
+        go.transform.position = new Vector3(100, 100, 0);
+        go.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(0, 100) };
+        UGUIImagePlus image = go.AddComponent<UGUIImagePlus>();
+        Assert.True(image.IsRaycastLocationValid(new Vector2(120, 120), null));
+        Assert.False(image.IsRaycastLocationValid(new Vector2(180, 180), null));   // inside the bounds, outside the triangle
+        Assert.False(image.IsRaycastLocationValid(new Vector2(20, 20), null));
+    }
+
+    [Fact]
+    public void TabSheetAndPanelsBringTheChosenOneToTheFront()
+    {
+        Player p = Game.Start("Startup");
+        Transform tabs = GameObject.Find("Tabs").transform;
+        foreach (string t in new[] { "Tab1", "Tab2", "Tab3" }) GameObject.Find("Tabs/" + t);
+        GameObject.Find("Tabs/Tab2/Button").AddComponent<TabSheet>().tabindex = 1;
+        p.Execute("click Tabs/Tab2/Button TabSheet.ChangeTab");
+        Assert.Equal(new[] { "Tab3", "Tab1", "Tab2" }, tabs.Cast<Transform>().Select(t => t.name));
+
+        Transform page = GameObject.Find("Page").transform;
+        foreach (string n in new[] { "Design_option1", "Design_option3", "Design_option2" }) GameObject.Find("Page/" + n);
+        UGUIPanels panel = GameObject.Find("Page/Design_option3").AddComponent<UGUIPanels>();
+        p.Execute("click Page/Design_option3 UGUIPanels.ChangePanel");
+        Assert.Equal("Design_option3", page.GetChild(2).name);
+        Assert.Equal(2, panel.panelindex);
+    }
+
+    [Fact]
+    public void ControlGroupKeepsItsStatusAcrossInstances()
+    {
+        Game.Start("Startup");
+        new ControlGroup("Loan1").PostOk();
+        new ControlGroup("Loan1").RefreshOk();
+        Assert.Equal("1,0,1", Game.Session("CG_Loan1"));
+        ControlGroup cg = new ControlGroup("Loan1");
+        Assert.False(cg.IsPassed());
+        cg.GetOk();
+        Assert.True(new ControlGroup("Loan1").IsPassed());
+        cg.Clear();
+        Assert.Equal("0,0,0", Game.Session("CG_Loan1"));
+    }
+
+    [Fact]
+    public void PayOpensTheShop()
+    {
+        Player p = Game.Start("Startup");
+        GameObject.Find("Canvas/Button_Pay").AddComponent<Pay>();
+        p.Execute("click Canvas/Button_Pay Pay.pay");
+        Assert.Equal("http://www.shop.example/", Application.LastOpenedUrl);
+    }
+
+    [Fact]
+    public void AlertsShowInTheDepartmentOffAndroid()
+    {
+        Assert.NotEqual(RuntimePlatform.Android, Application.platform);
+        Player p = Game.Start("Startup");
+        GameObject cam = GameObject.Find("Main Camera");
+        cam.AddComponent<DepartmentModel>();
+        cam.AddComponent<DepartmentView>();
+        cam.AddComponent<DepartmentController>();
+        p.Wait(0.5f);                                            // the department has started
+        p.Execute("click Canvas/Tab3/right/DecVouch1/Button_ok DepartmentController.ShowAlert 贷款额不能为0！");
+        Assert.Equal("贷款额不能为0！", Game.Text("Tab3/Text_Alert"));
+
+        System.IO.TextWriter stdout = System.Console.Out;
+        System.IO.StringWriter printed = new System.IO.StringWriter();
+        System.Console.SetOut(printed);
+        try { DepartmentController.MakeToast("已提交"); }         // printed, no Java bridge
+        finally { System.Console.SetOut(stdout); }
+        Assert.Contains("已提交", printed.ToString());
+    }
 }
