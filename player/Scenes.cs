@@ -35,7 +35,8 @@ public static partial class Scenes
         Engine.DeferAwake = true;
         try
         {
-            foreach (string part in line.Split(';', StringSplitOptions.RemoveEmptyEntries))
+            string[] parts = line.Split(';', StringSplitOptions.RemoveEmptyEntries);
+            foreach (string part in parts.Where(p => !p.Contains("=\"") && !p.Contains("->")))
             {
                 string[] pc = part.Split(':');
                 GameObject go = GameObject.Find(pc[0].Trim());
@@ -57,8 +58,49 @@ public static partial class Scenes
                         }
                 }
             }
+            foreach (string part in parts.Where(p => p.Contains("=\"") && !p.Contains("->"))) SceneText(part);
+            foreach (string part in parts.Where(p => p.Contains("->"))) SceneEvent(part);
         }
         finally { Engine.DeferAwake = false; }
         Engine.AwakeAll();
+    }
+
+    // What else the scene holds, in the same line (parts separated by ';', set before Awake):
+    //   PATH="TEXT"          the Text there reads TEXT; PATH="A","B",... gives the Dropdown there its options
+    //   PATH->Script.Method  the event of the control there (Dropdown/Toggle/Slider/InputField, else Button) calls the method
+
+    static string[] Quoted(string s) { return s.Split('"').Where((x, i) => i % 2 == 1).ToArray(); }
+
+    static void SceneText(string part)
+    {
+        int eq = part.IndexOf('=');
+        GameObject go = GameObject.Find(part.Substring(0, eq).Trim());
+        string[] q = Quoted(part.Substring(eq + 1));
+        if (q.Length == 1) go.GetComponent<UnityEngine.UI.Text>().text = q[0];
+        else go.GetComponent<UnityEngine.UI.Dropdown>().options = q.Select(t => new UnityEngine.UI.Dropdown.OptionData(t)).ToList();
+    }
+
+    static void SceneEvent(string part)
+    {
+        int at = part.IndexOf("->");
+        GameObject go = GameObject.Find(part.Substring(0, at).Trim());
+        string[] sm = part.Substring(at + 2).Trim().Split('.');
+        MonoBehaviour m = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).FirstOrDefault(x => x.GetType().Name == sm[0])
+            ?? throw new ArgumentException("no script " + sm[0] + " in the scene");
+        MethodInfo mi = m.GetType().GetMethod(sm[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            ?? throw new ArgumentException("no method " + sm[0] + "." + sm[1]);
+        Action<object> call = v =>
+        {
+            object[] args = mi.GetParameters().Length == 0 ? new object[0] : new[] { Convert.ChangeType(v, mi.GetParameters()[0].ParameterType) };
+            try { mi.Invoke(m, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        };
+        Component c = go.GetComponents<Component>().FirstOrDefault(x => x is UnityEngine.UI.Dropdown || x is UnityEngine.UI.Toggle
+            || x is UnityEngine.UI.Slider || x is UnityEngine.UI.InputField);
+        if (c is UnityEngine.UI.Dropdown d) d.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.Toggle t) t.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.Slider s) s.onValueChanged.AddListener(v => call(v));
+        else if (c is UnityEngine.UI.InputField i) i.onValueChanged.AddListener(v => call(v));
+        else go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => call(null));
     }
 }
