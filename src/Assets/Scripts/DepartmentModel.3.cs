@@ -388,7 +388,7 @@ public partial class DepartmentModel : WebView
                 ExamineeQueue = JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' });
                 break;
 
-            case "Set_AnswerValue":
+            case "Set_Answer":
                 //--  Island
                 print(KeyCode + "=" + resultdata);
                 Get_NewQuestion();

@@ -196,7 +196,7 @@ if(Gamers.Length>0)
         if(GameObject.Find(obj1)!=null)
 		 {
 			GameObject.Find(obj1).GetComponent<Text>().text=title;
-			GameObject.Find(obj2).SetActive(false);
+			GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(false);
 			GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
             GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para2(rowgameuid);
             GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para3(title);

@@ -1,0 +1,19 @@
+// 岛屿与通知的场景（J16-J18）：Islands（岛屿地图：Islands 在 Canvas，岛屿按钮 Button_1..26 上挂 ParameterList，
+// 点按钮走 Menu.Menu_Question），Gamer（对手公司），Question（答题：DepartmentModel 在 Main Camera，
+// 题目按钮在检视面板里接到 Get_NewQuestion / Set_Answer1Value / Set_Answer2Value），Note（通知列表：Note 的列表项预制
+// NoteRow = Button(ButtonEvents) / Button/Text_Title(ParameterList) / Button/Icon_Open；ListItemView 用同样的预制）。
+using System.Linq;
+
+public static partial class Scenes
+{
+    const string NoteRow = "NoteRow/Button:ButtonEvents,ParameterList; NoteRow/Button/Text_Title:ParameterList; NoteRow/Button/Icon_Open:";
+
+    static readonly string[] LinesIslands =
+    {
+        "Islands = Main Camera:Menu; Canvas:Islands(Team_User=Canvas/Top/Userinformation/Text_TeamUser)"
+            + string.Concat(Enumerable.Range(1, 26).Select(n => "; Canvas/Scroll View/Viewport/Content/Islands/Button_" + n + ":ParameterList")),
+        "Gamer = Main Camera:Menu; Canvas:Gamer",
+        "Question = Main Camera:DepartmentModel,Menu",
+        "Note = Main Camera:Menu; " + NoteRow + "; Canvas:Note(playerprefab=NoteRow)",
+    };
+}
