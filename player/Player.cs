@@ -58,7 +58,18 @@ public class Player
             case "scene": SceneManager.LoadScene(rest); Wait(0.5f); break;
             case "wait": Wait(rest == "" ? 1f : float.Parse(rest)); break;
             case "click": Click(rest); Wait(0.5f); break;
-            case "type": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<InputField>().text = a.Length > 1 ? a[1] : ""; Wait(0.2f); break; }
+            case "type":   // the field has the focus while it is typed into
+                {
+                    string[] a = rest.Split(' ', 2); InputField f = GameObject.Find(a[0]).GetComponent<InputField>();
+                    f.isFocused = true; f.text = a.Length > 1 ? a[1] : ""; Wait(0.2f); f.isFocused = false; Wait(0.1f); break;
+                }
+            case "drag":   // drag PATH DX DY: a scroll view's drag moves its content (PATH) by DX, DY
+                {
+                    string[] a = rest.Split(' '); int n = a.Length;
+                    Transform t = GameObject.Find(string.Join(" ", a.Take(n - 2))).GetComponent<RectTransform>();
+                    t.localPosition = t.localPosition + new Vector3(float.Parse(a[n - 2]), float.Parse(a[n - 1]), 0);
+                    Wait(0.2f); break;
+                }
             case "slide": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); Wait(0.2f); break; }
             case "toggle": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Toggle>().isOn = a.Length < 2 || a[1] != "off"; Wait(0.2f); break; }
             case "choose": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Wait(0.2f); break; }
@@ -66,7 +77,7 @@ public class Player
             case "show": Show(rest); break;
             case "scenename": output.WriteLine(SceneManager.GetActiveScene().name); break;
             case "session": output.WriteLine(rest + " = " + PlayerPrefs.GetString(rest.ToUpper(), "(none)")); break;
-            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
+            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | drag PATH DX DY | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
         }
         return true;
     }
@@ -79,7 +90,8 @@ public class Player
         EventSystem.current.SetSelectedGameObject(go);
         Button b = go.GetComponent<Button>();
         if (!b.interactable) { output.WriteLine("(button not interactable)"); return; }
-        b.onClick.Invoke();
+        try { b.onClick.Invoke(); }   // as in Unity, a handler's exception is logged and the game goes on
+        catch (Exception e) { Debug.LogException(e); }
         if (a.Length < 2) return;
         string[] cm = a[1].Split('.');
         MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
@@ -96,6 +108,7 @@ public class Player
     public void Show(string path)
     {
         IEnumerable<GameObject> tops = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
+        if (tops.Contains(null)) { output.WriteLine("(" + path + " is not active)"); return; }
         foreach (GameObject top in tops)
             foreach (Component c in top.GetComponentsInChildren<Component>())
             {

@@ -74,6 +74,7 @@ public class Note : WebView
         string indexstr = EventSystem.current.currentSelectedGameObject.transform.Find("Text_Title").GetComponent<ParameterList>().get_para1();
         string noteid = EventSystem.current.currentSelectedGameObject.transform.Find("Text_Title").GetComponent<ParameterList>().get_para2();
         string memo = EventSystem.current.currentSelectedGameObject.transform.Find("Text_Title").GetComponent<ParameterList>().get_para3();
+        GameObject.Find("Canvas/Background").transform.Find("NoteDetail").gameObject.SetActive(true);
         GameObject.Find("Canvas/Background/NoteDetail/Title").GetComponent<Text>().text = title.Replace("\"", "");
         GameObject.Find("Canvas/Background/NoteDetail/Memo").GetComponent<Text>().text = memo.Replace("\"", "");
         GameObject.Find("Canvas/Background/NoteDetail").transform.SetAsLastSibling();
@@ -255,7 +256,7 @@ public class Note : WebView
             Empty.transform.Find("Button/Text_Title").GetComponent<Text>().text = zhuanma(Detail[i]["title"].ToJson().ToString().Replace("\"", ""));
             Empty.transform.Find("Button/Text_Title").GetComponent<ParameterList>().set_para1(noteindex.ToString());
             Empty.transform.Find("Button/Text_Title").GetComponent<ParameterList>().set_para2(Detail[i]["cuid"].ToJson().ToString().Replace("\"", ""));
-            Empty.transform.Find("Button/Text_Title").GetComponent<ParameterList>().set_para3(Detail[i]["memo"].ToJson().ToString());
+            Empty.transform.Find("Button/Text_Title").GetComponent<ParameterList>().set_para3(zhuanma(Detail[i]["memo"].ToJson().ToString()));
 
             Empty.name = "N" + noteindex.ToString();
             Empty.transform.Find("Button").GetComponent<ButtonEvents>().ClickButton += new ButtonEvents.ButtonDelegate(ViewDetails);

@@ -315,7 +315,7 @@ public partial class DepartmentModel : WebView
            
 			case "Get_Note":
                 //decs_data_exec
-                DB.Set_Session(KeyCode.ToLower(), JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' }));
+                DB.Set_Session(KeyCode.ToLower(), zhuanma(JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' })));
                 DB.Set_data(KeyCode, JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' }));
 
                 break;

@@ -161,6 +161,7 @@ public void ParseGamers(string resultdata)
     {
          GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(-208,int.Parse(y.ToString("#######0")),0);
     }
+    x=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x);
     if(y<=-74)
     {
         GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(int.Parse(x.ToString("#######0")),-74,0);

@@ -74,7 +74,7 @@ public class ListItemView : WebView
 
     public void ShowDetail()
     {
-        GameObject.Find("Canvas/Background/NoteDetail").SetActive(true);
+        GameObject.Find("Canvas/Background").transform.Find("NoteDetail").gameObject.SetActive(true);
         print("xxx");
         string iid = EventSystem.current.currentSelectedGameObject.transform.GetComponent<ParameterList>().get_para1();
         string ititle = EventSystem.current.currentSelectedGameObject.transform.Find("Text_Title").GetComponent<Text>().text;
