@@ -61,7 +61,7 @@ public class IslandsTests
     }
 
     [Fact]
-    public void Islands_DragAndCoordinatesKeepTheMapWithinItsBounds()
+    public void Islands_DragAndCoordinatesKeepTheMapWithinItsBoundsAndEscapeGoesHome()
     {
         Player p = At("Islands", Game1);
         p.Execute("drag Canvas/Scroll View/Viewport/Content 300 -300");   // both out: x must not slip back at the y edge
@@ -71,6 +71,8 @@ public class IslandsTests
         p.Execute("type Canvas/Button_Find/InputField_X -40");
         Assert.Equal(new Vector3(-40, 328, 0), GameObject.Find("Canvas/Scroll View/Viewport/Content").transform.localPosition);
         Assert.Equal("328", Field("Y"));
+        p.Execute("key Escape");                                          // backtohome
+        Assert.Equal("Home", SceneManagerName());
     }
 
     [Fact]
