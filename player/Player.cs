@@ -82,7 +82,11 @@ public class Player
         b.onClick.Invoke();
         if (a.Length < 2) return;
         string[] cm = a[1].Split('.');
-        MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
+        // the script on the clicked object or the nearest one above it (a prefab's own script), else the first in the scene
+        MonoBehaviour target = null;
+        for (Transform t = go.transform; t != null && target == null; t = t.parent)
+            target = t.gameObject.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == cm[0]);
+        target = target ?? Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
             .FirstOrDefault(m => m.GetType().Name == cm[0]);
         if (target == null) { output.WriteLine("(no " + cm[0] + " in the scene)"); return; }
         MethodInfo mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)

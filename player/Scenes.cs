@@ -1,6 +1,8 @@
 // 场景表：场景文件不在这里；每个场景一行，写明该场景运行的游戏脚本挂在哪个对象上
 // （取自代码里的 Find 路径和 GetComponent 调用）。格式："场景 = 对象路径:脚本,脚本; 对象路径:脚本"。
 // 各部分的场景写在 Scenes.*.cs 里名为 Lines* 的字符串数组中。
+// 场景在检视器里给脚本字段的值写在脚本名后的括号里："脚本(字段=对象路径|字段=值)"：GameObject 字段取该路径的对象，
+// 组件字段取该对象上的组件，其他字段（string、int、bool，以及 enabled）取字面值。
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,11 +40,31 @@ public static partial class Scenes
             {
                 string[] pc = part.Split(':');
                 GameObject go = GameObject.Find(pc[0].Trim());
-                foreach (string name in pc[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    go.AddComponent(typeof(DB).Assembly.GetType(name.Trim()) ?? throw new ArgumentException("no script " + name));
+                foreach (string item in pc[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] nf = item.Split('(', 2);
+                    string name = nf[0].Trim();
+                    Component c = go.AddComponent(typeof(DB).Assembly.GetType(name) ?? throw new ArgumentException("no script " + name));
+                    if (nf.Length > 1)
+                        foreach (string f in nf[1].TrimEnd(')', ' ').Split('|', StringSplitOptions.RemoveEmptyEntries))
+                            SetField(c, f.Split('=', 2)[0].Trim(), f.Split('=', 2)[1].Trim());
+                }
             }
         }
         finally { Engine.DeferAwake = false; }
         Engine.AwakeAll();
+    }
+
+    /// <summary>A field (or property) of a script as the scene's inspector sets it.</summary>
+    static void SetField(Component c, string field, string value)
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        FieldInfo fi = c.GetType().GetField(field, all);
+        PropertyInfo pi = fi == null ? c.GetType().GetProperty(field, all) : null;
+        Type t = fi != null ? fi.FieldType : pi != null ? pi.PropertyType : throw new ArgumentException("no field " + field + " in " + c.GetType().Name);
+        object v = t == typeof(GameObject) ? GameObject.Find(value)
+            : typeof(Component).IsAssignableFrom(t) ? GameObject.Find(value).GetComponent(t)
+            : Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture);
+        if (fi != null) fi.SetValue(c, v); else pi.SetValue(c, v);
     }
 }

@@ -491,7 +491,7 @@ public class Province: WebView
 
    		if(_bneed_refresh_bidlist)
    		{
-   			Get_Fastbidlist(DB.product1uid());//刷新订单数
+   			RefreshBids();//刷新订单数
    			_bneed_refresh_bidlist=false;
    		}
 
@@ -1057,7 +1057,7 @@ public class Province: WebView
  		Debug.Log(Method+"-->data:="+resultdata);
  		print("问题包:" + resultdata);
 		LitJson.JsonData json = LitJson.JsonMapper.ToObject(resultdata);
-	    string result = json["data"].ToJson();
+	    string result = json["data"].ToString();
 	    if (result.Length > 0)
         {
             CompetitorQueue = result;
@@ -1095,7 +1095,7 @@ public class Province: WebView
         Debug.Log(Method + "-->data:=" + resultdata);
         print("问题包:" + resultdata);
         LitJson.JsonData json = LitJson.JsonMapper.ToObject(resultdata);
-        string result = json["data"].ToJson();
+        string result = json["data"].ToString();
         if (result.Length > 0)
         {
             RankingList = result;
@@ -1137,7 +1137,7 @@ public class Province: WebView
             limit = SL_Decisions[0].conditions_limit1;
         }
 
-        now_sales = System.Convert.ToInt32(_sales.ToString("######"));
+        now_sales = System.Convert.ToInt32(_sales.ToString("#####0"));
         max_make = max_make*xishu;
         string result = DB.Get_Session("maxsales1");
         max_sales = int.Parse(result) * xishu;
@@ -1349,7 +1349,7 @@ public class Province: WebView
 		
 		GameObject.Find("Canvas/Image_process/Text_Sum")
                 .GetComponent<Text>().text = tmp_val + "/" + max.ToString();//设置text值
-		if(max > 0)if (value >= max){
+		if(max > 0)if (value >= max && !bstop){
             if (max > 0)
             {
                 if (GameObject.Find("Canvas/Message/Text") != null)
@@ -1558,6 +1558,9 @@ public class Province: WebView
         aBag.GetComponent<Bid>().Guid = biduid;
         aBag.GetComponent<Bid>().Starttime = System.DateTime.Now;
         aBag.GetComponent<Bid>().Questionuid = questionuid;
+        form_parameters.Clear(); form_parameters.Add("gameuid", DB.gameuid()); form_parameters.Add("useruid", DB.useruid());
+        form_parameters.Add("iyear", DB.GateYear()); form_parameters.Add("key", questionuid);
+        Web.GetWebData("Get_Question2", form_parameters);//取得答题抢单的题目
 
         aBag.transform.Find("Button_MakeMoney/Button_View").gameObject.SetActive(false);
 
@@ -1874,6 +1877,20 @@ public class Province: WebView
 		if(quantity ==null){quantity = "";}
 		if(quantity.Length==0){quantity="0";}
 
+        deliveryquty = quantity;
+		//获取当前价格
+        price = DB.Get_SessionFloat("Price" + province.Substring(1)).ToString();
+        if (price ==null){ price ="0"; }
+        if (price.Equals("")){ price ="0"; }
+
+        if ( float.Parse( price) == 0)
+        {
+            if (GameObject.Find("Canvas/Message/Text") != null)
+            {
+                GameObject.Find("Canvas/Message/Text").GetComponent<Text>().text = "单价为0，请进入市场部进行定价！";
+                return;
+            }
+        }
 		//取当期总交付量
 		if(province.Equals("P1")){
         	SumQty = int.Parse(DB.Get_SessionDefault("Sales1","0")) + int.Parse(quantity);//total qty from 1-3 quarter
@@ -1909,20 +1926,6 @@ public class Province: WebView
         	}
 		}
 
-        deliveryquty = quantity;
-		//获取当前价格
-        price = DB.Get_SessionFloat("Price1").ToString();
-        if (price ==null){ price ="0"; }
-        if (price.Equals("")){ price ="0"; }
-
-        if ( float.Parse( price) == 0)
-        {
-            if (GameObject.Find("Canvas/Message/Text") != null)
-            {
-                GameObject.Find("Canvas/Message/Text").GetComponent<Text>().text = "单价为0，请进入市场部进行定价！";
-                return;
-            }
-        }
 
         j_sum = (float.Parse(quantity) * float.Parse(price) * 1).ToString("#######");
         zero = (float.Parse(quantity) * float.Parse(price) * 0).ToString("#######");
@@ -2055,11 +2058,12 @@ public class Province: WebView
             }
         }
         quantity = quantity.Substring(quantity.IndexOf(":") + 1);
-        Obj_ViewBids.transform.Find("SalesOrder/Text_qty").GetComponent<Text>().text = (float.Parse(DB.Get_SessionDefault("Price1", "0")) * float.Parse(quantity) * 1).ToString("###########.##") + "(" + DB.Get_SessionDefault("Price1", "0") + "*" + quantity + ")";
+        string pricekey = "Price" + DB.Get_SessionDefault("Province", "P1").Substring(1);//本地区产品的价格
+        Obj_ViewBids.transform.Find("SalesOrder/Text_qty").GetComponent<Text>().text = (float.Parse(DB.Get_SessionDefault(pricekey, "0")) * float.Parse(quantity) * 1).ToString("###########.##") + "(" + DB.Get_SessionDefault(pricekey, "0") + "*" + quantity + ")";
         //向标记对象投递参数
         Obj_ViewBids.GetComponent<ParameterList>().set_para1(quantity);
-        Obj_ViewBids.GetComponent<ParameterList>().set_para2(DB.Get_SessionDefault("Price1","0"));
-        Obj_ViewBids.GetComponent<ParameterList>().set_para3((float.Parse(DB.Get_SessionDefault("Price1", "0")) * float.Parse(quantity) * 1).ToString("#############"));
+        Obj_ViewBids.GetComponent<ParameterList>().set_para2(DB.Get_SessionDefault(pricekey,"0"));
+        Obj_ViewBids.GetComponent<ParameterList>().set_para3((float.Parse(DB.Get_SessionDefault(pricekey, "0")) * float.Parse(quantity) * 1).ToString("#############"));
 
         //	检查是否大于最大上限
         if (totalsales + int.Parse(quantity) > maxproductquantity)
@@ -2112,7 +2116,7 @@ public class Province: WebView
             
             string result = "FD1EB3CE-8B23-4B63-9742-611DF9DD7673";
 
-            this.viewbids(bidsuid);
+            this.transform.root.GetComponent<Province>().viewbids(bidsuid);
 
 
     }

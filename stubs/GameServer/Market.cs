@@ -1,0 +1,138 @@
+// Stand-in for the game's web server (not rebuilt), written from the game's calls: the market (jobs J29-J31) —
+// 4P decisions, market orders (bids), sales, competitive power and goodwill, rival queue and ranking.
+// Start figures come from start.json "market": "products" (productuid -> P1..P3), "values" (Make1, Price1,
+// maxsales1 ... as Get_DecValues answers them until a Set_* of the game replaces them) and "bids" per product
+// ({biduid, quantity, questionuid}; the questionuid names a question of start.json "islands", served by Get_Question2).
+// Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), and each 4P
+// decision under its code (sum of the values Set_DecValue sent).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        static readonly string[] DecValueKeys =
+        {
+            "Sales1", "Sales2", "Sales3", "Shop", "Shop1", "Shop2", "Shop3", "Make1", "Make2", "Make3", "Price1", "Price2", "Price3",
+            "Research1", "Research2", "Research3", "Device1quantity", "Device2quantity", "Device3quantity",
+            "PurchaseDevice1", "PurchaseDevice2", "PurchaseDevice3", "RentDevice1", "RentDevice2", "RentDevice3",
+            "cutprice", "DM", "NewsPaper", "TV", "BUS", "Baidu", "Youku", "EShop", "Taobao", "Agent",
+            "maxOpportunity1", "maxupt1", "maxsales1", "maxbidlistcount", "userlevel", "income"
+        };
+
+        JsonObject MarketData() { return (StartData["market"] as JsonObject) ?? new JsonObject(); }
+
+        /// <summary>A market figure of the game: kept this year (sales, income) or by a Set_*, else the start figure, else "0".</summary>
+        string MarketValue(Req r, string key)
+        {
+            if (key.StartsWith("Sales", StringComparison.OrdinalIgnoreCase) || key == "income")
+                return ReadExact(r.GameUid, r.Year, key) ?? "0";
+            string v = Read(r.GameUid, r.Year, key);
+            if (v != null) return v;
+            string s = Str((MarketData()["values"] as JsonObject)?[key]);
+            return s.Length > 0 ? s : "0";
+        }
+
+        static decimal Dec(string s)
+        {
+            decimal d;
+            return decimal.TryParse((s ?? "").Replace(",", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        static string DecText(decimal d) { return d.ToString("0.##", CultureInfo.InvariantCulture); }
+
+        /// <summary>P1..P3 of a productuid ("" when unknown).</summary>
+        string ProductCode(string productuid)
+        {
+            foreach (var kv in (MarketData()["products"] as JsonObject) ?? new JsonObject())
+                if (Same(kv.Key, productuid)) return Str(kv.Value);
+            return "";
+        }
+
+        // Province.Get_FastDecValues / DepartmentModel.Get_DecValues (ASHX, key=DecValues) and WSIO.WSR_DecValues
+        // (ASMX): one object of the year's decision values (Province.Parse_decvalues / Web.After_Get_DecValues).
+        object Get_DecValues(Req r)
+        {
+            JsonObject o = new JsonObject();
+            foreach (string k in DecValueKeys) o[k] = MarketValue(r, k);
+            return o;
+        }
+
+        // Bids of a product (productuid): Marketing via DepartmentModel.Get_BidsListN (Get_BidsList), Province
+        // (Get_BidsList1), WSIO.WSR_BidsList12 (ASMX Get_BidsList2, kept as session BidsList2): [{biduid, quantity, questionuid}].
+        object Get_BidsList(Req r)
+        {
+            JsonArray bids = ((MarketData()["bids"] as JsonObject)?[ProductCode(r["productuid"])] as JsonArray) ?? new JsonArray();
+            return bids.DeepClone();
+        }
+        object Get_BidsList1(Req r) { return Get_BidsList(r); }
+        object Get_BidsList2(Req r) { return Get_BidsList(r); }
+
+        // A sale: DepartmentModel.Set_Sales (ASHX Set_SalesN, value = "orderquty,deliveryquty,price,currency,accept")
+        // and Proc_Destroy (ASMX Set_Sales: productuid, orderquty, deliveryquty, price, currency, accept).
+        void Sell(Req r, string product, string qty, string currency, string accept)
+        {
+            string n = product.Length > 1 ? product.Substring(1) : "1";
+            Write(r.GameUid, r.Year, "Sales" + n, DecText(Dec(MarketValue(r, "Sales" + n)) + Dec(qty)));
+            Write(r.GameUid, r.Year, "income", DecText(Dec(MarketValue(r, "income")) + Dec(currency) + Dec(accept)));
+        }
+        object SetSales(Req r, string product)
+        {
+            string[] v = r["value"].Split(',');
+            if (v.Length < 5) return Fail("销售数据不全：" + r["value"]);
+            Sell(r, product, v[0], v[3], v[4]);
+            return "1";
+        }
+        object Set_Sales1(Req r) { return SetSales(r, "P1"); }
+        object Set_Sales2(Req r) { return SetSales(r, "P2"); }
+        object Set_Sales3(Req r) { return SetSales(r, "P3"); }
+        object Set_Sales(Req r)
+        {
+            string p = ProductCode(r["productuid"]);
+            if (p.Length == 0) return Fail("没有这个产品：" + r["productuid"]);
+            Sell(r, p, r["orderquty"], r["currency"], r["accept"]);
+            return "1";
+        }
+        object Get_Sales1(Req r) { return MarketValue(r, "Sales1"); }
+        object Get_Sales2(Req r) { return MarketValue(r, "Sales2"); }
+        object Get_Sales3(Req r) { return MarketValue(r, "Sales3"); }
+
+        // 4P (ASMX, Dept4P.DecClick): deccode, parameters, value -> kept under the decision code (summed);
+        // Get_DecQuery (deccode) answers it (Web.AfterQuery_new keeps it under the code the player clicked).
+        object Set_DecValue(Req r)
+        {
+            string code = r["deccode"].Trim();
+            if (code.Length == 0) return Fail("没有决策编码");
+            Write(r.GameUid, r.Year, code, DecText(Dec(Read(r.GameUid, r.Year, code)) + Dec(r["value"])));
+            return "1";
+        }
+        object Get_DecQuery(Req r) { return MarketValue(r, r["deccode"].Trim()); }
+
+        // Figures shown as numbers (ASHX data is a number; ASMX its text).
+        object Number(Req r, string key) { return JsonValue.Create(Dec(MarketValue(r, key))); }
+        object Get_GoodWill(Req r) { return Number(r, "GoodWill"); }
+        object Get_CompetitivePower(Req r) { return Number(r, "CompetitivePower"); }
+        object Get_CompetitivePower1(Req r) { return Number(r, "CompetitivePower1"); }
+        object Get_CompetitivePower2(Req r) { return Number(r, "CompetitivePower2"); }
+        object Get_CompetitivePower3(Req r) { return Number(r, "CompetitivePower3"); }
+        object Get_Opportunity1(Req r) { return MarketValue(r, "maxOpportunity1"); }
+        object Get_Upt1(Req r) { return MarketValue(r, "maxupt1"); }
+
+        // The other companies in the market (Province Get_RivalQueue, Marketing Get_MarketQueue): their names, one a line.
+        object Get_RivalQueue(Req r)
+        {
+            return string.Join("\r\n", Games.Where(g => !Same(g.gameuid, r.GameUid)).Select(g => g.company));
+        }
+        object Get_MarketQueue(Req r) { return Get_RivalQueue(r); }
+
+        // Province Get_RankingList: "1.company,2.company" by this year's income.
+        object Get_RankingList(Req r)
+        {
+            return string.Join(",", Games.OrderByDescending(g => Dec(ReadExact(g.gameuid, r.Year, "income")))
+                .Select((g, i) => (i + 1) + "." + g.company));
+        }
+    }
+}
