@@ -3,7 +3,18 @@
 public static partial class Scenes
 {
     const string Anchors = "Canvas/Image/Anchorlist/Anchor1:; Canvas/Image/Anchorlist/Anchor2:; Canvas/Image/Anchorlist/Anchor3:; Canvas/Image/Anchorlist/Anchor4:; Canvas/Image/Anchorlist/Anchor5:; Canvas/Image/Anchorlist/Anchor6:; Canvas/Image/Anchorlist/Anchor7:; Canvas/Image/Anchorlist/Anchor8:; Canvas/Image/Anchorlist/Anchor9:; Canvas/Image/Anchorlist/Anchor10:";
-    const string ProvinceLine = Anchors + "; Canvas:Province(Obj_Dec4P=Canvas/DecOption|playerprefab=Goldbag|ViewBidsObj=Canvas/Image_ViewBids|Obj_rankinglist=Canvas/Text_rankinglist|mp3_success=Sound|mp3_fail=Sound|mp3_abandon=Sound|mp3_victory=Sound|mp3_lost=Sound),Tips(Tipsbox=Canvas/Tips|_messagename=TipsMessage),Queue; Canvas/Image_ViewBids:ParameterList; Main Camera:Dept4P(Dec4P=Canvas/DecOption|DialogBox=DialogBox|tabcount=3); Goldbag:Province(enabled=false),Bid";
+    // 4P 面板：各决策按钮（左）与决策单的确定按钮（右）带 ParameterList，左边按钮的 para1 是决策编码
+    const string Dec4P = "Canvas/DecOption/Tab1/left/Decision1:ParameterList(para1=cutprice); Canvas/DecOption/Tab1/right/DecVouch1/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab2/left/Decision1:ParameterList(para1=EShop); Canvas/DecOption/Tab2/right/DecVouch1/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab2/left/Decision2:ParameterList(para1=Taobao); Canvas/DecOption/Tab2/right/DecVouch2/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab2/left/Decision3:ParameterList(para1=Agent); Canvas/DecOption/Tab2/right/DecVouch3/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision1:ParameterList(para1=DM); Canvas/DecOption/Tab3/right/DecVouch1/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision2:ParameterList(para1=NewsPaper); Canvas/DecOption/Tab3/right/DecVouch2/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision3:ParameterList(para1=TV); Canvas/DecOption/Tab3/right/DecVouch3/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision4:ParameterList(para1=BUS); Canvas/DecOption/Tab3/right/DecVouch4/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision5:ParameterList(para1=Baidu); Canvas/DecOption/Tab3/right/DecVouch5/Button_ok:ParameterList"
+        + "; Canvas/DecOption/Tab3/left/Decision6:ParameterList(para1=Youku); Canvas/DecOption/Tab3/right/DecVouch6/Button_ok:ParameterList";
+    const string ProvinceLine = Anchors + "; " + Dec4P + "; Canvas:Province(Obj_Dec4P=Canvas/DecOption|playerprefab=Goldbag|ViewBidsObj=Canvas/Image_ViewBids|Obj_rankinglist=Canvas/Text_rankinglist|mp3_success=Sound|mp3_fail=Sound|mp3_abandon=Sound|mp3_victory=Sound|mp3_lost=Sound),Tips(Tipsbox=Canvas/Tips|_messagename=TipsMessage),Queue; Canvas/Image_ViewBids:ParameterList; Main Camera:Dept4P(Dec4P=Canvas/DecOption|DialogBox=DialogBox|tabcount=3); Goldbag:Province(enabled=false),Bid";
 
     static readonly string[] LinesMarket =
     {

@@ -100,16 +100,26 @@ namespace GameServer
         object Get_Sales2(Req r) { return MarketValue(r, "Sales2"); }
         object Get_Sales3(Req r) { return MarketValue(r, "Sales3"); }
 
-        // 4P (ASMX, Dept4P.DecClick): deccode, parameters, value -> kept under the decision code (summed);
-        // Get_DecQuery (deccode) answers it (Web.AfterQuery_new keeps it under the code the player clicked).
+        // 4P (ASMX, Dept4P.DecClick / Web.AfterQuery_new): deccode, value, and parameters = " 'gameuid','useruid'[,'shoptype'],iyear"
+        // (the game and year are named only there). Set_DecValue keeps the value under the decision code (summed);
+        // Get_DecQuery answers it (Web.AfterQuery_new keeps it under the code of the button clicked).
+        Req DecReq(Req r)
+        {
+            string[] p = r["parameters"].Split(',').Select(x => x.Trim().Trim('\'')).ToArray();
+            Req g = NewReq(r.Method, r.Asmx);
+            foreach (var kv in r.Fields) g.Fields[kv.Key] = kv.Value;
+            if (p.Length >= 2) { g.Fields["gameuid"] = p[0]; g.Fields["useruid"] = p[1]; g.Fields["iyear"] = p[p.Length - 1]; }
+            return g;
+        }
         object Set_DecValue(Req r)
         {
             string code = r["deccode"].Trim();
             if (code.Length == 0) return Fail("没有决策编码");
-            Write(r.GameUid, r.Year, code, DecText(Dec(Read(r.GameUid, r.Year, code)) + Dec(r["value"])));
+            Req g = DecReq(r);
+            Write(g.GameUid, g.Year, code, DecText(Dec(Read(g.GameUid, g.Year, code)) + Dec(r["value"])));
             return "1";
         }
-        object Get_DecQuery(Req r) { return MarketValue(r, r["deccode"].Trim()); }
+        object Get_DecQuery(Req r) { return MarketValue(DecReq(r), r["deccode"].Trim()); }
 
         // Figures shown as numbers (ASHX data is a number; ASMX its text).
         object Number(Req r, string key) { return JsonValue.Create(Dec(MarketValue(r, key))); }

@@ -598,17 +598,17 @@ public class Dept4P: DepartmentModel{
 					Web.form_parameters.Clear();//清空web参数
 					Web.form_parameters.Add("deccode", Deccode);//决策编码
 					string parameter="";//web参数
-					if(_detindex==3){
+					if(_tabindex==3){
 						parameter=DB.Get_parameters_Advert();//获取广告参数
-					}else if(_detindex==2){//价格项目
+					}else if(_tabindex==2){//价格项目
 						parameter=DB.Get_parameters_ChanelTypes();
 					}else{
 						parameter=" '"+DB.gameuid()+"','"+DB.useruid()+"','"+DB.product1uid()+"',"+DB.GateYear();
 					}
 					Web.form_parameters.Add("parameters", parameter);//拼装上各种web参数
-						if(_detindex==2){
+						if(_tabindex==2){
 							value="1";
-						}else if (_detindex==1){
+						}else if (_tabindex==1){
 							value="0.9";
 						}
 					Web.form_parameters.Add("value",value.Replace(",",""));//详情作为web参数
