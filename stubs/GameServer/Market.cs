@@ -3,7 +3,8 @@
 // Start figures come from start.json "market": "products" (productuid -> P1..P3), "values" (Make1, Price1,
 // maxsales1 ... as Get_DecValues answers them until a Set_* of the game replaces them) and "bids" per product
 // ({biduid, quantity, questionuid}; the questionuid names a question of start.json "islands", served by Get_Question2).
-// Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), and each 4P
+// Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), GL_1002 (+ the amount
+// received now), and each 4P
 // decision under its code (sum of the values Set_DecValue sent).
 using System;
 using System.Globalization;
@@ -78,6 +79,7 @@ namespace GameServer
             string n = product.Length > 1 ? product.Substring(1) : "1";
             Write(r.GameUid, r.Year, "Sales" + n, DecText(Dec(MarketValue(r, "Sales" + n)) + Dec(qty)));
             Write(r.GameUid, r.Year, "income", DecText(Dec(MarketValue(r, "income")) + Dec(currency) + Dec(accept)));
+            Write(r.GameUid, r.Year, "GL_1002", DecText(Dec(Gl(r.GameUid, r.Year, "1002")) + Dec(currency)));   // 收到的款（其余 accept 部分后收）
         }
         object SetSales(Req r, string product)
         {

@@ -287,9 +287,10 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is GameObject go) return CloneTree(go, parent, go.name + "(Clone)");
+            if (original is GameObject go) { GameObject g = CloneTree(go, parent, go.name + "(Clone)"); g.m_Instantiated = true; return g; }
             Component c = (Component)original;
             GameObject copy = CloneTree(c.gameObject, parent, c.gameObject.name + "(Clone)");
+            copy.m_Instantiated = true;
             int index = c.gameObject.components.IndexOf(c);
             return copy.components[index];
         }
@@ -311,7 +312,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool m_Active = true, m_DontDestroy;
+        internal bool m_Active = true, m_DontDestroy, m_Instantiated;
         readonly RectTransform m_Transform;
         public string tag = "Untagged";
         public int layer;
@@ -500,6 +501,8 @@ namespace UnityEngine
             for (int i = 0; i < parts.Length; i++)
             {
                 Transform next = t.children.FirstOrDefault(c => Alive(c) && c.gameObject.name == parts[i]);
+                // Unity answers null: an instantiated object (no part of the scene) that stands elsewhere is not created here
+                if (next == null && Engine.AllObjects().Any(g => g.m_Instantiated && g.name == parts[parts.Length - 1])) return null;
                 if (next == null) return t.Create(parts.Skip(i));
                 t = next;
             }

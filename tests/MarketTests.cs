@@ -1,0 +1,135 @@
+// 市场（J29-J31）：4P 决策、市场订单、营销大赛，经由 player 与游戏自己的代码；每个测试用自己的服务器替身（销量按局按年累计）。
+using System;
+using UnityEngine;
+using Xunit;
+
+public class MarketTests : IDisposable
+{
+    readonly GameServer.Server server = GameServer.Server.Start(0);
+    public void Dispose() { server.Stop(); }
+
+    Player Start(string scene) { return Game.Start(scene, server.BaseUrl); }
+
+    /// <summary>Runs the game until the text under path contains what is expected (or the time is up); returns the text.</summary>
+    static string WaitForText(Player p, string path, string expected, int seconds = 60)
+    {
+        for (int i = 0; i < seconds && !Game.Text(path).Contains(expected); i++) p.Wait(1);
+        return Game.Text(path);
+    }
+
+    static string BagOn(string anchor) { return GameObject.Find("Canvas/Image/Anchorlist/" + anchor).transform.GetChild(0).name; }
+
+    /// <summary>Whether the bid's bag stands on the stall.</summary>
+    static bool OnStall(string anchor, string biduid)
+    {
+        foreach (Transform t in GameObject.Find("Canvas/Image/Anchorlist/" + anchor).transform) if (t.name == biduid) return true;
+        return false;
+    }
+
+    /// <summary>Runs the game until the bid's bag stands on the stall.</summary>
+    static void WaitForBag(Player p, string anchor, string biduid)
+    {
+        for (int i = 0; i < 20 && !OnStall(anchor, biduid); i++) p.Wait(1);
+        Assert.True(OnStall(anchor, biduid), biduid + " on " + anchor);
+    }
+
+    [Fact]
+    public void J29_4PDecisionIsSentAndShownUnderItsCode()
+    {
+        Player p = Start("ProvinceFast");
+        p.Execute("click Canvas/Button_4P Province.ShowDec");
+        // 广告（第3页）：送出决策单上的金额
+        p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");
+        p.Execute("click Canvas/DecOption/Tab3/right/DecVouch1/Button_ok Dept4P.DecClick DM");
+        p.Wait(1);
+        Assert.Equal("5000", Game.Session("DM"));
+        Assert.Equal("5,000", Game.Text("Canvas/DecOption/Tab3/right/DecVouch1/Image_blackboard/Label_value/Text_value"));
+        // 渠道（第2页）：开一个渠道送 1，不是决策单上的 20,000
+        p.Execute("click Canvas/DecOption/Tab2/left/Decision1 Dept4P.RefClick EShop");
+        p.Execute("click Canvas/DecOption/Tab2/right/DecVouch1/Button_ok Dept4P.DecClick EShop");
+        p.Wait(1);
+        Assert.Equal("1", Game.Session("EShop"));
+        p.Execute("click Canvas/DecOption/Button_close Dept4P.HideDec");
+        Assert.False(GameObject.Find("Canvas").GetComponent<Province>().pause);
+    }
+
+    [Fact]
+    public void J30_MarketOrderAcceptedAbandonedAndYearClosed()
+    {
+        Player p = Start("Market");
+        p.Wait(1);
+        Assert.Equal("最大产能：100", Game.Text("Canvas/Label_maxmake"));
+        Assert.StartsWith("领先者：", Game.Text("Canvas/Label_queue"));
+        string bag = "Canvas/Image/Anchorlist/Anchor1/" + BagOn("Anchor1");
+        Assert.Equal("P1:40", Game.Text(bag + "/Button_MakeMoney/Text"));
+        p.Execute("click " + bag + "/Button_MakeMoney Sales.ClickGoldbag");
+        p.Execute("click " + bag + "/Button_MakeMoney/Button_View Sales.PurchaseBids");
+        Assert.Equal("12000", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_currency"));   // 60% of 40*500
+        p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_ok Sales.AcceptBids");
+        p.Wait(1);
+        Assert.Equal("40", Game.Session("Sales1"));
+        Assert.Equal("10,012,000", Game.Text("Canvas/Top/Resource/Button_money/Text_money"));
+        Assert.Equal("40/100", Game.Text("Canvas/Image_process/Text_Sum"));
+        Assert.Equal(0, GameObject.Find("Canvas/Image/Anchorlist/Anchor1").transform.childCount);
+        // 放弃：订单从摊位上拿走
+        bag = "Canvas/Image/Anchorlist/Anchor2/" + BagOn("Anchor2");
+        p.Execute("click " + bag + "/Button_MakeMoney Sales.ClickGoldbag");
+        p.Execute("click " + bag + "/Button_MakeMoney/Button_View Sales.PurchaseBids");
+        p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_abandon Sales.AbandonBids");
+        Assert.Equal(0, GameObject.Find("Canvas/Image/Anchorlist/Anchor2").transform.childCount);
+        // 退出：有销量时年度结账，进入下一年
+        p.Execute("click Canvas/Button_quit Marketing.QuitAndSave");
+        Assert.Equal("2", Game.Session("GateYear"));
+        Assert.NotNull(server.Read("00000000-0000-0000-0000-000000000000", "1", "Closeyear"));
+    }
+
+    [Fact]
+    public void J31_RightAnswerWinsTheOrderWrongAnswerLosesIt()
+    {
+        Player p = Start("ProvinceFast");
+        WaitForBag(p, "Anchor2", "B-102");
+        Assert.Equal("P1:40", Game.Text("Canvas/Image/Anchorlist/Anchor1/B-101/Button_MakeMoney/Text"));
+        p.Execute("click Canvas/Image/Anchorlist/Anchor1/B-101/Button_MakeMoney Province.PurchaseBids");
+        Assert.Equal("20000(500*40)", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));
+        p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 会 = 对
+        Assert.Equal("40", Game.Session("Sales1"));
+        Assert.False(OnStall("Anchor1", "B-101"));
+        Assert.Contains("回答正确，获得收入20000元", WaitForText(p, "Canvas/Message/Text", "回答正确"));
+        p.Execute("click Canvas/Image/Anchorlist/Anchor2/B-102/Button_MakeMoney Province.PurchaseBids");
+        p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 是 = 错
+        Assert.Equal("40", Game.Session("Sales1"));
+        Assert.False(OnStall("Anchor2", "B-102"));
+        Assert.Contains("回答错误，你丢单了", WaitForText(p, "Canvas/Message/Text", "回答错误"));
+    }
+
+    [Fact]
+    public void J31_UnpricedProductIsRefusedAndNotCounted()
+    {
+        Player p = Start("ProvinceFast");
+        p.Execute("click Canvas/Top/Button_P2 Menu.Menu_ProvinceF P2");
+        WaitForBag(p, "Anchor1", "B-201");
+        Assert.Equal("P2:30", Game.Text("Canvas/Image/Anchorlist/Anchor1/B-201/Button_MakeMoney/Text"));
+        p.Execute("click Canvas/Image/Anchorlist/Anchor1/B-201/Button_MakeMoney Province.PurchaseBids");
+        Assert.Equal("(0*30)", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));    // 产品2的价格，不是产品1的
+        p.Click("Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");
+        Assert.Equal("单价为0，请进入市场部进行定价！", Game.Text("Canvas/Message/Text"));
+        Assert.Equal("0", Game.Session("Sales2"));
+        Assert.NotEqual("30", Game.Session("Sales"));
+    }
+
+    [Fact]
+    public void J31_SalesReachingTheLimitShowTheVictory()
+    {
+        Player p = Start("ProvinceFast");
+        WaitForBag(p, "Anchor3", "B-103");
+        foreach (string bag in new[] { "Anchor1/B-101", "Anchor3/B-103" })
+        {
+            p.Execute("click Canvas/Image/Anchorlist/" + bag + "/Button_MakeMoney Province.PurchaseBids");
+            p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");
+        }
+        Assert.Equal("100/100", Game.Text("Canvas/Image_process/Text_Sum"));
+        Assert.NotNull(GameObject.Find("Canvas/Image_best"));          // ≥ 80%：胜利画面
+        Assert.Null(GameObject.Find("Canvas/Image_gameover"));
+        Assert.Equal("0秒", WaitForText(p, "Canvas/Image/Text_Leftsecond", "0秒", 3));  // 倒计时停在结束时
+    }
+}
