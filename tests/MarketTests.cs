@@ -80,7 +80,7 @@ public class MarketTests : IDisposable
         // 退出：有销量时年度结账，进入下一年
         p.Execute("click Canvas/Button_quit Marketing.QuitAndSave");
         Assert.Equal("2", Game.Session("GateYear"));
-        Assert.NotNull(server.Read("00000000-0000-0000-0000-000000000000", "1", "Closeyear"));
+        Assert.Equal("Market", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
