@@ -92,7 +92,7 @@ public class HomeTests
         DB.Set_Session("salary", "8000");
         p.Execute("click Canvas/Btn_market Menu.Menu_Market");
         Assert.Equal("Market", Scene());
-        Assert.Equal("Market", Game.Session("newmenu"));
+        Assert.Equal("Market", Game.Session("oldmenu"));   // Marketing.Start then records its product's market
     }
 
     [Fact]
