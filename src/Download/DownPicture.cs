@@ -17,7 +17,7 @@ public class DownPicture : MonoBehaviour
         downloadpic("Islandsmap.png");
         downloadpic("Homeisland.png");
         downloadpic("china.png");
-        downloadpic("quickquestion.png.png");
+        downloadpic("quickquestion.png");
         downloadpic("best.png");
         downloadpic("shopsales.png");
         downloadpic("viewbids.png");
@@ -43,6 +43,7 @@ public class DownPicture : MonoBehaviour
 
 
         _filePath = Application.dataPath + "/Resources/image/" + filename + "";
+        System.IO.Directory.CreateDirectory(Application.dataPath + "/Resources/image");
         if (System.IO.File.Exists(_filePath))
         {
             Debug.Log("文件已存在");
@@ -56,7 +57,8 @@ public class DownPicture : MonoBehaviour
     IEnumerator GetImage(string filename)
     {
         string url = "http://www.game-assets.example/img/download/" + filename;
-        _www = new WWW(url);
+        string _filePath = Application.dataPath + "/Resources/image/" + filename + "";
+        WWW _www = new WWW(url);
         yield return _www;
         if (_www.isDone)
         {

@@ -96,6 +96,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal Func<bool> waitUntil;
         internal bool done;
+        internal int yieldedAt = -1;
     }
 
     public class YieldInstruction { }
@@ -174,7 +175,7 @@ namespace UnityEngine
                 if (Object.Alive(m) && m.enabled && m.gameObject.activeInHierarchy && m.m_Started) Call(m, "Update");
             foreach (Coroutine co in coroutines.ToList())
             {
-                if (co.done) continue;
+                if (co.done || co.yieldedAt == FrameCount) continue;   // as in Unity, a yield resumes on a later frame
                 if (!Object.Alive(co.owner) || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
                 bool ready;
                 try { ready = co.waitUntil == null || co.waitUntil(); }
@@ -238,6 +239,7 @@ namespace UnityEngine
             try { more = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more) { co.done = true; return; }
+            co.yieldedAt = FrameCount;
             object y = co.routine.Current;
             if (y is WaitForSeconds w) { float at = Time.time + w.seconds; co.waitUntil = () => Time.time + 1e-4f >= at; }
             else if (y is WWW www) co.waitUntil = () => www.isDone;
@@ -294,7 +296,31 @@ namespace UnityEngine
             return copy.components[index];
         }
 
+        /// <summary>As Unity does, the copies' script fields that pointed inside the original tree point at the copies.</summary>
+        static void Remap(GameObject src, GameObject copy)
+        {
+            Dictionary<object, object> map = new Dictionary<object, object>();
+            List<GameObject> a = src.Descendants().ToList(), b = copy.Descendants().ToList();
+            for (int i = 0; i < a.Count; i++)
+            {
+                map[a[i]] = b[i];
+                for (int k = 0; k < a[i].components.Count; k++) map[a[i].components[k]] = b[i].components[k];
+            }
+            foreach (MonoBehaviour m in b.SelectMany(g => g.components).OfType<MonoBehaviour>())
+                for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(m) is object v && map.TryGetValue(v, out object to)) f.SetValue(m, to);
+        }
+
         static GameObject CloneTree(GameObject src, Transform parent, string name)
+        {
+            GameObject copy = CloneTreeOnly(src, parent, name);
+            Remap(src, copy);
+            if (copy.activeInHierarchy && parent == null) copy.AwakeAll();
+            return copy;
+        }
+
+        static GameObject CloneTreeOnly(GameObject src, Transform parent, string name)
         {
             GameObject copy = new GameObject(name, parent, src.activeSelf);
             copy.tag = src.tag; copy.layer = src.layer;
@@ -302,8 +328,7 @@ namespace UnityEngine
             foreach (Component c in src.components)
                 if (!(c is Transform)) copy.components.Add(c.CloneTo(copy));
             foreach (Transform child in src.transform.children.ToList())
-                CloneTree(child.gameObject, copy.transform, child.gameObject.name);
-            if (copy.activeInHierarchy && parent == null) copy.AwakeAll();
+                CloneTreeOnly(child.gameObject, copy.transform, child.gameObject.name);
             return copy;
         }
     }

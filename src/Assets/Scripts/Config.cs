@@ -235,5 +235,7 @@ public class Config : WebView
 
 	public static void ReadXMlConfig()
     {
+        Web.LoadResource("dept_gm.xml"); Web.LoadResource("dept_fn.xml"); Web.LoadResource("dept_hr.xml");
+        Web.LoadResource("dept_mr.xml"); Web.LoadResource("dept_op.xml"); Web.LoadResource("dept_rd.xml");
     }
 }

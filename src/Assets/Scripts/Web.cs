@@ -1015,7 +1015,7 @@ public class Web : MonoBehaviour {
 					}
 					break;
 				default:
-				if (Method.Substring(0,4).ToUpper().Equals("GET_")){
+				if (Method.ToUpper().StartsWith("GET_")){
 					string subno=Method.Substring(4,Method.Length-4);
 					DB.Set_Session(subno.ToUpper(),v);
 					DB.Set_Session(subno.ToUpper()+"@"+DB.GateYear(),v);

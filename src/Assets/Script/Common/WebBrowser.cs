@@ -651,6 +651,8 @@ public class WebPage : MonoBehaviour
         else
         {
             Debug.Log(webRequest.downloadHandler.text);
+            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
+            if (jd["code"].ToString() == "0") AfterQuery(Method, jd["data"].ToString().StartsWith("JsonData ") ? jd["data"].ToJson() : jd["data"].ToString());
         }
     }
 

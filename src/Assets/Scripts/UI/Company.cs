@@ -586,7 +586,7 @@ public class Company : MonoBehaviour {
 
 	public void Go_home2()
 	{
-		if (Ccomp1.gameuid == null)
+		if (Ccomp2.gameuid == null)
 			return;
 		if (Ccomp2.gameuid.Length > 0)
 		{
