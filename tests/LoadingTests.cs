@@ -1,0 +1,220 @@
+// J2-J10: loading, version and department files, pictures, user information, companies, entering and leaving a game.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LoadingTests
+{
+    const string Names = "Canvas/Background/CompNames/";
+
+    /// <summary>A player whose session belongs to a new user (as after a login), on an empty scene.</summary>
+    static Player AsNewUser()
+    {
+        Player p = Game.Start("Login");
+        DB.Set_Session("useruid", Guid.NewGuid().ToString());
+        return p;
+    }
+
+    static void CreateCompany(Player p, string name)
+    {
+        p.Execute("scene Companys");
+        p.Execute("type " + Names + "Text_Compname " + name);
+        p.Execute("click Canvas/Background/Button_Create Company.CreateCompany");
+    }
+
+    static string Scene() { return SceneManager.GetActiveScene().name; }
+
+    [Fact]
+    public void J2_LoadingFillsThePoliciesAndMessagesThenGoesHome()
+    {
+        Player p = Game.Start("UserInformation");
+        p.Execute("click Canvas/Background/Button_Query User.UserQuery");   // the user's phone: Config goes on only for a known phone
+        p.Execute("scene Loading");
+        p.Wait(1);
+        Assert.Equal("Home", Scene());
+        foreach (string dept in new[] { "FN", "GM", "HR", "MR", "OP", "RD", "SL", "4P" })
+            Assert.StartsWith("[{\"dept\":\"" + dept + "\"", Game.Session(dept + "POLICY"));
+        Assert.Equal("欢迎来到企业经营模拟！", Game.Session("welcome"));
+        Assert.Contains("<deptname>财务部</deptname>", Game.Session("dept_fn.xml"));
+    }
+
+    [Fact]
+    public void J2_WithTheDefaultPhoneLoadingStays()
+    {
+        Player p = Game.Start("Loading");
+        p.Wait(1);
+        Assert.Equal("Loading", Scene());
+        Assert.Equal("1", Game.Session("LoadingCheck_LoadXml"));
+    }
+
+    [Fact]
+    public void ParseDeptPolicy_StoresTheDataArrayUnderTheFirstRowsDept_AndNothingForAnEmptyReply()
+    {
+        Game.Start("Login");
+        Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":\"\"}");
+        Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"1\",\"message\":\"没有部门\",\"data\":\"\"}");
+        Assert.Equal("(none)", Game.Session("HRPOLICY"));
+        string rows = "[{\"dept\":\"HR\",\"decid\":\"1\",\"deccode\":\"salary\"},{\"dept\":\"HR\",\"decid\":\"2\",\"deccode\":\"performance\"}]";
+        Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":" + rows + "}");
+        Assert.Equal(rows, Game.Session("HRPOLICY"));
+    }
+
+    [Fact]
+    public void J3_ForcedDownloadWritesTheDepartmentFilesAndTheVersion_ThenTheCheckFindsItCurrent()
+    {
+        Player p = Game.Start("Setting");
+        Assert.Equal("1.0", Game.Session("RemoteVersion"));
+        Assert.Equal("", Game.Session("LocalVersion"));
+        p.Execute("click Canvas/Background/Button_Update DownloadXml.Forcedownloadxml");
+        Assert.StartsWith("更新成功！当前版本号为：", Game.Text("Canvas/Background/Text_Status"));
+        foreach (string d in new[] { "gm", "fn", "hr", "mr", "op", "rd" })
+        {
+            Assert.Contains("<department>", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "dept_" + d + ".xml")));
+            Assert.Contains("<department>", File.ReadAllText(Path.Combine(Application.persistentDataPath, "dept_" + d + ".xml")));
+        }
+        p.Execute("scene Setting");
+        Assert.Equal("1.0", Game.Session("LocalVersion"));
+        p.Execute("click Canvas/Background/Button_Check DownloadXml.downloadxml");
+        Assert.EndsWith("已经是最新版本，无需更新！", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "MakerGameLog.txt")).Trim());
+    }
+
+    [Fact]
+    public void J4_PicturesAreWrittenWhereTheCodeSays()
+    {
+        Player p = Game.Start("Loading");
+        string[] images = Directory.GetFiles(Path.Combine(Application.dataPath, "Resources", "image")).Select(Path.GetFileName).ToArray();
+        Assert.Equal(15, images.Length);
+        Assert.Contains("quickquestion.png", images);
+        p.Execute("scene Setting");
+        DB.Set_Session("deptname", "FN");
+        p.Execute("click Canvas/Background/Button_Pic DepartmentModel.DownloadPic 2");
+        string png = Path.Combine(Application.persistentDataPath, "Resources", "download", "0", "FN", "FN_D2.png");
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4).ToArray());
+        Assert.Equal("1", Game.Session("0/FN_FN_D2"));
+    }
+
+    [Fact]
+    public void J5_UserInformationQueriesUpdatesAndChecks()
+    {
+        Player p = Game.Start("UserInformation");
+        p.Execute("click Canvas/Background/Button_Query User.UserQuery");
+        Assert.Equal("13800000001", Game.Text("Canvas/Background/Text_Phone"));
+        Assert.Equal("张三", Game.Session("username"));
+        DB.Set_Session("useruid", Guid.NewGuid().ToString());
+        p.Execute("type Canvas/Background/Text_Teamname 新一组");
+        p.Execute("type Canvas/Background/Text_Username 王五");
+        p.Execute("click Canvas/Background/Button_Ok User.UpdateUserInformation");
+        Assert.Equal("Setting", Scene());
+        DB.Set_Session("teamname", "");
+        p.Execute("scene UserInformation");
+        p.Execute("click Canvas/Background/Button_Query User.UserQuery");
+        Assert.Equal(new[] { "王五", "新一组" }, new[] { Game.Session("username"), Game.Session("teamname") });
+        DB.BQuit = true;
+        p.Execute("click Canvas/Background/Button_Check User.UserCheck");
+        Assert.False(DB.BQuit);
+        DB.Set_Session("useruid", Guid.NewGuid().ToString());
+        p.Execute("click Canvas/Background/Button_Check User.UserCheck");
+        Assert.True(DB.BQuit);
+    }
+
+    [Fact]
+    public void J6_CompanyListPagesTwoAtATimeWithinItsBounds()
+    {
+        Player p = AsNewUser();
+        p.Execute("scene Companys");
+        Assert.Null(GameObject.Find(Names + "Comp_name1"));               // none: the rows are hidden
+        CreateCompany(p, "甲"); CreateCompany(p, "乙"); CreateCompany(p, "丙");
+        p.Execute("scene Companys");
+        Assert.Equal(new[] { "甲", "乙", "1", "2", "第1年" }, new[] { "Comp_name1", "Comp_name2", "Comp_ID1", "Comp_ID2", "Comp_year1" }.Select(n => Game.Text(Names + n)));
+        p.Execute("click Canvas/Background/Button_left Company.Refresh_left");
+        Assert.Equal("甲", Game.Text(Names + "Comp_name1"));
+        p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
+        Assert.Equal(new[] { "乙", "丙" }, new[] { Game.Text(Names + "Comp_name1"), Game.Text(Names + "Comp_name2") });
+        p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
+        p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
+        Assert.Equal(new[] { "丙", "请新建一个公司", "3" }, new[] { Game.Text(Names + "Comp_name1"), Game.Text(Names + "Comp_name2"), Game.Text(Names + "Comp_ID1") });
+    }
+
+    [Fact]
+    public void J7_DeleteAsksFirst_NoKeepsTheCompany_YesDeletesIt()
+    {
+        Player p = AsNewUser();
+        CreateCompany(p, "甲"); CreateCompany(p, "乙");
+        p.Execute("scene Companys");
+        p.Execute("click " + Names + "Button_delete1 Company.C_DeleteCompany1");
+        Assert.Equal("确定要删除吗？", Game.Text("Canvas/ToastBackground/Confirm(Clone)/lab_message"));
+        p.Execute("click Canvas/ToastBackground/Confirm(Clone)/Button_no ConfirmBox.SelNo");
+        Assert.Empty(GameObject.Find("Canvas/ToastBackground").GetComponentsInChildren<ConfirmBox>());
+        p.Execute("scene Companys");
+        Assert.Equal("甲", Game.Text(Names + "Comp_name1"));
+        p.Execute("click " + Names + "Button_delete1 Company.C_DeleteCompany1");
+        p.Execute("click Canvas/ToastBackground/Confirm(Clone)/Button_yes ConfirmBox.SelYes");
+        Assert.Equal("乙", Game.Text(Names + "Comp_name1"));
+        p.Execute("scene Companys");
+        Assert.Equal("乙", Game.Text(Names + "Comp_name1"));
+    }
+
+    [Fact]
+    public void J8_CreatingACompanyStartsANewGameAtHome()
+    {
+        Player p = AsNewUser();
+        CreateCompany(p, "新公司");
+        Assert.Equal("Home", Scene());
+        Assert.Equal("新公司", Game.Session("company"));
+        Assert.Equal("1", Game.Session("GateYear"));
+        string gameuid = Game.Session("gameuid");
+        p.Execute("scene Companys");
+        Assert.Equal("新公司", Game.Text(Names + "Comp_name1"));
+        p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
+        Assert.Equal(gameuid, Game.Session("gameuid"));
+    }
+
+    [Fact]
+    public void J9_EnteringTheSecondGameSetsItsSessionAndReachesHome()
+    {
+        Player p = AsNewUser();
+        CreateCompany(p, "甲");
+        CreateCompany(p, "乙");
+        string second = Game.Session("gameuid");
+        p.Execute("scene Companys");
+        p.Execute("click Canvas/Background/Button_Start2 Company.Go_home2");
+        Assert.Equal("Home", Scene());
+        Assert.Equal(new[] { second, "乙", "1", "Home" }, new[] { "gameuid", "company", "GateYear", "newmenu" }.Select(Game.Session));
+    }
+
+    [Fact]
+    public void J10_NewGameReturnQuitAndAI()
+    {
+        Player p = AsNewUser();
+        CreateCompany(p, "甲");
+        p.Execute("scene Companys");
+        p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
+        string old = Game.Session("gameuid"), useruid = Game.Session("useruid");
+        p.Execute("scene Setting");
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { p.Execute("click Canvas/Background/Button_AI Game.Game_AI"); p.Wait(0.5f); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("[Exception]", log.ToString());
+        p.Execute("click Canvas/Background/Button_New Game.Game_new");
+        Assert.Equal("Home", Scene());
+        Assert.NotEqual(old, Game.Session("gameuid"));
+        Assert.Equal("1", Game.Session("GateYear"));
+        string restarted = Game.Session("gameuid");
+        p.Execute("scene Companys");
+        p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
+        Assert.Equal(restarted, Game.Session("gameuid"));             // the company now runs the new game
+        p.Execute("scene Setting");
+        p.Execute("click Canvas/Background/Button_Return Game.Game_Return");
+        Assert.Equal("Companys", Scene());
+        Assert.Equal(new[] { useruid, "(none)" }, new[] { Game.Session("useruid"), Game.Session("gameuid") });
+        p.Execute("scene Setting");
+        p.Execute("click Canvas/Background/Button_Quit Game.Game_quit");
+        Assert.Equal("Login", Scene());
+        Assert.Equal("(none)", Game.Session("useruid"));
+    }
+}
