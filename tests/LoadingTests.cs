@@ -30,7 +30,9 @@ public class LoadingTests
     [Fact]
     public void J2_LoadingFillsThePoliciesAndMessagesThenGoesHome()
     {
-        Player p = Game.Start("UserInformation");
+        Player p = Game.Start("Companys");
+        p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");  // a game (Home sends a user without one back to Loading)
+        p.Execute("scene UserInformation");
         p.Execute("click Canvas/Background/Button_Query User.UserQuery");   // the user's phone: Config goes on only for a known phone
         p.Execute("scene Loading");
         p.Wait(1);
