@@ -651,8 +651,8 @@ public class WebPage : MonoBehaviour
         else
         {
             Debug.Log(webRequest.downloadHandler.text);
-            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
-            if (jd["code"].ToString() == "0") AfterQuery(Method, jd["data"].ToString().StartsWith("JsonData ") ? jd["data"].ToJson() : jd["data"].ToString());
+            Newtonsoft.Json.Linq.JObject jd = Newtonsoft.Json.Linq.JObject.Parse(webRequest.downloadHandler.text);
+            if ((string)jd["code"] == "0") AfterQuery(Method, jd["data"].Type == Newtonsoft.Json.Linq.JTokenType.String ? (string)jd["data"] : jd["data"].ToString(Newtonsoft.Json.Formatting.None));
         }
     }
 
