@@ -59,14 +59,14 @@ public class Player
             case "wait": Wait(rest == "" ? 1f : float.Parse(rest)); break;
             case "click": Click(rest); Wait(0.5f); break;
             case "type": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<InputField>().text = a.Length > 1 ? a[1] : ""; Wait(0.2f); break; }
-            case "slide": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); Wait(0.2f); break; }
+            case "slide": { string[] a = rest.Split(' ', 3); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); if (a.Length > 2) CallHandler(a[2]); Wait(0.2f); break; }
             case "toggle": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Toggle>().isOn = a.Length < 2 || a[1] != "off"; Wait(0.2f); break; }
             case "choose": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Wait(0.2f); break; }
             case "key": Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(0.2f); break;
             case "show": Show(rest); break;
             case "scenename": output.WriteLine(SceneManager.GetActiveScene().name); break;
             case "session": output.WriteLine(rest + " = " + PlayerPrefs.GetString(rest.ToUpper(), "(none)")); break;
-            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
+            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N [Component.Method [ARG]] | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
         }
         return true;
     }
@@ -80,14 +80,20 @@ public class Player
         Button b = go.GetComponent<Button>();
         if (!b.interactable) { output.WriteLine("(button not interactable)"); return; }
         b.onClick.Invoke();
-        if (a.Length < 2) return;
-        string[] cm = a[1].Split('.');
+        if (a.Length > 1) CallHandler(args.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)[1]);
+    }
+
+    /// <summary>"Component.Method [ARG]": calls the method of the first such script in the scene, as a scene's event wiring would.</summary>
+    void CallHandler(string handler)
+    {
+        string[] a = handler.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        string[] cm = a[0].Split('.');
         MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
             .FirstOrDefault(m => m.GetType().Name == cm[0]);
         if (target == null) { output.WriteLine("(no " + cm[0] + " in the scene)"); return; }
         MethodInfo mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == cm[1] && m.GetParameters().Length == (a.Length > 2 ? 1 : 0));
-        object[] p = a.Length > 2 ? new object[] { Convert.ChangeType(a[2], mi.GetParameters()[0].ParameterType) } : new object[0];
+            .First(m => m.Name == cm[1] && m.GetParameters().Length == (a.Length > 1 ? 1 : 0));
+        object[] p = a.Length > 1 ? new object[] { Convert.ChangeType(a[1], mi.GetParameters()[0].ParameterType) } : new object[0];
         try { mi.Invoke(mi.IsStatic ? null : target, p); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }

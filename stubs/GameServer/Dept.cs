@@ -1,0 +1,175 @@
+// Stand-in of the game's server for the department decisions (jobs J19-J28): DepartmentModel's Set_X/Get_X
+// (ASHX, key + value), the balances the department screens read, the decision log and the year close.
+// What a decision keeps: Set_X adds the amount sent (value = the slider's increment) to the decision's total for
+// the game and year (Price: the price itself; Survey: its cost); Get_X answers that total (generic Get_).
+// Cash (GL 1002) moves with it: a loan adds the amount, any other decision pays cost × amount (cost from the
+// department policy in start.json; a decision without a unit cost pays the amount itself, a price pays nothing).
+// Start figures: start.json "dept" (credit line, places per plant, capacity per device).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        static readonly string[] Loans = { "Loan1", "Loan2", "Loan3" };
+
+        static double Num(string s)
+        {
+            double d;
+            return double.TryParse((s ?? "").Replace(",", "").Trim().Trim('"'), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        static string Fmt(double d) { return d.ToString("0.##", CultureInfo.InvariantCulture); }
+
+        double Total(Req r, string key) { return Num(Read(r.GameUid, r.Year, key)); }
+
+        double DeptStart(string name)
+        {
+            JsonObject d = StartData["dept"] as JsonObject;
+            return d != null && d[name] != null ? Num(Str(d[name])) : 0;
+        }
+
+        /// <summary>The policy row of a decision code (any department), else null.</summary>
+        JsonNode PolicyRow(string code)
+        {
+            JsonObject policy = StartData["policy"] as JsonObject;
+            if (policy == null) return null;
+            foreach (var dept in policy)
+                foreach (JsonNode row in ((dept.Value as JsonObject)?["rows"] as JsonArray) ?? new JsonArray())
+                    if (Same(Str(row["deccode"]), code)) return row;
+            return null;
+        }
+
+        /// <summary>A decision of the department screens: adds the amount to its total and pays for it from cash.</summary>
+        object Decide(Req r, string key)
+        {
+            double amount = Num(r["value"]);
+            if (r["value"].Trim().Length == 0) return Fail("缺少决策值");
+            JsonNode row = PolicyRow(key);
+            double cost = row != null && row["cost"] != null ? Num(Str(row["cost"])) : 0;
+            double cash = Num(Gl(r.GameUid, r.Year, "1002"));
+            bool isPrice = key.StartsWith("Price", StringComparison.OrdinalIgnoreCase);
+            bool isSurvey = key.StartsWith("Survey", StringComparison.OrdinalIgnoreCase);
+            if (Loans.Contains(key)) cash += amount;
+            else if (isSurvey) cash -= amount;
+            else if (!isPrice) cash -= cost > 0 ? cost * amount : amount;
+            Write(r.GameUid, r.Year, "GL_1002", Fmt(cash));
+            Write(r.GameUid, r.Year, key, Fmt(isPrice || isSurvey ? amount : Total(r, key) + amount));
+            return "1";
+        }
+
+        // DepartmentModel.Set_X (DepartmentController's OK buttons; Department.DecClick sends "Set_"+its name)
+        object Set_Loan1(Req r) { return Decide(r, "Loan1"); }
+        object Set_Loan2(Req r) { return Decide(r, "Loan2"); }
+        object Set_Loan3(Req r) { return Decide(r, "Loan3"); }
+        object Set_RentPlant(Req r) { return Decide(r, "RentPlant"); }
+        object Set_PurchasePlant(Req r) { return Decide(r, "PurchasePlant"); }
+        object Set_RentDevice1(Req r) { return Decide(r, "RentDevice1"); }
+        object Set_RentDevice2(Req r) { return Decide(r, "RentDevice2"); }
+        object Set_RentDevice3(Req r) { return Decide(r, "RentDevice3"); }
+        object Set_PurchaseDevice1(Req r) { return Decide(r, "PurchaseDevice1"); }
+        object Set_PurchaseDevice2(Req r) { return Decide(r, "PurchaseDevice2"); }
+        object Set_PurchaseDevice3(Req r) { return Decide(r, "PurchaseDevice3"); }
+        object Set_Make1(Req r) { return Decide(r, "Make1"); }
+        object Set_Make2(Req r) { return Decide(r, "Make2"); }
+        object Set_Make3(Req r) { return Decide(r, "Make3"); }
+        // raw purchase is sent as Set_PurchaseRaw1 (DepartmentModel) and Set_Raw1Purchase (Department); one total
+        object Set_PurchaseRaw1(Req r) { return DecideRaw(r, "Raw1Purchase", "PurchaseRaw1"); }
+        object Set_PurchaseRaw2(Req r) { return DecideRaw(r, "Raw2Purchase", "PurchaseRaw2"); }
+        object Set_Raw1Purchase(Req r) { return DecideRaw(r, "Raw1Purchase", "PurchaseRaw1"); }
+        object Set_Raw2Purchase(Req r) { return DecideRaw(r, "Raw2Purchase", "PurchaseRaw2"); }
+        object Get_Raw1Purchase(Req r) { return Read(r.GameUid, r.Year, "PurchaseRaw1") ?? "0"; }
+        object Get_Raw2Purchase(Req r) { return Read(r.GameUid, r.Year, "PurchaseRaw2") ?? "0"; }
+        object Set_Research1(Req r) { return Decide(r, "Research1"); }
+        object Set_Research2(Req r) { return Decide(r, "Research2"); }
+        object Set_Research3(Req r) { return Decide(r, "Research3"); }
+        object Set_Survey1(Req r) { return Decide(r, "Survey1"); }
+        object Set_Survey2(Req r) { return Decide(r, "Survey2"); }
+        object Set_Advert(Req r) { return Decide(r, "Advert"); }
+        object Set_Price1(Req r) { return Decide(r, "Price1"); }
+        object Set_Price2(Req r) { return Decide(r, "Price2"); }
+        object Set_Price3(Req r) { return Decide(r, "Price3"); }
+        object Set_Shop1(Req r) { return Decide(r, "Shop1"); }
+        object Set_Shop2(Req r) { return Decide(r, "Shop2"); }
+        object Set_Shop3(Req r) { return Decide(r, "Shop3"); }
+        object Set_Performance(Req r) { return Decide(r, "Performance"); }
+        object Set_Salary(Req r) { return Decide(r, "Salary"); }
+
+        object DecideRaw(Req r, string code, string key)
+        {
+            object a = Decide(r, code);
+            if (a is Failure) return a;
+            Write(r.GameUid, r.Year, key, Read(r.GameUid, r.Year, code));
+            return a;
+        }
+
+        // DepartmentModel.Get_Credit (FN): the credit line (start.json dept.credit) less the loans taken.
+        object Get_Credit(Req r)
+        {
+            return Fmt(DeptStart("credit") - Loans.Sum(l => Total(r, l)));
+        }
+
+        // Get_Space: places in the plants rented or bought (start.json dept.plantspace each);
+        // Get_SpaceNet: those places less the devices rented or bought.
+        double Devices(Req r, int n) { return Total(r, "RentDevice" + n) + Total(r, "PurchaseDevice" + n); }
+        double Space(Req r) { return (Total(r, "RentPlant") + Total(r, "PurchasePlant")) * DeptStart("plantspace"); }
+        object Get_Space(Req r) { return Fmt(Space(r)); }
+        object Get_SpaceNet(Req r) { return Fmt(Space(r) - Devices(r, 1) - Devices(r, 2) - Devices(r, 3)); }
+
+        // Get_DeviceCapacityN (OP, Make N): the devices' capacity (start.json dept.devicecapacity each) less what is made.
+        double Capacity(Req r, int n) { return Devices(r, n) * DeptStart("devicecapacity") - Total(r, "Make" + n); }
+        object Get_DeviceCapacity1(Req r) { return Fmt(Capacity(r, 1)); }
+        object Get_DeviceCapacity2(Req r) { return Fmt(Capacity(r, 2)); }
+        object Get_DeviceCapacity3(Req r) { return Fmt(Capacity(r, 3)); }
+
+        // Get_Raw / Get_Resources (item I01 = raw material): bought less one unit per product made.
+        double Raw(Req r) { return Total(r, "PurchaseRaw1") + Total(r, "PurchaseRaw2") - Total(r, "Make1") - Total(r, "Make2") - Total(r, "Make3"); }
+        object Get_Raw(Req r) { return Fmt(Raw(r)); }
+        // Parse_Resources splits "code:v,..." (I01 is read only when it is not the first pair).
+        object Get_Resources(Req r) { return "I00:0,I01:" + Fmt(Raw(r)) + ",I02:0"; }
+
+        // DepartmentModel.Get_DecValues -> Parse_DecValues: one object with every decision's total of the year.
+        object Get_DecValues(Req r)
+        {
+            string[] keys = { "PurchaseDevice1", "PurchaseDevice2", "PurchaseDevice3", "RentDevice1", "RentDevice2", "RentDevice3",
+                "Sales1", "Sales2", "Sales3", "Shop", "Shop1", "Shop2", "Shop3", "Make1", "Make2", "Make3", "Price1", "Price2", "Price3",
+                "Research1", "Research2", "Research3", "cutprice", "DM", "NewsPaper", "TV", "BUS", "Baidu", "Youku", "EShop", "Taobao", "Agent",
+                "maxOpportunity1", "maxupt1", "maxsales1", "maxbidlistcount", "userlevel", "income", "RentPlant", "PurchasePlant", "Salary", "Performance" };
+            JsonObject o = new JsonObject();
+            foreach (string k in keys) o[k] = Fmt(Total(r, k));
+            for (int n = 1; n <= 3; n++) o["Device" + n + "quantity"] = Fmt(Devices(r, n));
+            o["Plantquantity"] = Fmt(Total(r, "RentPlant") + Total(r, "PurchasePlant"));
+            foreach (string c in new[] { "1002", "1131", "1211", "1243", "1501", "150101", "150102", "2121", "3101", "3131", "4101", "4105", "5101", "5501", "5502", "5503" })
+                o["GL_" + c] = Gl(r.GameUid, r.Year, c);
+            return o;
+        }
+
+        // Set_Closeyear (FN, value = the year closed): the game goes on to the next year. Asked back as Get_Closeyear
+        // (after the Set) and Get_CloseYear (selecting the decision): the last year closed.
+        object Set_Closeyear(Req r)
+        {
+            int y;
+            if (!int.TryParse(r["value"].Trim(), out y)) return Fail("缺少结账年度");
+            Write(r.GameUid, "", "CloseYear", y.ToString());
+            GameRec g = FindGame(r.GameUid);
+            if (g != null && g.iyear <= y) g.iyear = y + 1;
+            return "1";
+        }
+        object Get_Closeyear(Req r) { return ReadExact(r.GameUid, "", "CloseYear") ?? "0"; }
+        object Get_CloseYear(Req r) { return Get_Closeyear(r); }
+
+        // DepartmentModel.Set_DecLog (fire and forget; key, value) and WebView.LogDec (dec, value):
+        // appended "key=value" to the year's DecLog.
+        object Set_DecLog(Req r)
+        {
+            string key = r.Has("key") ? r.Key : r["dec"];
+            string old = ReadExact(r.GameUid, r.Year, "DecLog");
+            Write(r.GameUid, r.Year, "DecLog", (string.IsNullOrEmpty(old) ? "" : old + ",") + key + "=" + r["value"]);
+            return "1";
+        }
+    }
+}
