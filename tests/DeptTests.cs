@@ -24,19 +24,16 @@ public class DeptTests
     [Fact]
     public void Debug()
     {
+        if (!File.Exists("/tmp/x/cmds.txt")) return;
         var sw = new StringWriter();
         var old = Console.Out;
         Console.SetOut(sw);
         try
         {
-            Player p = Open("FN", "Dept_fn");
-            p.Execute("show");
-            p.Execute("click Canvas/Tab3/left/Decision1/Image_designframe/button_decision DepartmentController.RefClick Loan1");
-            p.Execute("slide " + Vouch + "1/Slider 50 DepartmentController.OnSdValueChange 1");
-            p.Execute("show Canvas/Tab3/right/DecVouch1");
-            p.Execute("click " + Vouch + "1/Button_ok DepartmentController.SetLoan1");
-            p.Wait(2);
-            p.Execute("show Canvas/Tab3/right/DecVouch1");
+            string[] lines = File.ReadAllLines("/tmp/x/cmds.txt");
+            string[] h = lines[0].Split(' ');
+            Player p = Open(h[0], h[1], h[2]);
+            foreach (string l in lines) if (l != lines[0]) { Game.Output.WriteLine("> " + l); p.Execute(l.Replace("V/", Vouch)); }
         }
         finally { Console.SetOut(old); File.WriteAllText("/tmp/x/dept.log", sw + "\n----\n" + Game.Output); }
     }

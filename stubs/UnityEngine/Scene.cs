@@ -112,7 +112,7 @@ namespace UnityEngine
 
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Prefs.TryGetValue(key, out string v) ? v : defaultValue; }
-        public static void SetString(string key, string value) { Prefs[key] = value; s_Dirty = true; }
+        public static void SetString(string key, string value) { Prefs[key] = value ?? ""; s_Dirty = true; }   // Unity keeps null as ""
         public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
         public static float GetFloat(string key, float defaultValue = 0) { return Prefs.TryGetValue(key, out string v) && float.TryParse(v, out float f) ? f : defaultValue; }
