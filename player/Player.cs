@@ -76,6 +76,7 @@ public class Player
     {
         string[] a = args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         GameObject go = GameObject.Find(a[0]);
+        if (go == null) { output.WriteLine("(" + a[0] + " is not active)"); return; }
         EventSystem.current.SetSelectedGameObject(go);
         Button b = go.GetComponent<Button>();
         if (!b.interactable) { output.WriteLine("(button not interactable)"); return; }

@@ -522,7 +522,7 @@ public partial class DepartmentModel : WebView
     }
     public void Set_Advert()//第五项决策卡
     {
-        Set_KeyValue(Method: "Set_Advert", KeyCode: "advert", KeyValue: Advert);
+        Set_KeyValue(Method: "Set_Advert", KeyCode: "advert", KeyValue: AdvertAdd);
     }
     public void Set_Performance()
     {

@@ -148,19 +148,25 @@ namespace GameServer
             return o;
         }
 
-        // Set_Closeyear (FN, value = the year closed): the game goes on to the next year. Asked back as Get_Closeyear
-        // (after the Set) and Get_CloseYear (selecting the decision): the last year closed.
+        // Set_Closeyear (FN, value = the year closed): the game goes on to the next year.
+        // Get_CloseYear (selecting the decision; Parse_CloseYear makes it the session's GateYear) and Get_Closeyear
+        // (asked after the Set): the year the game is in = the last year closed + 1.
         object Set_Closeyear(Req r)
         {
             int y;
-            if (!int.TryParse(r["value"].Trim(), out y)) return Fail("缺少结账年度");
+            if (!int.TryParse(r["value"].Trim(), out y) || y < 1) return Fail("结账年度无效：" + r["value"]);
             Write(r.GameUid, "", "CloseYear", y.ToString());
             GameRec g = FindGame(r.GameUid);
             if (g != null && g.iyear <= y) g.iyear = y + 1;
             return "1";
         }
-        object Get_Closeyear(Req r) { return ReadExact(r.GameUid, "", "CloseYear") ?? "0"; }
-        object Get_CloseYear(Req r) { return Get_Closeyear(r); }
+        object Get_CloseYear(Req r)
+        {
+            GameRec g = FindGame(r.GameUid);
+            string closed = ReadExact(r.GameUid, "", "CloseYear");
+            return g != null ? g.iyear.ToString() : closed != null ? (int.Parse(closed) + 1).ToString() : r.Year;
+        }
+        object Get_Closeyear(Req r) { return Get_CloseYear(r); }
 
         // DepartmentModel.Set_DecLog (fire and forget; key, value) and WebView.LogDec (dec, value):
         // appended "key=value" to the year's DecLog.
