@@ -1,5 +1,6 @@
 // Stand-in of the game's server for the department decisions (jobs J19-J28): DepartmentModel's Set_X/Get_X
-// (ASHX, key + value), the balances the department screens read, the decision log and the year close.
+// (ASHX, key + value), the balances the department screens read and the year close. (Get_DecValues is answered
+// in Market.cs, Set_DecLog / Get_DecLog in Report.cs; without them the generic Get_/Set_ answer.)
 // What a decision keeps: Set_X adds the amount sent (value = the slider's increment) to the decision's total for
 // the game and year (Price: the price itself; Survey: its cost); Get_X answers that total (generic Get_).
 // Cash (GL 1002) moves with it: a loan adds the amount, any other decision pays cost × amount (cost from the
@@ -59,6 +60,9 @@ namespace GameServer
             else if (!isPrice) cash -= cost > 0 ? cost * amount : amount;
             Write(r.GameUid, r.Year, "GL_1002", Fmt(cash));
             Write(r.GameUid, r.Year, key, Fmt(isPrice || isSurvey ? amount : Total(r, key) + amount));
+            // the counts Get_DecValues answers (Parse_DecValues: DeviceNquantity, Plantquantity)
+            for (int n = 1; n <= 3; n++) Write(r.GameUid, r.Year, "Device" + n + "quantity", Fmt(Devices(r, n)));
+            Write(r.GameUid, r.Year, "Plantquantity", Fmt(Total(r, "RentPlant") + Total(r, "PurchasePlant")));
             return "1";
         }
 
@@ -132,22 +136,6 @@ namespace GameServer
         // Parse_Resources splits "code:v,..." (I01 is read only when it is not the first pair).
         object Get_Resources(Req r) { return "I00:0,I01:" + Fmt(Raw(r)) + ",I02:0"; }
 
-        // DepartmentModel.Get_DecValues -> Parse_DecValues: one object with every decision's total of the year.
-        object Get_DecValues(Req r)
-        {
-            string[] keys = { "PurchaseDevice1", "PurchaseDevice2", "PurchaseDevice3", "RentDevice1", "RentDevice2", "RentDevice3",
-                "Sales1", "Sales2", "Sales3", "Shop", "Shop1", "Shop2", "Shop3", "Make1", "Make2", "Make3", "Price1", "Price2", "Price3",
-                "Research1", "Research2", "Research3", "cutprice", "DM", "NewsPaper", "TV", "BUS", "Baidu", "Youku", "EShop", "Taobao", "Agent",
-                "maxOpportunity1", "maxupt1", "maxsales1", "maxbidlistcount", "userlevel", "income", "RentPlant", "PurchasePlant", "Salary", "Performance" };
-            JsonObject o = new JsonObject();
-            foreach (string k in keys) o[k] = Fmt(Total(r, k));
-            for (int n = 1; n <= 3; n++) o["Device" + n + "quantity"] = Fmt(Devices(r, n));
-            o["Plantquantity"] = Fmt(Total(r, "RentPlant") + Total(r, "PurchasePlant"));
-            foreach (string c in new[] { "1002", "1131", "1211", "1243", "1501", "150101", "150102", "2121", "3101", "3131", "4101", "4105", "5101", "5501", "5502", "5503" })
-                o["GL_" + c] = Gl(r.GameUid, r.Year, c);
-            return o;
-        }
-
         // Set_Closeyear (FN, value = the year closed): the game goes on to the next year.
         // Get_CloseYear (selecting the decision; Parse_CloseYear makes it the session's GateYear) and Get_Closeyear
         // (asked after the Set): the year the game is in = the last year closed + 1.
@@ -167,15 +155,5 @@ namespace GameServer
             return g != null ? g.iyear.ToString() : closed != null ? (int.Parse(closed) + 1).ToString() : r.Year;
         }
         object Get_Closeyear(Req r) { return Get_CloseYear(r); }
-
-        // DepartmentModel.Set_DecLog (fire and forget; key, value) and WebView.LogDec (dec, value):
-        // appended "key=value" to the year's DecLog.
-        object Set_DecLog(Req r)
-        {
-            string key = r.Has("key") ? r.Key : r["dec"];
-            string old = ReadExact(r.GameUid, r.Year, "DecLog");
-            Write(r.GameUid, r.Year, "DecLog", (string.IsNullOrEmpty(old) ? "" : old + ",") + key + "=" + r["value"]);
-            return "1";
-        }
     }
 }
