@@ -8,24 +8,25 @@ public class DeptTests
 {
     const string Vouch = "Canvas/Tab3/right/DecVouch", Left = "Canvas/Tab3/left/Decision";
 
-    /// <summary>A new game in that year whose department policy is loaded (as scene Loading's Config does), then the department scene.</summary>
+    /// <summary>A new game in that year with the department policies loaded (as scene Loading's Config does), then the department scene.</summary>
     static Player Open(string dept, string scene, string year = "1", string noderight = null)
     {
         Player p = Game.Start("Startup");
         DB.Set_Session("gameuid", Guid.NewGuid().ToString());
         DB.Set_Session("GateYear", year);
         if (noderight != null) DB.Set_Session("Noderight", noderight);
-        return Enter(p, dept, scene);
-    }
-
-    /// <summary>Another department of the same game.</summary>
-    static Player Enter(Player p, string dept, string scene)
-    {
-        Config.LoadDeptPolicy(dept);
+        foreach (string d in new[] { "FN", "GM", "HR", "MR", "OP", "RD" }) Config.LoadDeptPolicy(d);
         p.Wait(0.3f);
         p.Execute("scene " + scene);
         p.Wait(0.5f);
         return p;
+    }
+
+    /// <summary>Another department of the same game, through its menu button (Menu.Dept_*, on the department's camera).</summary>
+    static void Enter(Player p, string dept)
+    {
+        p.Execute("click Canvas/Menu/Dept_" + dept + " Menu.Dept_" + dept);
+        p.Wait(0.5f);
     }
 
     /// <summary>Selects decision n (its name in Util's list), moves its slider, presses its OK button.</summary>
@@ -126,7 +127,7 @@ public class DeptTests
         Player p = Open("GM", "Dept_ceo");
         Decide(p, 1, "RentPlant", 1, "SetRentPlant");
         Decide(p, 3, "RentDevice1", 1, "SetRentDevice1");
-        Enter(p, "OP", "Dept_op");
+        Enter(p, "OP");
         Decide(p, 4, "Raw1Purchase", 30, "SetRaw1Purchase");
         Assert.Equal("30", Board(4, "Label_value/Text_value"));
         Assert.Equal("30", Board(4, "Image_Raw/Text_Balance"));
@@ -134,9 +135,9 @@ public class DeptTests
         p.Execute("click " + Left + "1/Image_designframe/button_decision DepartmentController.RefClick Make1");
         Assert.Equal("产品1的研发费用不能为0!", Game.Text("Canvas/Tab3/Text_Alert"));     // no research, no production
         Assert.Equal(0, GameObject.Find(Vouch + "1/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);
-        Enter(p, "RD", "Dept_rd");
+        Enter(p, "RD");
         Decide(p, 1, "Research1", 1, "SetResearch1");
-        Enter(p, "OP", "Dept_op");
+        Enter(p, "OP");
         Decide(p, 1, "Make1", 20, "SetMake1");
         Assert.Equal("20", Board(1, "Label_value/Text_value"));
         Assert.Equal("10", Board(1, "Image_Raw/Text_Balance"));
