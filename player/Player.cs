@@ -58,15 +58,27 @@ public class Player
             case "scene": SceneManager.LoadScene(rest); Wait(0.5f); break;
             case "wait": Wait(rest == "" ? 1f : float.Parse(rest)); break;
             case "click": Click(rest); Wait(0.5f); break;
-            case "type": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<InputField>().text = a.Length > 1 ? a[1] : ""; Wait(0.2f); break; }
-            case "slide": { string[] a = rest.Split(' ', 3); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); if (a.Length > 2) CallHandler(a[2]); Wait(0.2f); break; }
+            case "type":   // the field has the focus while it is typed into
+                {
+                    string[] a = rest.Split(' ', 2); InputField f = GameObject.Find(a[0]).GetComponent<InputField>();
+                    f.isFocused = true; f.text = a.Length > 1 ? a[1] : ""; Wait(0.2f); f.isFocused = false; Wait(0.1f); break;
+                }
+            case "drag":   // drag PATH DX DY: a scroll view's drag moves its content (PATH) by DX, DY
+                {
+                    string[] a = rest.Split(' '); int n = a.Length;
+                    Transform t = GameObject.Find(string.Join(" ", a.Take(n - 2))).GetComponent<RectTransform>();
+                    t.localPosition = t.localPosition + new Vector3(float.Parse(a[n - 2]), float.Parse(a[n - 1]), 0);
+                    Wait(0.2f); break;
+                }
+            case "slide": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Slider>().value = float.Parse(a[1]); Wait(0.2f); break; }
             case "toggle": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Toggle>().isOn = a.Length < 2 || a[1] != "off"; Wait(0.2f); break; }
             case "choose": { string[] a = rest.Split(' ', 2); GameObject.Find(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Wait(0.2f); break; }
             case "key": Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(0.2f); break;
+            case "swipe": Input.SimulateSwipe(float.Parse(rest)); Wait(0.2f); break;
             case "show": Show(rest); break;
             case "scenename": output.WriteLine(SceneManager.GetActiveScene().name); break;
             case "session": output.WriteLine(rest + " = " + PlayerPrefs.GetString(rest.ToUpper(), "(none)")); break;
-            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | slide PATH N [Component.Method [ARG]] | toggle PATH [on|off] | choose PATH N | key KEY | wait [S] | show [PATH] | session KEY | quit"); break;
+            default: output.WriteLine("commands: scene NAME | click PATH [Component.Method [ARG]] | type PATH TEXT | drag PATH DX DY | slide PATH N | toggle PATH [on|off] | choose PATH N | key KEY | swipe DX | wait [S] | show [PATH] | session KEY | quit"); break;
         }
         return true;
     }
@@ -80,21 +92,16 @@ public class Player
         EventSystem.current.SetSelectedGameObject(go);
         Button b = go.GetComponent<Button>();
         if (!b.interactable) { output.WriteLine("(button not interactable)"); return; }
-        b.onClick.Invoke();
-        if (a.Length > 1) CallHandler(args.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)[1]);
-    }
-
-    /// <summary>"Component.Method [ARG]": calls the method of the first such script in the scene, as a scene's event wiring would.</summary>
-    void CallHandler(string handler)
-    {
-        string[] a = handler.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        string[] cm = a[0].Split('.');
+        try { b.onClick.Invoke(); }   // as in Unity, a handler's exception is logged and the game goes on
+        catch (Exception e) { Debug.LogException(e); }
+        if (a.Length < 2) return;
+        string[] cm = a[1].Split('.');
         MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
             .FirstOrDefault(m => m.GetType().Name == cm[0]);
         if (target == null) { output.WriteLine("(no " + cm[0] + " in the scene)"); return; }
         MethodInfo mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == cm[1] && m.GetParameters().Length == (a.Length > 1 ? 1 : 0));
-        object[] p = a.Length > 1 ? new object[] { Convert.ChangeType(a[1], mi.GetParameters()[0].ParameterType) } : new object[0];
+            .First(m => m.Name == cm[1] && m.GetParameters().Length == (a.Length > 2 ? 1 : 0));
+        object[] p = a.Length > 2 ? new object[] { Convert.ChangeType(a[2], mi.GetParameters()[0].ParameterType) } : new object[0];
         try { mi.Invoke(mi.IsStatic ? null : target, p); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
@@ -103,6 +110,7 @@ public class Player
     public void Show(string path)
     {
         IEnumerable<GameObject> tops = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
+        if (tops.Contains(null)) { output.WriteLine("(" + path + " is not active)"); return; }
         foreach (GameObject top in tops)
             foreach (Component c in top.GetComponentsInChildren<Component>())
             {

@@ -33,7 +33,7 @@ public class DeptTests
     static void Decide(Player p, int n, string dec, int slider, string ok)
     {
         p.Execute("click " + Left + n + "/Image_designframe/button_decision DepartmentController.RefClick " + dec);
-        if (slider >= 0) p.Execute("slide " + Vouch + n + "/Slider " + slider + " DepartmentController.OnSdValueChange " + n);
+        if (slider >= 0) p.Execute("slide " + Vouch + n + "/Slider " + slider);
         p.Execute("click " + Vouch + n + "/Button_ok DepartmentController." + ok);
         p.Wait(1);
     }
@@ -70,7 +70,7 @@ public class DeptTests
     {
         Player p = Open("FN", "Dept_fn");
         p.Execute("click " + Left + "1/Image_designframe/button_decision DepartmentController.RefClick Loan1");
-        p.Execute("slide " + Vouch + "1/Slider 50 DepartmentController.OnSdValueChange 1");
+        p.Execute("slide " + Vouch + "1/Slider 50");
         Assert.Equal("500,000", Board(1, "Label_value/Text_add"));
         Assert.Equal("10,500,000", Board(1, "Image_money/Text_moneybalance"));
         p.Execute("click " + Vouch + "1/Button_ok DepartmentController.SetLoan1");
@@ -111,7 +111,7 @@ public class DeptTests
         Assert.Equal("4", Board(1, "Image_plant/Text_plantbalance"));
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick RentDevice1");
         Assert.Equal(4, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);   // places, not funds
-        p.Execute("slide " + Vouch + "3/Slider 3 DepartmentController.OnSdValueChange 3");
+        p.Execute("slide " + Vouch + "3/Slider 3");
         Assert.Equal("150,000", Game.Text(Vouch + "3/Button_ok/Text_sdvalue"));
         Assert.Equal("9,650,000", Board(3, "Image_money/Text_moneybalance"));
         p.Execute("click " + Vouch + "3/Button_ok DepartmentController.SetRentDevice1");

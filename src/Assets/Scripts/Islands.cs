@@ -161,6 +161,7 @@ public void ParseGamers(string resultdata)
     {
          GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(-208,int.Parse(y.ToString("#######0")),0);
     }
+    x=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x);
     if(y<=-74)
     {
         GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(int.Parse(x.ToString("#######0")),-74,0);
@@ -196,7 +197,7 @@ if(Gamers.Length>0)
         if(GameObject.Find(obj1)!=null)
 		 {
 			GameObject.Find(obj1).GetComponent<Text>().text=title;
-			GameObject.Find(obj2).SetActive(false);
+			GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(false);
 			GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
             GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para2(rowgameuid);
             GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para3(title);
