@@ -61,6 +61,7 @@ public static partial class Scenes
     // What else the scene holds, in the same line (parts separated by ';', set before Awake):
     //   PATH="TEXT"          the Text there reads TEXT; PATH="A","B",... gives the Dropdown there its options
     //   PATH->Script.Method  the event of the control there (Dropdown/Toggle/Slider/InputField, else Button) calls the method
+    //                        (with the event's value; Script.Method(ARG) with the argument the inspector fixes)
 
     static string[] Quoted(string s) { return s.Split('"').Where((x, i) => i % 2 == 1).ToArray(); }
 
@@ -77,14 +78,14 @@ public static partial class Scenes
     {
         int at = part.IndexOf("->");
         GameObject go = GameObject.Find(part.Substring(0, at).Trim());
-        string[] sm = part.Substring(at + 2).Trim().Split('.');
+        string[] sm = part.Substring(at + 2).Trim().TrimEnd(')').Split('.', '(');   // Script.Method(ARG): the argument the inspector fixes
         MonoBehaviour m = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).FirstOrDefault(x => x.GetType().Name == sm[0])
             ?? throw new ArgumentException("no script " + sm[0] + " in the scene");
         MethodInfo mi = m.GetType().GetMethod(sm[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             ?? throw new ArgumentException("no method " + sm[0] + "." + sm[1]);
         Action<object> call = v =>
         {
-            object[] args = mi.GetParameters().Length == 0 ? new object[0] : new[] { Convert.ChangeType(v, mi.GetParameters()[0].ParameterType) };
+            object[] args = mi.GetParameters().Length == 0 ? new object[0] : new[] { Convert.ChangeType(sm.Length > 2 ? sm[2] : v, mi.GetParameters()[0].ParameterType) };
             try { mi.Invoke(m, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         };
