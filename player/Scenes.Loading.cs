@@ -12,6 +12,6 @@ public static partial class Scenes
             + "CompYear1=Canvas/Background/CompNames/Comp_year1 CompYear2=Canvas/Background/CompNames/Comp_year2 "
             + "Delete1=Canvas/Background/CompNames/Button_delete1 Delete2=Canvas/Background/CompNames/Button_delete2 "
             + "ToastBackground=Canvas/ToastBackground Confirm=Prefabs/Confirm); Prefabs/Confirm:ConfirmBox(the=Prefabs/Confirm)",
-        "Setting = Main Camera:Game,DepartmentModel,GeVersion,DownloadXml",
+        "Setting = Main Camera:Game,DepartmentModel,GeVersion,DownloadXml,Menu,Queue",
     };
 }

@@ -136,13 +136,14 @@ namespace GameServer
         // Parse_Resources splits "code:v,..." (I01 is read only when it is not the first pair).
         object Get_Resources(Req r) { return "I00:0,I01:" + Fmt(Raw(r)) + ",I02:0"; }
 
-        // Set_Closeyear (FN, value = the year closed): the game goes on to the next year.
+        // Set_Closeyear (FN, value = the year closed; the market's quit sends only iyear): the game goes on to the next year.
         // Get_CloseYear (selecting the decision; Parse_CloseYear makes it the session's GateYear) and Get_Closeyear
         // (asked after the Set): the year the game is in = the last year closed + 1.
         object Set_Closeyear(Req r)
         {
             int y;
-            if (!int.TryParse(r["value"].Trim(), out y) || y < 1) return Fail("结账年度无效：" + r["value"]);
+            string v = r["value"].Trim() == "" ? r.Year : r["value"].Trim();   // Marketing / Province 只送 iyear
+            if (!int.TryParse(v, out y) || y < 1) return Fail("结账年度无效：" + v);
             Write(r.GameUid, "", "CloseYear", y.ToString());
             GameRec g = FindGame(r.GameUid);
             if (g != null && g.iyear <= y) g.iyear = y + 1;
