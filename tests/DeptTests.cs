@@ -204,6 +204,8 @@ public class DeptTests
         Assert.Equal("60", DB.CalculatLimit("{\"limit\":\"[Make1@上年]/2\"}"));
         Assert.Equal("40", DB.CalculatLimit("{\"limit\":\"[Make1@上年]/2&&[Make1@上上年]/2&&100\"}"));
         Assert.Equal("0", DB.CalculatLimit("{\"limit\":\"[Make1@上年]/\"}"));           // a formula that does not compute
+        Assert.Equal("170", DB.CalculatLimit("{\"limit\":\"([Make1@上年]-[Make1@上上年])*2+[Make1@上年]/2*1.5\"}"));   // brackets, precedence
+        Assert.Equal("40", DB.CalculatLimit("{\"limit\":\"[Make1@上年]+-[Make1@上上年]\"}"));   // "+-" becomes "+0-"
     }
 
     [Fact]

@@ -64,6 +64,19 @@ public class HomeTests
     }
 
     [Fact]
+    public void J12_QueuedMessagesShowInTheirOrderAndLeaveTheQueue()
+    {
+        Player p = EnterHome();
+        DB.AddMessage("first", "一号提示");
+        DB.AddMessage("second", "二号提示");
+        Assert.Equal(string.Format(Red, "一号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "一号提示")));
+        Assert.DoesNotContain("first", Game.Session("MessageQueue"));
+        Assert.Contains("second", Game.Session("MessageQueue"));
+        Assert.Equal(string.Format(Red, "二号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "二号提示")));
+        Assert.DoesNotContain("second", Game.Session("MessageQueue"));
+    }
+
+    [Fact]
     public void J13_MenuGoesToItsSceneAndGoBackReturns()
     {
         Player p = EnterHome();
