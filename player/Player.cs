@@ -36,8 +36,8 @@ public class Player
     {
         if (SceneManager.PendingScene != null) SceneManager.LoadPending();
         float end = Time.time + seconds;
-        int idle = 0, frames = (int)(seconds / Engine.FrameTime) + 200;
-        while ((Time.time < end || idle < 3) && frames-- > 0)
+        int idle = 0, extra = 20;   // after the time, at most one more second for the answers still coming
+        while (Time.time < end || (idle < 3 && extra-- > 0))
         {
             DateTime limit = DateTime.Now.AddSeconds(20);
             while (Engine.Busy && DateTime.Now < limit) System.Threading.Thread.Sleep(2);
