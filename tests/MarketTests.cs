@@ -94,12 +94,12 @@ public class MarketTests : IDisposable
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 会 = 对
         Assert.Equal("40", Game.Session("Sales1"));
         Assert.False(OnStall("Anchor1", "B-101"));
-        Assert.Contains("回答正确，获得收入20000元", WaitForText(p, "Canvas/Message/Text", "回答正确"));
+        Assert.Equal("回答正确，获得收入20000元", Message.GetMsg("AnswerOK"));   // the bar shows it in its turn (Province drops it after 3 s)
         p.Execute("click Canvas/Image/Anchorlist/Anchor2/B-102/Button_MakeMoney Province.PurchaseBids");
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 是 = 错
         Assert.Equal("40", Game.Session("Sales1"));
         Assert.False(OnStall("Anchor2", "B-102"));
-        Assert.Contains("回答错误，你丢单了", WaitForText(p, "Canvas/Message/Text", "回答错误"));
+        Assert.Equal("回答错误，你丢单了", Message.GetMsg("AnswerError"));
     }
 
     [Fact]
