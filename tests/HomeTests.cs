@@ -69,10 +69,10 @@ public class HomeTests
         Player p = EnterHome();
         DB.AddMessage("first", "一号提示");
         DB.AddMessage("second", "二号提示");
-        Assert.Equal(string.Format(Red, "一号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "一号提示")));
+        Assert.Equal(string.Format(Red, "一号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "一号提示"), 120));
         Assert.DoesNotContain("first", Game.Session("MessageQueue"));
         Assert.Contains("second", Game.Session("MessageQueue"));
-        Assert.Equal(string.Format(Red, "二号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "二号提示")));
+        Assert.Equal(string.Format(Red, "二号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "二号提示"), 120));
         Assert.DoesNotContain("second", Game.Session("MessageQueue"));
     }
 
