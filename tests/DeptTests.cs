@@ -11,7 +11,7 @@ public class DeptTests
     /// <summary>A new game in that year with the department policies loaded (as scene Loading's Config does), then the department scene.</summary>
     static Player Open(string dept, string scene, string year = "1", string noderight = null)
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         DB.Set_Session("gameuid", Guid.NewGuid().ToString());
         DB.Set_Session("GateYear", year);
         if (noderight != null) DB.Set_Session("Noderight", noderight);
@@ -38,18 +38,18 @@ public class DeptTests
         p.Wait(1);
     }
 
-    static string Board(int n, string text) { return Game.Text(Vouch + n + "/Image_blackboard/" + text); }
+    static string Board(int n, string text) { return GameRun.Text(Vouch + n + "/Image_blackboard/" + text); }
 
     [Fact]
     public void J19_OpeningADepartmentShowsItsPolicyLocksAndSelectsTheFirstDecision()
     {
         Open("GM", "Dept_ceo", "1", "0,RentDevice2,1");
-        Assert.Equal("负责公司的厂房与设备。", Game.Text("Canvas/Tab1/Text_duty"));
+        Assert.Equal("负责公司的厂房与设备。", GameRun.Text("Canvas/Tab1/Text_duty"));
         Assert.Equal("租用厂房", Board(1, "Text_desidename"));
         Assert.Equal("购买设备3", Board(8, "Text_desidename"));
-        Assert.Equal("<color=#E16D6DFF>暂未开放</color>", Game.Text(Left + "4/Image_designframe/Text_name"));
+        Assert.Equal("<color=#E16D6DFF>暂未开放</color>", GameRun.Text(Left + "4/Image_designframe/Text_name"));
         Assert.Null(GameObject.Find(Vouch + "4"));
-        Assert.Equal("RentPlant", Game.Session("lastdecname"));
+        Assert.Equal("RentPlant", GameRun.Session("lastdecname"));
         Assert.Equal("10,000,000", Board(1, "Image_money/Text_moneybalance"));
     }
 
@@ -57,12 +57,12 @@ public class DeptTests
     public void J19_ResearchOfProducts2And3OpensInYears2And3()
     {
         Open("RD", "Dept_rd", "1");
-        Assert.Equal("<color=#E16D6DFF>第2年开放</color>", Game.Text(Left + "2/Image_designframe/Text_name"));
-        Assert.Equal("<color=#E16D6DFF>第3年开放</color>", Game.Text(Left + "3/Image_designframe/Text_name"));
+        Assert.Equal("<color=#E16D6DFF>第2年开放</color>", GameRun.Text(Left + "2/Image_designframe/Text_name"));
+        Assert.Equal("<color=#E16D6DFF>第3年开放</color>", GameRun.Text(Left + "3/Image_designframe/Text_name"));
         Assert.False(GameObject.Find(Left + "2/Image_designframe/button_decision").GetComponent<UnityEngine.UI.Button>().interactable);
         Open("RD", "Dept_rd", "2");
         Assert.True(GameObject.Find(Left + "2/Image_designframe/button_decision").GetComponent<UnityEngine.UI.Button>().interactable);
-        Assert.Equal("<color=#E16D6DFF>第3年开放</color>", Game.Text(Left + "3/Image_designframe/Text_name"));
+        Assert.Equal("<color=#E16D6DFF>第3年开放</color>", GameRun.Text(Left + "3/Image_designframe/Text_name"));
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public class DeptTests
     {
         Player p = Open("FN", "Dept_fn");
         Decide(p, 2, "Loan2", 0, "SetLoan2");
-        Assert.Equal("贷款额不能为0！", Game.Text("Canvas/Tab3/Text_Alert"));
+        Assert.Equal("贷款额不能为0！", GameRun.Text("Canvas/Tab3/Text_Alert"));
         Assert.Equal("0", Board(2, "Label_value/Text_value"));
         Assert.Equal("5,000,000", Board(2, "Image_credit/Text_creditbalance"));
     }
@@ -97,8 +97,8 @@ public class DeptTests
         Player p = Open("FN", "Dept_fn", "2");
         Decide(p, 4, "Closeyear", -1, "SetCloseyear");
         Assert.Equal("Dept_fn", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal("3", Game.Session("GateYear"));
-        Assert.Equal("2", Game.Session("closeyear"));
+        Assert.Equal("3", GameRun.Session("GateYear"));
+        Assert.Equal("2", GameRun.Session("closeyear"));
     }
 
     [Fact]
@@ -112,7 +112,7 @@ public class DeptTests
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick RentDevice1");
         Assert.Equal(4, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);   // places, not funds
         p.Execute("slide " + Vouch + "3/Slider 3");
-        Assert.Equal("150,000", Game.Text(Vouch + "3/Button_ok/Text_sdvalue"));
+        Assert.Equal("150,000", GameRun.Text(Vouch + "3/Button_ok/Text_sdvalue"));
         Assert.Equal("9,650,000", Board(3, "Image_money/Text_moneybalance"));
         p.Execute("click " + Vouch + "3/Button_ok DepartmentController.SetRentDevice1");
         p.Wait(1);
@@ -133,7 +133,7 @@ public class DeptTests
         Assert.Equal("30", Board(4, "Image_Raw/Text_Balance"));
         Assert.Equal("9,748,500", Board(4, "Image_money/Text_moneybalance"));
         p.Execute("click " + Left + "1/Image_designframe/button_decision DepartmentController.RefClick Make1");
-        Assert.Equal("产品1的研发费用不能为0!", Game.Text("Canvas/Tab3/Text_Alert"));     // no research, no production
+        Assert.Equal("产品1的研发费用不能为0!", GameRun.Text("Canvas/Tab3/Text_Alert"));     // no research, no production
         Assert.Equal(0, GameObject.Find(Vouch + "1/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);
         Enter(p, "RD");
         Decide(p, 1, "Research1", 1, "SetResearch1");
@@ -197,7 +197,7 @@ public class DeptTests
     [Fact]
     public void J26_CalculatLimitReadsYearWordsAndTakesTheLeastOfItsParts()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         DB.Set_Session("GateYear", "4");
         DB.Set_Session("Make1@3", "120");
         DB.Set_Session("Make1@2", "80");

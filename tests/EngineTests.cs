@@ -13,7 +13,7 @@ public class EngineTests
     [Fact]
     public void CoroutineRunsToItsFirstYieldAtOnceThenResumesOnLaterFrames()
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         Steps s = new GameObject("steps").AddComponent<Steps>();
         s.StartCoroutine(s.Run());
         Assert.Equal(1, s.step);
@@ -26,7 +26,7 @@ public class EngineTests
     [Fact]
     public void DestroyedObjectEqualsNullAfterTheFrame()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         GameObject go = new GameObject("gone");
         Object.Destroy(go);
         Assert.True(go != null);
@@ -38,7 +38,7 @@ public class EngineTests
     [Fact]
     public void SceneLoadReplacesTheScenesObjects()
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         GameObject old = GameObject.Find("Canvas/Old");
         UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
         p.Wait(0.1f);

@@ -10,7 +10,7 @@ public class HomeTests
 
     static Player EnterHome(string serverUrl = null)
     {
-        Player p = Game.Start("Startup", serverUrl);
+        Player p = GameRun.Start("Startup", serverUrl);
         DB.Set_Session("gameuid", "10000000-0000-0000-0000-000000000001");
         DB.Set_Session("useruid", "00000000-0000-0000-0000-000000000000");
         DB.Set_Session("company", "星海科技");
@@ -25,8 +25,8 @@ public class HomeTests
     /// <summary>Runs the game until the text under the path reads the expected one (messages take turns in the bars).</summary>
     static string WaitFor(Player p, string path, string expected, float seconds = 30)
     {
-        for (float t = 0; t < seconds && Game.Text(path) != expected; t += 0.25f) p.Wait(0.25f);
-        return Game.Text(path);
+        for (float t = 0; t < seconds && GameRun.Text(path) != expected; t += 0.25f) p.Wait(0.25f);
+        return GameRun.Text(path);
     }
 
     [Fact]
@@ -34,13 +34,13 @@ public class HomeTests
     {
         EnterHome();
         Assert.Equal("Home", Scene());
-        Assert.Equal("张三 星海科技", Game.Text("Canvas/Top/Userinformation/Text"));
-        Assert.Equal("企业经营模拟课第一组", Game.Text("Canvas/Top/Userinformation/Text_TeamUser"));
-        Assert.Equal("10,000,000", Game.Text("Canvas/Top/Resource/Button_money/Text_money"));
-        Assert.Equal("1", Game.Text("Canvas/Top/Userinformation/Text_Position"));
-        Assert.Equal("9", Game.Text("Canvas/RedTips/Image_RedTip1/Text"));
-        Assert.Equal("2", Game.Text("Canvas/RedTips/Image_RedTip2/Text"));
-        Assert.Equal("第1年", Game.Text("Canvas/Top/Text_Year"));
+        Assert.Equal("张三 星海科技", GameRun.Text("Canvas/Top/Userinformation/Text"));
+        Assert.Equal("企业经营模拟课第一组", GameRun.Text("Canvas/Top/Userinformation/Text_TeamUser"));
+        Assert.Equal("10,000,000", GameRun.Text("Canvas/Top/Resource/Button_money/Text_money"));
+        Assert.Equal("1", GameRun.Text("Canvas/Top/Userinformation/Text_Position"));
+        Assert.Equal("9", GameRun.Text("Canvas/RedTips/Image_RedTip1/Text"));
+        Assert.Equal("2", GameRun.Text("Canvas/RedTips/Image_RedTip2/Text"));
+        Assert.Equal("第1年", GameRun.Text("Canvas/Top/Text_Year"));
     }
 
     [Fact]
@@ -70,10 +70,10 @@ public class HomeTests
         DB.AddMessage("first", "一号提示");
         DB.AddMessage("second", "二号提示");
         Assert.Equal(string.Format(Red, "一号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "一号提示"), 120));
-        Assert.DoesNotContain("first", Game.Session("MessageQueue"));
-        Assert.Contains("second", Game.Session("MessageQueue"));
+        Assert.DoesNotContain("first", GameRun.Session("MessageQueue"));
+        Assert.Contains("second", GameRun.Session("MessageQueue"));
         Assert.Equal(string.Format(Red, "二号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "二号提示"), 120));
-        Assert.DoesNotContain("second", Game.Session("MessageQueue"));
+        Assert.DoesNotContain("second", GameRun.Session("MessageQueue"));
     }
 
     [Fact]
@@ -82,8 +82,8 @@ public class HomeTests
         Player p = EnterHome();
         p.Execute("click Canvas/Btn_task Menu.Menu_Task");
         Assert.Equal("Task", Scene());
-        Assert.Equal("Home", Game.Session("oldmenu"));
-        Assert.Equal("Task", Game.Session("newmenu"));
+        Assert.Equal("Home", GameRun.Session("oldmenu"));
+        Assert.Equal("Task", GameRun.Session("newmenu"));
         p.Execute("click Canvas/Btn_back Menu.Menu_GoBack");
         Assert.Equal("Home", Scene());
     }
@@ -94,18 +94,18 @@ public class HomeTests
         Player p = EnterHome();
         p.Execute("click Canvas/Btn_market Menu.Menu_Market");
         Assert.Equal("Home", Scene());
-        Assert.Equal(string.Format(Red, "管理层工资不能为0，请设定管理层平均工资！"), Game.Text("Canvas/Message/Text"));
-        Assert.Equal(string.Format(Red, "管理层工资不能为0，请设定管理层平均工资！"), Game.Text("Canvas/Message/Button/Text"));
+        Assert.Equal(string.Format(Red, "管理层工资不能为0，请设定管理层平均工资！"), GameRun.Text("Canvas/Message/Text"));
+        Assert.Equal(string.Format(Red, "管理层工资不能为0，请设定管理层平均工资！"), GameRun.Text("Canvas/Message/Button/Text"));
 
         DB.Set_Session("Research1", "10000");
         p.Execute("click Canvas/Btn_market Menu.Menu_Market");
-        Assert.Equal(string.Format(Red, "请先对产品1进行定价！"), Game.Text("Canvas/Message/Text"));
+        Assert.Equal(string.Format(Red, "请先对产品1进行定价！"), GameRun.Text("Canvas/Message/Text"));
 
         DB.Set_Session("Price1", "500");
         DB.Set_Session("salary", "8000");
         p.Execute("click Canvas/Btn_market Menu.Menu_Market");
         Assert.Equal("Market", Scene());
-        Assert.Equal("Market", Game.Session("oldmenu"));   // Marketing.Start then records its product's market
+        Assert.Equal("Market", GameRun.Session("oldmenu"));   // Marketing.Start then records its product's market
     }
 
     [Fact]
@@ -132,7 +132,7 @@ public class HomeTests
         Player p = EnterHome();
         DB.Set_Session("GateYear", "7");
         p.Wait(0.5f);
-        Assert.Equal(string.Format(Red, "六年经营模拟经营已经结束！"), Game.Text("Canvas/Message/Text"));
+        Assert.Equal(string.Format(Red, "六年经营模拟经营已经结束！"), GameRun.Text("Canvas/Message/Text"));
         foreach (string m in new[] { "Menu_Market", "Menu_IslandMap", "Menu_Question", "Dept_FN", "Dept_GM", "Dept_MR", "Dept_HR", "Dept_RD", "Dept_OP" })
         {
             p.Execute("click Canvas/Btn_x Menu." + m);
@@ -141,7 +141,7 @@ public class HomeTests
         p.Execute("click Canvas/Btn_task Menu.Menu_Task");
         p.Execute("click Canvas/Btn_island Menu.Menu_IslandMap");
         Assert.Equal("Task", Scene());
-        Assert.Equal(string.Format(Red, YearOver), Game.Text("Canvas/Message/Text"));
+        Assert.Equal(string.Format(Red, YearOver), GameRun.Text("Canvas/Message/Text"));
         DB.Set_Session("GateYear", "6");
         p.Execute("click Canvas/Btn_dept_fn Menu.Dept_FN");
         Assert.Equal("Dept_fn", Scene());
@@ -154,13 +154,13 @@ public class HomeTests
         DB.Set_CodeBalance("1002", "-1500");
         p.Wait(0.5f);
         Assert.True(DB.bLost);
-        Assert.Equal(string.Format(Red, "资金链断裂，你已经破产了！"), Game.Text("Canvas/Message/Text"));
+        Assert.Equal(string.Format(Red, "资金链断裂，你已经破产了！"), GameRun.Text("Canvas/Message/Text"));
     }
 
     [Fact]
     public void J13_GetAuthorityDeniesANodeMarkedOne()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         DB.Set_Session("Noderight", "Dept_FN,1;Dept_HR,0;Dept_RD,1");
         Assert.False(Menu.Get_Authority("Dept_FN"));
         Assert.False(Menu.Get_Authority("Dept_RD"));

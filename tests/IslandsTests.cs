@@ -13,7 +13,7 @@ public class IslandsTests
     /// <summary>A player in the scene, the session pointing at the game (a fresh one when null).</summary>
     static Player At(string scene, string gameuid = null, string islanduid = null)
     {
-        Player p = Game.Start("Gamer");
+        Player p = GameRun.Start("Gamer");
         DB.Set_Session("gameuid", gameuid ?? Guid.NewGuid().ToString());
         DB.Set_Session("GateYear", "1");
         if (islanduid != null) DB.Set_Session("islanduid", islanduid);
@@ -32,15 +32,15 @@ public class IslandsTests
     {
         Player p = At("Islands", Game1);
         Assert.Equal(new[] { "财务岛", "营销岛", "生产岛", "蓝海贸易" },
-            new[] { 1, 2, 3, 4 }.Select(n => Game.Text(Islands + n + "/Text")));
+            new[] { 1, 2, 3, 4 }.Select(n => GameRun.Text(Islands + n + "/Text")));
         p.Execute("click " + Islands + "1 Menu.Menu_Question");
         Assert.Equal("Question", SceneManagerName());
-        Assert.Equal("I-01", Game.Session("islanduid"));
+        Assert.Equal("I-01", GameRun.Session("islanduid"));
 
         p = At("Islands", Game1);
         p.Execute("click " + Islands + "4 Menu.Menu_Question");
         Assert.Equal("Gamer", SceneManagerName());
-        Assert.Equal("蓝海贸易", Game.Text("Canvas/Tab3/Text_company"));
+        Assert.Equal("蓝海贸易", GameRun.Text("Canvas/Tab3/Text_company"));
     }
 
     [Fact]
@@ -51,11 +51,11 @@ public class IslandsTests
         p.Execute("click Canvas/Button_Next DepartmentModel.Get_NewQuestion");
         p.Execute("click Canvas/Button_A DepartmentModel.Set_Answer1Value");
         p = At("Islands", game);
-        Assert.Equal("<color=#FF0000>营销岛（已占领！）</color>", Game.Text(Islands + "2/Text"));
-        Assert.Equal("1", Game.Session("I-02_QuestionStatus"));
-        Assert.Equal("财务岛", Game.Text(Islands + "1/Text"));
+        Assert.Equal("<color=#FF0000>营销岛（已占领！）</color>", GameRun.Text(Islands + "2/Text"));
+        Assert.Equal("1", GameRun.Session("I-02_QuestionStatus"));
+        Assert.Equal("财务岛", GameRun.Text(Islands + "1/Text"));
         Assert.Null(Para(Islands + "1", 4));
-        Assert.Equal("蓝海贸易", Game.Text(Islands + "4/Text"));
+        Assert.Equal("蓝海贸易", GameRun.Text(Islands + "4/Text"));
         Assert.Equal("gamers", Para(Islands + "4", 4));
         Assert.Equal("蓝海贸易", Para(Islands + "4", 3));
     }
@@ -80,13 +80,13 @@ public class IslandsTests
     {
         Player p = At("Question", null, "I-01");
         p.Execute("click Canvas/Button_Next DepartmentModel.Get_NewQuestion");
-        Assert.Equal("现金流断裂会导致企业破产吗？", Game.Session("question"));
-        Assert.Equal("会", Game.Session("answer1@Q-01-1"));
+        Assert.Equal("现金流断裂会导致企业破产吗？", GameRun.Session("question"));
+        Assert.Equal("会", GameRun.Session("answer1@Q-01-1"));
         p.Execute("click Canvas/Button_A DepartmentModel.Set_Answer1Value");
-        Assert.Equal("Q-01-2", Game.Session("questionuid"));
-        Assert.Equal("短期贷款的期限通常超过五年吗？", Game.Session("question"));
-        Assert.Equal("10", Game.Session("islandscore"));
-        Assert.Contains("答对1题", Game.Session("islandreport"));
+        Assert.Equal("Q-01-2", GameRun.Session("questionuid"));
+        Assert.Equal("短期贷款的期限通常超过五年吗？", GameRun.Session("question"));
+        Assert.Equal("10", GameRun.Session("islandscore"));
+        Assert.Contains("答对1题", GameRun.Session("islandreport"));
     }
 
     [Fact]
@@ -95,10 +95,10 @@ public class IslandsTests
         Player p = At("Question", null, "I-01");
         p.Execute("click Canvas/Button_Next DepartmentModel.Get_NewQuestion");
         p.Execute("click Canvas/Button_B DepartmentModel.Set_Answer2Value");
-        Assert.Equal("Q-01-2", Game.Session("questionuid"));
-        Assert.Equal("0", Game.Session("islandscore"));
-        Assert.Contains("答对0题", Game.Session("islandreport"));
-        Assert.Contains("未占领", Game.Session("islandreport"));
+        Assert.Equal("Q-01-2", GameRun.Session("questionuid"));
+        Assert.Equal("0", GameRun.Session("islandscore"));
+        Assert.Contains("答对0题", GameRun.Session("islandreport"));
+        Assert.Contains("未占领", GameRun.Session("islandreport"));
     }
 
     [Fact]
@@ -106,15 +106,15 @@ public class IslandsTests
     {
         Player p = At("Note");
         string game = DB.gameuid();
-        Assert.Equal("欢迎参加企业经营模拟", Game.Text("Content/N1/Button/Text_Title"));
+        Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Content/N1/Button/Text_Title"));
         p.Execute("click Content/N2/Button");
-        Assert.Equal("岛屿测评已开放", Game.Text("Canvas/Background/NoteDetail/Title"));
-        Assert.Equal("请到岛屿地图答题。全部答对即可占领岛屿。", Game.Text("Canvas/Background/NoteDetail/Memo"));
+        Assert.Equal("岛屿测评已开放", GameRun.Text("Canvas/Background/NoteDetail/Title"));
+        Assert.Equal("请到岛屿地图答题。全部答对即可占领岛屿。", GameRun.Text("Canvas/Background/NoteDetail/Memo"));
         Assert.Equal("N-02", ServerValue("ReadNote", game));
         p.Execute("click Canvas/Background/NoteDetail/Button_Return Note.ReturnList");
         Assert.Null(GameObject.Find("Canvas/Background/NoteDetail"));
         p.Execute("click Content/N1/Button");
-        Assert.Equal("欢迎参加企业经营模拟", Game.Text("Canvas/Background/NoteDetail/Title"));
+        Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
     }
 
     [Fact]
@@ -123,13 +123,13 @@ public class IslandsTests
         Player p = At("NoteList");
         string game = DB.gameuid();
         p.Execute("click Canvas/Button_Refresh DepartmentModel.Get_Note");
-        Assert.Equal("岛屿测评已开放", Game.Text("Content/N-02/Button/Text_Title"));
+        Assert.Equal("岛屿测评已开放", GameRun.Text("Content/N-02/Button/Text_Title"));
         p.Execute("click Content/N-02/Button");
-        Assert.Equal("请到岛屿地图答题。全部答对即可占领岛屿。", Game.Text("Canvas/Background/NoteDetail/Memo"));
+        Assert.Equal("请到岛屿地图答题。全部答对即可占领岛屿。", GameRun.Text("Canvas/Background/NoteDetail/Memo"));
         p.Execute("click Canvas/Background/NoteDetail/Button_Return ListItemView.ReturnList");
         Assert.Equal("N-02", ServerValue("ReadNote", game));
         p.Execute("click Content/N-01/Button");
-        Assert.Equal("欢迎参加企业经营模拟", Game.Text("Canvas/Background/NoteDetail/Title"));
+        Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
     }
 
     static string Field(string xy) { return GameObject.Find("Canvas/Button_Find/InputField_" + xy).GetComponent<UnityEngine.UI.InputField>().text; }

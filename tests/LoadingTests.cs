@@ -13,7 +13,7 @@ public class LoadingTests
     /// <summary>A player whose session belongs to a new user (as after a login), on an empty scene.</summary>
     static Player AsNewUser()
     {
-        Player p = Game.Start("Login");
+        Player p = GameRun.Start("Login");
         DB.Set_Session("useruid", Guid.NewGuid().ToString());
         return p;
     }
@@ -30,7 +30,7 @@ public class LoadingTests
     [Fact]
     public void J2_LoadingFillsThePoliciesAndMessagesThenGoesHome()
     {
-        Player p = Game.Start("Companys");
+        Player p = GameRun.Start("Companys");
         p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");  // a game (Home sends a user without one back to Loading)
         p.Execute("scene UserInformation");
         p.Execute("click Canvas/Background/Button_Query User.UserQuery");   // the user's phone: Config goes on only for a known phone
@@ -38,47 +38,47 @@ public class LoadingTests
         p.Wait(1);
         Assert.Equal("Home", Scene());
         foreach (string dept in new[] { "FN", "GM", "HR", "MR", "OP", "RD", "SL", "4P" })
-            Assert.StartsWith("[{\"dept\":\"" + dept + "\"", Game.Session(dept + "POLICY"));
-        Assert.Equal("欢迎来到企业经营模拟！", Game.Session("welcome"));
-        Assert.Contains("<deptname>财务部</deptname>", Game.Session("dept_fn.xml"));
+            Assert.StartsWith("[{\"dept\":\"" + dept + "\"", GameRun.Session(dept + "POLICY"));
+        Assert.Equal("欢迎来到企业经营模拟！", GameRun.Session("welcome"));
+        Assert.Contains("<deptname>财务部</deptname>", GameRun.Session("dept_fn.xml"));
     }
 
     [Fact]
     public void J2_WithTheDefaultPhoneLoadingStays()
     {
-        Player p = Game.Start("Loading");
+        Player p = GameRun.Start("Loading");
         p.Wait(1);
         Assert.Equal("Loading", Scene());
-        Assert.Equal("1", Game.Session("LoadingCheck_LoadXml"));
+        Assert.Equal("1", GameRun.Session("LoadingCheck_LoadXml"));
     }
 
     [Fact]
     public void ParseDeptPolicy_StoresTheDataArrayUnderTheFirstRowsDept_AndNothingForAnEmptyReply()
     {
-        Game.Start("Login");
+        GameRun.Start("Login");
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":\"\"}");
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"1\",\"message\":\"没有部门\",\"data\":\"\"}");
-        Assert.Equal("(none)", Game.Session("HRPOLICY"));
+        Assert.Equal("(none)", GameRun.Session("HRPOLICY"));
         string rows = "[{\"dept\":\"HR\",\"decid\":\"1\",\"deccode\":\"salary\"},{\"dept\":\"HR\",\"decid\":\"2\",\"deccode\":\"performance\"}]";
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":" + rows + "}");
-        Assert.Equal(rows, Game.Session("HRPOLICY"));
+        Assert.Equal(rows, GameRun.Session("HRPOLICY"));
     }
 
     [Fact]
     public void J3_ForcedDownloadWritesTheDepartmentFilesAndTheVersion_ThenTheCheckFindsItCurrent()
     {
-        Player p = Game.Start("Setting");
-        Assert.Equal("1.0", Game.Session("RemoteVersion"));
-        Assert.Equal("", Game.Session("LocalVersion"));
+        Player p = GameRun.Start("Setting");
+        Assert.Equal("1.0", GameRun.Session("RemoteVersion"));
+        Assert.Equal("", GameRun.Session("LocalVersion"));
         p.Execute("click Canvas/Background/Button_Update DownloadXml.Forcedownloadxml");
-        Assert.StartsWith("更新成功！当前版本号为：", Game.Text("Canvas/Background/Text_Status"));
+        Assert.StartsWith("更新成功！当前版本号为：", GameRun.Text("Canvas/Background/Text_Status"));
         foreach (string d in new[] { "gm", "fn", "hr", "mr", "op", "rd" })
         {
             Assert.Contains("<department>", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "dept_" + d + ".xml")));
             Assert.Contains("<department>", File.ReadAllText(Path.Combine(Application.persistentDataPath, "dept_" + d + ".xml")));
         }
         p.Execute("scene Setting");
-        Assert.Equal("1.0", Game.Session("LocalVersion"));
+        Assert.Equal("1.0", GameRun.Session("LocalVersion"));
         p.Execute("click Canvas/Background/Button_Check DownloadXml.downloadxml");
         Assert.EndsWith("已经是最新版本，无需更新！", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "MakerGameLog.txt")).Trim());
     }
@@ -86,7 +86,7 @@ public class LoadingTests
     [Fact]
     public void J4_PicturesAreWrittenWhereTheCodeSays()
     {
-        Player p = Game.Start("Loading");
+        Player p = GameRun.Start("Loading");
         string[] images = Directory.GetFiles(Path.Combine(Application.dataPath, "Resources", "image")).Select(Path.GetFileName).ToArray();
         Assert.Equal(15, images.Length);
         Assert.Contains("quickquestion.png", images);
@@ -95,16 +95,16 @@ public class LoadingTests
         p.Execute("click Canvas/Background/Button_Pic DepartmentModel.DownloadPic 2");
         string png = Path.Combine(Application.persistentDataPath, "Resources", "download", "0", "FN", "FN_D2.png");
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4).ToArray());
-        Assert.Equal("1", Game.Session("0/FN_FN_D2"));
+        Assert.Equal("1", GameRun.Session("0/FN_FN_D2"));
     }
 
     [Fact]
     public void J5_UserInformationQueriesUpdatesAndChecks()
     {
-        Player p = Game.Start("UserInformation");
+        Player p = GameRun.Start("UserInformation");
         p.Execute("click Canvas/Background/Button_Query User.UserQuery");
-        Assert.Equal("13800000001", Game.Text("Canvas/Background/Text_Phone"));
-        Assert.Equal("张三", Game.Session("username"));
+        Assert.Equal("13800000001", GameRun.Text("Canvas/Background/Text_Phone"));
+        Assert.Equal("张三", GameRun.Session("username"));
         DB.Set_Session("useruid", Guid.NewGuid().ToString());
         p.Execute("type Canvas/Background/Text_Teamname 新一组");
         p.Execute("type Canvas/Background/Text_Username 王五");
@@ -113,7 +113,7 @@ public class LoadingTests
         DB.Set_Session("teamname", "");
         p.Execute("scene UserInformation");
         p.Execute("click Canvas/Background/Button_Query User.UserQuery");
-        Assert.Equal(new[] { "王五", "新一组" }, new[] { Game.Session("username"), Game.Session("teamname") });
+        Assert.Equal(new[] { "王五", "新一组" }, new[] { GameRun.Session("username"), GameRun.Session("teamname") });
         DB.BQuit = true;
         p.Execute("click Canvas/Background/Button_Check User.UserCheck");
         Assert.False(DB.BQuit);
@@ -130,14 +130,14 @@ public class LoadingTests
         Assert.Null(GameObject.Find(Names + "Comp_name1"));               // none: the rows are hidden
         CreateCompany(p, "甲"); CreateCompany(p, "乙"); CreateCompany(p, "丙");
         p.Execute("scene Companys");
-        Assert.Equal(new[] { "甲", "乙", "1", "2", "第1年" }, new[] { "Comp_name1", "Comp_name2", "Comp_ID1", "Comp_ID2", "Comp_year1" }.Select(n => Game.Text(Names + n)));
+        Assert.Equal(new[] { "甲", "乙", "1", "2", "第1年" }, new[] { "Comp_name1", "Comp_name2", "Comp_ID1", "Comp_ID2", "Comp_year1" }.Select(n => GameRun.Text(Names + n)));
         p.Execute("click Canvas/Background/Button_left Company.Refresh_left");
-        Assert.Equal("甲", Game.Text(Names + "Comp_name1"));
+        Assert.Equal("甲", GameRun.Text(Names + "Comp_name1"));
         p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
-        Assert.Equal(new[] { "乙", "丙" }, new[] { Game.Text(Names + "Comp_name1"), Game.Text(Names + "Comp_name2") });
+        Assert.Equal(new[] { "乙", "丙" }, new[] { GameRun.Text(Names + "Comp_name1"), GameRun.Text(Names + "Comp_name2") });
         p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
         p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
-        Assert.Equal(new[] { "丙", "请新建一个公司", "3" }, new[] { Game.Text(Names + "Comp_name1"), Game.Text(Names + "Comp_name2"), Game.Text(Names + "Comp_ID1") });
+        Assert.Equal(new[] { "丙", "请新建一个公司", "3" }, new[] { GameRun.Text(Names + "Comp_name1"), GameRun.Text(Names + "Comp_name2"), GameRun.Text(Names + "Comp_ID1") });
     }
 
     [Fact]
@@ -147,16 +147,16 @@ public class LoadingTests
         CreateCompany(p, "甲"); CreateCompany(p, "乙");
         p.Execute("scene Companys");
         p.Execute("click " + Names + "Button_delete1 Company.C_DeleteCompany1");
-        Assert.Equal("确定要删除吗？", Game.Text("Canvas/ToastBackground/Confirm(Clone)/lab_message"));
+        Assert.Equal("确定要删除吗？", GameRun.Text("Canvas/ToastBackground/Confirm(Clone)/lab_message"));
         p.Execute("click Canvas/ToastBackground/Confirm(Clone)/Button_no ConfirmBox.SelNo");
         Assert.Empty(GameObject.Find("Canvas/ToastBackground").GetComponentsInChildren<ConfirmBox>());
         p.Execute("scene Companys");
-        Assert.Equal("甲", Game.Text(Names + "Comp_name1"));
+        Assert.Equal("甲", GameRun.Text(Names + "Comp_name1"));
         p.Execute("click " + Names + "Button_delete1 Company.C_DeleteCompany1");
         p.Execute("click Canvas/ToastBackground/Confirm(Clone)/Button_yes ConfirmBox.SelYes");
-        Assert.Equal("乙", Game.Text(Names + "Comp_name1"));
+        Assert.Equal("乙", GameRun.Text(Names + "Comp_name1"));
         p.Execute("scene Companys");
-        Assert.Equal("乙", Game.Text(Names + "Comp_name1"));
+        Assert.Equal("乙", GameRun.Text(Names + "Comp_name1"));
     }
 
     [Fact]
@@ -165,13 +165,13 @@ public class LoadingTests
         Player p = AsNewUser();
         CreateCompany(p, "新公司");
         Assert.Equal("Home", Scene());
-        Assert.Equal("新公司", Game.Session("company"));
-        Assert.Equal("1", Game.Session("GateYear"));
-        string gameuid = Game.Session("gameuid");
+        Assert.Equal("新公司", GameRun.Session("company"));
+        Assert.Equal("1", GameRun.Session("GateYear"));
+        string gameuid = GameRun.Session("gameuid");
         p.Execute("scene Companys");
-        Assert.Equal("新公司", Game.Text(Names + "Comp_name1"));
+        Assert.Equal("新公司", GameRun.Text(Names + "Comp_name1"));
         p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
-        Assert.Equal(gameuid, Game.Session("gameuid"));
+        Assert.Equal(gameuid, GameRun.Session("gameuid"));
     }
 
     [Fact]
@@ -180,11 +180,11 @@ public class LoadingTests
         Player p = AsNewUser();
         CreateCompany(p, "甲");
         CreateCompany(p, "乙");
-        string second = Game.Session("gameuid");
+        string second = GameRun.Session("gameuid");
         p.Execute("scene Companys");
         p.Execute("click Canvas/Background/Button_Start2 Company.Go_home2");
         Assert.Equal("Home", Scene());
-        Assert.Equal(new[] { second, "乙", "1", "Home" }, new[] { "gameuid", "company", "GateYear", "newmenu" }.Select(Game.Session));
+        Assert.Equal(new[] { second, "乙", "1", "Home" }, new[] { "gameuid", "company", "GateYear", "newmenu" }.Select(GameRun.Session));
     }
 
     [Fact]
@@ -194,7 +194,7 @@ public class LoadingTests
         CreateCompany(p, "甲");
         p.Execute("scene Companys");
         p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
-        string old = Game.Session("gameuid"), useruid = Game.Session("useruid");
+        string old = GameRun.Session("gameuid"), useruid = GameRun.Session("useruid");
         p.Execute("scene Setting");
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
@@ -204,19 +204,19 @@ public class LoadingTests
         Assert.DoesNotContain("[Exception]", log.ToString());
         p.Execute("click Canvas/Background/Button_New Game.Game_new");
         Assert.Equal("Home", Scene());
-        Assert.NotEqual(old, Game.Session("gameuid"));
-        Assert.Equal("1", Game.Session("GateYear"));
-        string restarted = Game.Session("gameuid");
+        Assert.NotEqual(old, GameRun.Session("gameuid"));
+        Assert.Equal("1", GameRun.Session("GateYear"));
+        string restarted = GameRun.Session("gameuid");
         p.Execute("scene Companys");
         p.Execute("click Canvas/Background/Button_Start1 Company.Go_home1");
-        Assert.Equal(restarted, Game.Session("gameuid"));             // the company now runs the new game
+        Assert.Equal(restarted, GameRun.Session("gameuid"));             // the company now runs the new game
         p.Execute("scene Setting");
         p.Execute("click Canvas/Background/Button_Return Game.Game_Return");
         Assert.Equal("Companys", Scene());
-        Assert.Equal(new[] { useruid, "(none)" }, new[] { Game.Session("useruid"), Game.Session("gameuid") });
+        Assert.Equal(new[] { useruid, "(none)" }, new[] { GameRun.Session("useruid"), GameRun.Session("gameuid") });
         p.Execute("scene Setting");
         p.Execute("click Canvas/Background/Button_Quit Game.Game_quit");
         Assert.Equal("Login", Scene());
-        Assert.Equal("(none)", Game.Session("useruid"));
+        Assert.Equal("(none)", GameRun.Session("useruid"));
     }
 }

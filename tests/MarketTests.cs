@@ -8,13 +8,13 @@ public class MarketTests : IDisposable
     readonly GameServer.Server server = GameServer.Server.Start(0);
     public void Dispose() { server.Stop(); }
 
-    Player Start(string scene) { return Game.Start(scene, server.BaseUrl); }
+    Player Start(string scene) { return GameRun.Start(scene, server.BaseUrl); }
 
     /// <summary>Runs the game until the text under path contains what is expected (or the time is up); returns the text.</summary>
     static string WaitForText(Player p, string path, string expected, int seconds = 60)
     {
-        for (int i = 0; i < seconds && !Game.Text(path).Contains(expected); i++) p.Wait(1);
-        return Game.Text(path);
+        for (int i = 0; i < seconds && !GameRun.Text(path).Contains(expected); i++) p.Wait(1);
+        return GameRun.Text(path);
     }
 
     static string BagOn(string anchor) { return GameObject.Find("Canvas/Image/Anchorlist/" + anchor).transform.GetChild(0).name; }
@@ -42,13 +42,13 @@ public class MarketTests : IDisposable
         p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");
         p.Execute("click Canvas/DecOption/Tab3/right/DecVouch1/Button_ok Dept4P.DecClick DM");
         p.Wait(1);
-        Assert.Equal("5000", Game.Session("DM"));
-        Assert.Equal("5,000", Game.Text("Canvas/DecOption/Tab3/right/DecVouch1/Image_blackboard/Label_value/Text_value"));
+        Assert.Equal("5000", GameRun.Session("DM"));
+        Assert.Equal("5,000", GameRun.Text("Canvas/DecOption/Tab3/right/DecVouch1/Image_blackboard/Label_value/Text_value"));
         // 渠道（第2页）：开一个渠道送 1，不是决策单上的 20,000
         p.Execute("click Canvas/DecOption/Tab2/left/Decision1 Dept4P.RefClick EShop");
         p.Execute("click Canvas/DecOption/Tab2/right/DecVouch1/Button_ok Dept4P.DecClick EShop");
         p.Wait(1);
-        Assert.Equal("1", Game.Session("EShop"));
+        Assert.Equal("1", GameRun.Session("EShop"));
         p.Execute("click Canvas/DecOption/Button_close Dept4P.HideDec");
         Assert.False(GameObject.Find("Canvas").GetComponent<Province>().pause);
     }
@@ -58,18 +58,18 @@ public class MarketTests : IDisposable
     {
         Player p = Start("Market");
         p.Wait(1);
-        Assert.Equal("最大产能：100", Game.Text("Canvas/Label_maxmake"));
-        Assert.StartsWith("领先者：", Game.Text("Canvas/Label_queue"));
+        Assert.Equal("最大产能：100", GameRun.Text("Canvas/Label_maxmake"));
+        Assert.StartsWith("领先者：", GameRun.Text("Canvas/Label_queue"));
         string bag = "Canvas/Image/Anchorlist/Anchor1/" + BagOn("Anchor1");
-        Assert.Equal("P1:40", Game.Text(bag + "/Button_MakeMoney/Text"));
+        Assert.Equal("P1:40", GameRun.Text(bag + "/Button_MakeMoney/Text"));
         p.Execute("click " + bag + "/Button_MakeMoney Sales.ClickGoldbag");
         p.Execute("click " + bag + "/Button_MakeMoney/Button_View Sales.PurchaseBids");
-        Assert.Equal("12000", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_currency"));   // 60% of 40*500
+        Assert.Equal("12000", GameRun.Text("Canvas/Image_ViewBids/SalesOrder/Text_currency"));   // 60% of 40*500
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_ok Sales.AcceptBids");
         p.Wait(1);
-        Assert.Equal("40", Game.Session("Sales1"));
-        Assert.Equal("10,012,000", Game.Text("Canvas/Top/Resource/Button_money/Text_money"));
-        Assert.Equal("40/100", Game.Text("Canvas/Image_process/Text_Sum"));
+        Assert.Equal("40", GameRun.Session("Sales1"));
+        Assert.Equal("10,012,000", GameRun.Text("Canvas/Top/Resource/Button_money/Text_money"));
+        Assert.Equal("40/100", GameRun.Text("Canvas/Image_process/Text_Sum"));
         Assert.Equal(0, GameObject.Find("Canvas/Image/Anchorlist/Anchor1").transform.childCount);
         // 放弃：订单从摊位上拿走
         bag = "Canvas/Image/Anchorlist/Anchor2/" + BagOn("Anchor2");
@@ -79,7 +79,7 @@ public class MarketTests : IDisposable
         Assert.Equal(0, GameObject.Find("Canvas/Image/Anchorlist/Anchor2").transform.childCount);
         // 退出：有销量时年度结账，进入下一年
         p.Execute("click Canvas/Button_quit Marketing.QuitAndSave");
-        Assert.Equal("2", Game.Session("GateYear"));
+        Assert.Equal("2", GameRun.Session("GateYear"));
         Assert.Equal("Market", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
@@ -88,16 +88,16 @@ public class MarketTests : IDisposable
     {
         Player p = Start("ProvinceFast");
         WaitForBag(p, "Anchor2", "B-102");
-        Assert.Equal("P1:40", Game.Text("Canvas/Image/Anchorlist/Anchor1/B-101/Button_MakeMoney/Text"));
+        Assert.Equal("P1:40", GameRun.Text("Canvas/Image/Anchorlist/Anchor1/B-101/Button_MakeMoney/Text"));
         p.Execute("click Canvas/Image/Anchorlist/Anchor1/B-101/Button_MakeMoney Province.PurchaseBids");
-        Assert.Equal("20000(500*40)", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));
+        Assert.Equal("20000(500*40)", GameRun.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 会 = 对
-        Assert.Equal("40", Game.Session("Sales1"));
+        Assert.Equal("40", GameRun.Session("Sales1"));
         Assert.False(OnStall("Anchor1", "B-101"));
         Assert.Equal("回答正确，获得收入20000元", Message.GetMsg("AnswerOK"));   // the bar shows it in its turn (Province drops it after 3 s)
         p.Execute("click Canvas/Image/Anchorlist/Anchor2/B-102/Button_MakeMoney Province.PurchaseBids");
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");   // 是 = 错
-        Assert.Equal("40", Game.Session("Sales1"));
+        Assert.Equal("40", GameRun.Session("Sales1"));
         Assert.False(OnStall("Anchor2", "B-102"));
         Assert.Equal("回答错误，你丢单了", Message.GetMsg("AnswerError"));
     }
@@ -108,13 +108,13 @@ public class MarketTests : IDisposable
         Player p = Start("ProvinceFast");
         p.Execute("click Canvas/Top/Button_P2 Menu.Menu_ProvinceF P2");
         WaitForBag(p, "Anchor1", "B-201");
-        Assert.Equal("P2:30", Game.Text("Canvas/Image/Anchorlist/Anchor1/B-201/Button_MakeMoney/Text"));
+        Assert.Equal("P2:30", GameRun.Text("Canvas/Image/Anchorlist/Anchor1/B-201/Button_MakeMoney/Text"));
         p.Execute("click Canvas/Image/Anchorlist/Anchor1/B-201/Button_MakeMoney Province.PurchaseBids");
-        Assert.Equal("(0*30)", Game.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));    // 产品2的价格，不是产品1的
+        Assert.Equal("(0*30)", GameRun.Text("Canvas/Image_ViewBids/SalesOrder/Text_qty"));    // 产品2的价格，不是产品1的
         p.Click("Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");
-        Assert.Equal("单价为0，请进入市场部进行定价！", Game.Text("Canvas/Message/Text"));
-        Assert.Equal("0", Game.Session("Sales2"));
-        Assert.NotEqual("30", Game.Session("Sales"));
+        Assert.Equal("单价为0，请进入市场部进行定价！", GameRun.Text("Canvas/Message/Text"));
+        Assert.Equal("0", GameRun.Session("Sales2"));
+        Assert.NotEqual("30", GameRun.Session("Sales"));
     }
 
     [Fact]
@@ -127,7 +127,7 @@ public class MarketTests : IDisposable
             p.Execute("click Canvas/Image/Anchorlist/" + bag + "/Button_MakeMoney Province.PurchaseBids");
             p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");
         }
-        Assert.Equal("100/100", Game.Text("Canvas/Image_process/Text_Sum"));
+        Assert.Equal("100/100", GameRun.Text("Canvas/Image_process/Text_Sum"));
         Assert.NotNull(GameObject.Find("Canvas/Image_best"));          // ≥ 80%：胜利画面
         Assert.Null(GameObject.Find("Canvas/Image_gameover"));
         Assert.Equal("0秒", WaitForText(p, "Canvas/Image/Text_Leftsecond", "0秒", 3));  // 倒计时停在结束时

@@ -9,7 +9,7 @@ public class ReportTests
     /// <summary>A report scene of a game in its second year (year 1 closed, cash on hand as the home screen keeps it), showing the year asked.</summary>
     static Player Report(string scene, string year)
     {
-        Player p = Game.Start(scene);
+        Player p = GameRun.Start(scene);
         DB.Set_Session("GateYear", "2");
         DB.Set_CodeBalance("1002", "10000000");
         p.Execute("click Canvas/ButtonToggleList/ButtonToggle" + year + "/Button0 Report.ChangButtonToggle " + year);
@@ -22,26 +22,26 @@ public class ReportTests
     public void BalanceSheetShowsTheClosedYearInTenThousands()
     {
         Report("Report_BS", "1");
-        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_1002"));
-        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_flowassests"));
-        Assert.Equal("0.00", Game.Text("Canvas/Report/Text_fixassests"));
-        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_sum2"));
-        Assert.Equal("1000.00", Game.Text("Canvas/Report/Text_capital"));
-        Assert.Equal("0", Game.Session("GL_150101"));        // the fixed-asset sub-accounts are asked for and kept
+        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_1002"));
+        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_flowassests"));
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Text_fixassests"));
+        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_sum2"));
+        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_capital"));
+        Assert.Equal("0", GameRun.Session("GL_150101"));        // the fixed-asset sub-accounts are asked for and kept
     }
 
     [Fact]
     public void ProfitAndLossHidesTheOpenYearAndShowsAClosedOneAgain()
     {
         Player p = Report("Report_PL", "2");                   // the open year: zeros and the alert
-        Assert.Equal("0.00", Game.Text("Canvas/Report/Right_text/Text_4101"));
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Right_text/Text_4101"));
         Assert.True(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
         p.Execute("click Canvas/ButtonToggleList/ButtonToggle1/Button0 Report.ChangButtonToggle 1");
         Assert.False(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
-        Assert.Equal("320.00", Game.Text("Canvas/Report/Right_text/Text_4101"));
-        Assert.Equal("160.00", Game.Text("Canvas/Report/Right_text/Text_sum1"));   // 5101 - 4101
-        Assert.Equal("140.00", Game.Text("Canvas/Report/Right_text/Text_sum2"));   // - 4105 - 5501 - 5502 - 5503
-        Assert.Equal("136.00", Game.Text("Canvas/Report/Right_text/Text_sum3"));   // + 5301 - 5601
+        Assert.Equal("320.00", GameRun.Text("Canvas/Report/Right_text/Text_4101"));
+        Assert.Equal("160.00", GameRun.Text("Canvas/Report/Right_text/Text_sum1"));   // 5101 - 4101
+        Assert.Equal("140.00", GameRun.Text("Canvas/Report/Right_text/Text_sum2"));   // - 4105 - 5501 - 5502 - 5503
+        Assert.Equal("136.00", GameRun.Text("Canvas/Report/Right_text/Text_sum3"));   // + 5301 - 5601
     }
 
     [Fact]
@@ -58,15 +58,15 @@ public class ReportTests
     [Fact]
     public void DecisionLogFollowsTheDropdownAndTheSwipe()
     {
-        Player p = Game.Start("Report");
+        Player p = GameRun.Start("Report");
         DB.Set_Session("GateYear", "2");
         WebView.LogDec("Set_Loan1", "500000");
         p.Wait(0.5f);
         p.Execute("choose Canvas/Report/Dropdown 1");         // 第2年
         Assert.Equal("Loan1", Assert.Single(Rows()).transform.Find("Cell1").GetComponent<Text>().text);
         Assert.Equal("500,000.00", Rows()[0].transform.Find("Cell2").GetComponent<Text>().text);
-        Assert.Equal("Loan1|500000", Game.Session("DecLog@2"));
-        Assert.Equal("", Game.Session("DecLog@1"));          // kept under the year shown, not the year before
+        Assert.Equal("Loan1|500000", GameRun.Session("DecLog@2"));
+        Assert.Equal("", GameRun.Session("DecLog@1"));          // kept under the year shown, not the year before
         p.Execute("swipe -3");                                 // back to 第1年: no decisions
         Assert.Equal(0, GameObject.Find("Canvas/Report/Dropdown").GetComponent<Dropdown>().value);
         Assert.Empty(Rows());
@@ -92,11 +92,11 @@ public class ReportTests
     public void NewLessonShowsItsCodeAndAQrCodeOfItsUid()
     {
         GameServer.Server server = GameServer.Server.Start(0);
-        Player p = Game.Start("Lesson", server.BaseUrl);
+        Player p = GameRun.Start("Lesson", server.BaseUrl);
         p.Execute("type Canvas/Panel/PanelR/Panel1/InputField 30");
         p.Execute("toggle Canvas/Panel/PanelR/Panel2/Toggle3 on");
         p.Execute("click Canvas/Panel/PanelR/Button_Create Lesson.CreateNewLesson");
-        string code = Game.Text("Canvas/Text");
+        string code = GameRun.Text("Canvas/Text");
         Assert.Matches("^动态码：[0-9]{4}$", code);
         string qr = DecodeQr(GameObject.Find("Canvas/Image_QR").GetComponent<Image>().sprite);
         Assert.StartsWith("lessonuid:", qr);
@@ -108,22 +108,22 @@ public class ReportTests
     public void NewLessonGamesStartAtTheirDifficultyKeepingTheTokenAndCompany()
     {
         GameServer.Server server = GameServer.Server.Start(0);
-        Player p = Game.Start("Lesson", server.BaseUrl);
+        Player p = GameRun.Start("Lesson", server.BaseUrl);
         DB.Set_Session("token", "T-1");
         DB.Set_Session("company", "星海科技");
         p.Execute("click Canvas/Background/Panel/PanelR/Button_Hard Lesson.CreateNewLessonGame3");
         string hard = DB.gameuid();
         Assert.Equal("3,3,3,1,2", server.ReadExact(hard, "", "LessonParameters"));
-        Assert.Equal("3,3,,3,1", Game.Session("PEST"));
+        Assert.Equal("3,3,,3,1", GameRun.Session("PEST"));
         Assert.Equal(1, server.FindGame(hard).iyear);
 
         p.Execute("toggle Canvas/Background/Panel/PanelR/Panel1/Toggle1 on");     // custom: Def1 = 1, devices = 3 (Start's default)
         p.Execute("click Canvas/Background/Panel/PanelR/Button_Custom Lesson.CreateNewLessonGame");
         Assert.NotEqual(hard, DB.gameuid());
         Assert.Equal("2,2,1,2,3", server.ReadExact(DB.gameuid(), "", "LessonParameters"));
-        Assert.Equal("0", Game.Session("startupgate"));
-        Assert.Equal("T-1", Game.Session("token"));
-        Assert.Equal("星海科技", Game.Session("company"));
+        Assert.Equal("0", GameRun.Session("startupgate"));
+        Assert.Equal("T-1", GameRun.Session("token"));
+        Assert.Equal("星海科技", GameRun.Session("company"));
         server.Stop();
     }
 
@@ -133,18 +133,18 @@ public class ReportTests
         Screen.SetResolution(2560, 1080, true);                 // wider than 2:1 -> match the height
         try
         {
-            Game.Start("Report_BS");
+            GameRun.Start("Report_BS");
             Assert.Equal(1f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
         }
         finally { Screen.SetResolution(1920, 1080, true); }
-        Game.Start("Report_BS");
+        GameRun.Start("Report_BS");
         Assert.Equal(0f, GameObject.Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
     }
 
     [Fact]
     public void SceneButtonsReachTheirScenesAndKeysChangeTheResolution()
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         new GameObject("Canvas").AddComponent<UGUIOnClick>();
         p.Execute("key B");
         Assert.Equal((1366, 768), (Screen.width, Screen.height));
@@ -152,13 +152,13 @@ public class ReportTests
         Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
         p.Execute("click Canvas/Menu/Button_Report UGUIOnClick.OnbtnReport_Click");
         Assert.Equal("Report", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal("决策记录", Game.Text("Canvas/Report/Text_title"));
+        Assert.Equal("决策记录", GameRun.Text("Canvas/Report/Text_title"));
     }
 
     [Fact]
     public void ImagePlusHitsOnlyInsideItsPolygon()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         GameObject go = new GameObject("china_clickarea");
         go.transform.position = new Vector3(100, 100, 0);
         go.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(0, 100) };
@@ -171,7 +171,7 @@ public class ReportTests
     [Fact]
     public void TabSheetAndPanelsBringTheChosenOneToTheFront()
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         Transform tabs = GameObject.Find("Tabs").transform;
         foreach (string t in new[] { "Tab1", "Tab2", "Tab3" }) GameObject.Find("Tabs/" + t);
         GameObject.Find("Tabs/Tab2/Button").AddComponent<TabSheet>().tabindex = 1;
@@ -189,22 +189,22 @@ public class ReportTests
     [Fact]
     public void ControlGroupKeepsItsStatusAcrossInstances()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         new ControlGroup("Loan1").PostOk();
         new ControlGroup("Loan1").RefreshOk();
-        Assert.Equal("1,0,1", Game.Session("CG_Loan1"));
+        Assert.Equal("1,0,1", GameRun.Session("CG_Loan1"));
         ControlGroup cg = new ControlGroup("Loan1");
         Assert.False(cg.IsPassed());
         cg.GetOk();
         Assert.True(new ControlGroup("Loan1").IsPassed());
         cg.Clear();
-        Assert.Equal("0,0,0", Game.Session("CG_Loan1"));
+        Assert.Equal("0,0,0", GameRun.Session("CG_Loan1"));
     }
 
     [Fact]
     public void PayOpensTheShop()
     {
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         GameObject.Find("Canvas/Button_Pay").AddComponent<Pay>();
         p.Execute("click Canvas/Button_Pay Pay.pay");
         Assert.Equal("http://www.shop.example/", Application.LastOpenedUrl);
@@ -214,14 +214,14 @@ public class ReportTests
     public void AlertsShowInTheDepartmentOffAndroid()
     {
         Assert.NotEqual(RuntimePlatform.Android, Application.platform);
-        Player p = Game.Start("Startup");
+        Player p = GameRun.Start("Startup");
         GameObject cam = GameObject.Find("Main Camera");
         cam.AddComponent<DepartmentModel>();
         cam.AddComponent<DepartmentView>();
         cam.AddComponent<DepartmentController>();
         p.Wait(0.5f);                                            // the department has started
         p.Execute("click Canvas/Tab3/right/DecVouch1/Button_ok DepartmentController.ShowAlert 贷款额不能为0！");
-        Assert.Equal("贷款额不能为0！", Game.Text("Tab3/Text_Alert"));
+        Assert.Equal("贷款额不能为0！", GameRun.Text("Tab3/Text_Alert"));
 
         System.IO.TextWriter stdout = System.Console.Out;
         System.IO.StringWriter printed = new System.IO.StringWriter();

@@ -7,7 +7,7 @@ public class StartTests
     [Fact]
     public void J1_FirstStartReachesTheServerAndHidesTheTip()
     {
-        Game.Start("Startup");
+        GameRun.Start("Startup");
         Assert.True(DB.ServiceConnect);
         Assert.Null(GameObject.Find("Canvas/Background/Text_Tips"));
     }
@@ -15,8 +15,8 @@ public class StartTests
     [Fact]
     public void J1_WithTheServerDownTheTipSaysTheNetworkFailed()
     {
-        Game.Start("Startup", "http://127.0.0.1:9");
+        GameRun.Start("Startup", "http://127.0.0.1:9");
         Assert.False(DB.ServiceConnect);
-        Assert.Equal("网络连接失败，请检查网络！", Game.Text("Canvas/Background/Text_Tips"));
+        Assert.Equal("网络连接失败，请检查网络！", GameRun.Text("Canvas/Background/Text_Tips"));
     }
 }

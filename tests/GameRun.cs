@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public static class Game
+public static class GameRun
 {
     static GameServer.Server server;
     public static StringWriter Output = new StringWriter();
