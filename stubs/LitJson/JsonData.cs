@@ -156,11 +156,6 @@ namespace LitJson
             if (value == null) return null;
             JsonData data = value as JsonData;
             if (data != null) return data;
-            if (value is string) return new JsonData((string)value);
-            if (value is int) return new JsonData((int)value);
-            if (value is long) return new JsonData((long)value);
-            if (value is double) return new JsonData((double)value);
-            if (value is bool) return new JsonData((bool)value);
             throw new ArgumentException("Unable to wrap the given object with JsonData");
         }
 

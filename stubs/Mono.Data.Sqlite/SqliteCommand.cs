@@ -29,11 +29,6 @@ namespace Mono.Data.Sqlite
             return inner.ExecuteNonQuery();
         }
 
-        public void Cancel()
-        {
-            inner.Cancel();
-        }
-
         public void Dispose()
         {
             inner.Dispose();

@@ -4,11 +4,11 @@ using System.Data.Common;
 
 namespace Mono.Data.Sqlite
 {
-    public class SqliteConnection : IDisposable
+    public class SqliteConnection
     {
         internal readonly Microsoft.Data.Sqlite.SqliteConnection Inner;
 
-        // Accepts Mono's "URI=file:/path/to/db" (also "file://") and "Data Source=/path"; other keys are dropped.
+        // Accepts Mono's "URI=file:/path/to/db"; other keys are dropped.
         public SqliteConnection(string connectionString)
         {
             Inner = new Microsoft.Data.Sqlite.SqliteConnection(Translate(connectionString));
@@ -29,12 +29,7 @@ namespace Mono.Data.Sqlite
             return new SqliteCommand(Inner.CreateCommand());
         }
 
-        public void Dispose()
-        {
-            Inner.Dispose();
-        }
-
-        // Mono's rule (MapUriPath): "file://" or "file:" is stripped from the Uri value, "Data Source" wins.
+        // Mono's rule (MapUriPath): "file:" is stripped from the Uri value.
         // Pooling is off, as in Mono.Data.Sqlite, so Close really closes the file.
         static string Translate(string connectionString)
         {
@@ -42,17 +37,11 @@ namespace Mono.Data.Sqlite
             mono.ConnectionString = connectionString;
             string path = null;
             object value;
-            if (mono.TryGetValue("Data Source", out value) || mono.TryGetValue("DataSource", out value))
-                path = Convert.ToString(value);
-            if (string.IsNullOrEmpty(path) && mono.TryGetValue("Uri", out value))
+            if (mono.TryGetValue("Uri", out value))
             {
                 path = Convert.ToString(value);
-                if (path.StartsWith("file://", StringComparison.Ordinal))
-                    path = path.Substring(7);
-                else if (path.StartsWith("file:", StringComparison.Ordinal))
+                if (path.StartsWith("file:", StringComparison.Ordinal))
                     path = path.Substring(5);
-                else if (!path.StartsWith("/", StringComparison.Ordinal))
-                    throw new InvalidOperationException("Invalid connection string: invalid URI");
             }
             if (string.IsNullOrEmpty(path))
                 throw new ArgumentException("Data Source cannot be empty.  Use :memory: to open an in-memory database");

@@ -12,16 +12,6 @@ namespace Mono.Data.Sqlite
             this.inner = inner;
         }
 
-        public int FieldCount
-        {
-            get { return inner.FieldCount; }
-        }
-
-        public object this[int ordinal]
-        {
-            get { return inner.GetValue(ordinal); }
-        }
-
         public bool Read()
         {
             return inner.Read();
@@ -35,16 +25,6 @@ namespace Mono.Data.Sqlite
         public int GetInt32(int ordinal)
         {
             return inner.GetInt32(ordinal);
-        }
-
-        public object GetValue(int ordinal)
-        {
-            return inner.GetValue(ordinal);
-        }
-
-        public void Close()
-        {
-            inner.Close();
         }
 
         public void Dispose()

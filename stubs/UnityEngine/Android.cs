@@ -7,15 +7,13 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         readonly string m_ClassName;
 
-        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+        public AndroidJavaObject(string className) { m_ClassName = className; }
 
         public void Call(string methodName, params object[] args) { throw NoMethod(methodName, false); }
-        public T Call<T>(string methodName, params object[] args) { throw NoMethod(methodName, false); }
-        public void CallStatic(string methodName, params object[] args) { throw NoMethod(methodName, true); }
         public T CallStatic<T>(string methodName, params object[] args) { throw NoMethod(methodName, true); }
 
         public T GetStatic<T>(string fieldName)
@@ -28,8 +26,6 @@ namespace UnityEngine
             return new Exception("JNI: Unable to find method id for '" + methodName + "'" + (isStatic ? " (static)" : "")
                 + " (" + m_ClassName + ": no Java VM, not Android)");
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -32,32 +32,15 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (Alive(obj)) Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go) go.transform.root.gameObject.m_DontDestroy = true;
-        }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T t = (T)Engine.Clone(original, null);
-            TransformOf(t).position = position;
+            ((GameObject)(Object)t).transform.position = position;
             return t;
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Engine.Clone(original, parent); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
-
-        static Transform TransformOf(Object o) { return o is Component c ? c.transform : ((GameObject)o).transform; }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.activeInHierarchy) { T t = go.FindComponent(typeof(T)) as T; if (t != null) return t; }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -66,13 +49,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
         public override string name { get { return m_GameObject == null ? base.name : m_GameObject.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 
         internal virtual Component CloneTo(GameObject target)
         {
@@ -99,9 +78,7 @@ namespace UnityEngine
         internal int yieldedAt = -1;
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -114,11 +91,8 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvoke(this); }
 
         internal override Component CloneTo(GameObject target)
         {
@@ -205,23 +179,17 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the most-derived method of that name, as Unity sends its messages.</summary>
-        public static object Call(MonoBehaviour m, string method, params object[] args)
+        public static void Call(MonoBehaviour m, string method)
         {
             for (Type t = m.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 MethodInfo mi = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 0);
                 if (mi == null) continue;
-                try
-                {
-                    object r = mi.Invoke(m, args);
-                    if (r is IEnumerator e) m.StartCoroutine(e);
-                    return r;
-                }
+                try { mi.Invoke(m, null); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-                return null;
+                return;
             }
-            return null;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -244,43 +212,30 @@ namespace UnityEngine
             if (y is WaitForSeconds w) { float at = Time.time + w.seconds; co.waitUntil = () => Time.time + 1e-4f >= at; }
             else if (y is WWW www) co.waitUntil = () => www.isDone;
             else if (y is AsyncOperation op) co.waitUntil = () => op.isDone;
-            else if (y is Coroutine other) co.waitUntil = () => other.done;
-            else if (y is IEnumerator nested) { Coroutine n = StartCoroutine(co.owner, nested); co.waitUntil = () => n.done; }
             else { int frame = FrameCount; co.waitUntil = () => FrameCount > frame; }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true; }
-
         internal static void Invoke(MonoBehaviour owner, string method, float time) { invokes.Add((owner, method, Time.time + time)); }
-        internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(i => ReferenceEquals(i.owner, owner)); }
 
         internal static void ScheduleDestroy(Object obj, float t) { destroys.Add((obj, Time.time + t)); }
 
         internal static void DestroyNow(Object obj)
         {
             if (!Object.Alive(obj)) return;
-            if (obj is GameObject go)
+            GameObject go = (GameObject)obj;
+            foreach (GameObject g in go.Descendants().Reverse().ToList())
             {
-                foreach (GameObject g in go.Descendants().Reverse().ToList())
-                {
-                    foreach (Component c in g.components) c.m_Destroyed = true;
-                    g.m_Destroyed = true;
-                }
-                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                roots.Remove(go);
+                foreach (Component c in g.components) c.m_Destroyed = true;
+                g.m_Destroyed = true;
             }
-            else if (obj is Component c)
-            {
-                c.m_Destroyed = true;
-                if (c.m_GameObject != null) c.m_GameObject.components.Remove(c);
-            }
-            else obj.m_Destroyed = true;
+            if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+            roots.Remove(go);
         }
 
-        /// <summary>Destroys the scene's objects (all but those kept by DontDestroyOnLoad), as a scene load does.</summary>
+        /// <summary>Destroys the scene's objects, as a scene load does.</summary>
         public static void ClearScene()
         {
-            foreach (GameObject r in roots.ToList()) if (!r.m_DontDestroy) DestroyNow(r);
+            foreach (GameObject r in roots.ToList()) DestroyNow(r);
             invokes.RemoveAll(i => !Object.Alive(i.owner));
             destroys.Clear();
             coroutines.RemoveAll(c => !Object.Alive(c.owner));
@@ -337,17 +292,12 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool m_Active = true, m_DontDestroy, m_Instantiated;
+        internal bool m_Active = true, m_Instantiated;
         readonly RectTransform m_Transform;
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null, true) { }
-        public GameObject(string name, params Type[] components) : this(name, null, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, Transform parent, bool active)
         {
             this.name = name;
@@ -428,12 +378,6 @@ namespace UnityEngine
             return Descendants().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
-        public void SendMessage(string methodName)
-        {
-            foreach (Component c in components.ToList()) if (c is MonoBehaviour m) Engine.Call(m, methodName);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
@@ -480,7 +424,6 @@ namespace UnityEngine
         Transform m_Parent;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -502,7 +445,6 @@ namespace UnityEngine
             get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
             set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
         List<Transform> Siblings { get { return m_Parent != null ? m_Parent.children : Engine.roots.Select(r => r.transform).ToList(); } }
         public int GetSiblingIndex() { return Siblings.IndexOf(this); }
@@ -541,7 +483,7 @@ namespace UnityEngine
             return t;
         }
 
-        internal void CopyFrom(Transform src) { localPosition = src.localPosition; localScale = src.localScale; localRotation = src.localRotation; }
+        internal void CopyFrom(Transform src) { localPosition = src.localPosition; localScale = src.localScale; }
 
         public IEnumerator GetEnumerator() { return children.Where(c => Alive(c)).ToList().GetEnumerator(); }
     }
@@ -549,9 +491,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin, anchorMax, offsetMin, offsetMax, pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin, anchorMax, offsetMin, offsetMax;
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 }

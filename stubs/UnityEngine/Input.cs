@@ -9,9 +9,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public int refreshRate;
-
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
     public static class Screen
@@ -30,9 +27,9 @@ namespace UnityEngine
             {
                 return new[]
                 {
-                    new Resolution { width = 1280, height = 720, refreshRate = 60 },
-                    new Resolution { width = 1366, height = 768, refreshRate = 60 },
-                    new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+                    new Resolution { width = 1280, height = 720 },
+                    new Resolution { width = 1366, height = 768 },
+                    new Resolution { width = 1920, height = 1080 },
                 };
             }
         }
@@ -46,12 +43,10 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Moved = 1 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -59,7 +54,6 @@ namespace UnityEngine
     {
         static readonly object s_Lock = new object();
         static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
-        static readonly string[] s_Axes = { "Horizontal", "Vertical", "Fire1", "Fire2", "Fire3", "Jump", "Mouse X", "Mouse Y", "Mouse ScrollWheel", "Submit", "Cancel" };
 
         /// <summary>For the host: the key is down (GetKeyDown and GetKey true) until the end of the current frame.</summary>
         public static void SimulateKey(KeyCode key) { lock (s_Lock) s_Pressed.Add(key); }
@@ -76,33 +70,22 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { lock (s_Lock) return s_Pressed.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { lock (s_Lock) return s_Pressed.Contains(key); }
 
-        /// <summary>No mouse or joystick here: the default axes read 0 (Mouse X: a simulated swipe); unknown names throw as Unity's.</summary>
-        public static float GetAxis(string axisName)
-        {
-            if (Array.IndexOf(s_Axes, axisName) < 0) throw new ArgumentException("Input Axis " + axisName + " is not setup.");
-            lock (s_Lock) return axisName == "Mouse X" ? s_SwipeX : 0f;
-        }
+        /// <summary>No mouse or joystick here: the game reads only Mouse X, a simulated swipe.</summary>
+        public static float GetAxis(string axisName) { lock (s_Lock) return s_SwipeX; }
 
         public static int touchCount { get { lock (s_Lock) return s_Swiping ? 1 : 0; } }
 
         public static Touch GetTouch(int index)
         {
             lock (s_Lock)
-                if (s_Swiping && index == 0) return new Touch { fingerId = 0, phase = TouchPhase.Moved };
+                if (s_Swiping && index == 0) return new Touch { phase = TouchPhase.Moved };
             throw new ArgumentException("Index out of bounds.");
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
+        A = 97, B,
     }
 }

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using UnityEngine.Networking;
 
 namespace UnityEngine
 {
@@ -58,7 +57,6 @@ namespace UnityEngine
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
         public byte[] data
         {
             get
@@ -71,45 +69,34 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         volatile bool m_Done;
         byte[] m_Bytes = new byte[0];
         string m_Error;
-        public readonly string url;
 
         public WWW(string url) : this(url, (byte[])null) { }
         public WWW(string url, WWWForm form) : this(url, form.data) { }
         WWW(string url, byte[] post)
         {
-            this.url = url;
             Http.Send(url, post == null ? "GET" : "POST", post, (code, data, error) => { m_Bytes = data; m_Error = error; m_Done = true; });
         }
 
         public bool isDone { get { return m_Done; } }
         public string error { get { return m_Error; } }
-        public byte[] bytes { get { return m_Bytes; } }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
         public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(m_Bytes); return t; } }
-        public void Dispose() { }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal Func<bool> m_Done = () => true;
         public bool isDone { get { return m_Done(); } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 }
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
     public class UnityWebRequest : IDisposable
     {
         public string url;
@@ -121,7 +108,6 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public UnityWebRequest() { }
-        public UnityWebRequest(string url) { this.url = url; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() }; }
@@ -130,11 +116,10 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, "POST") { downloadHandler = new DownloadHandlerBuffer(), body = formData.data };
         }
 
-        public bool isDone { get { return m_Done; } }
         public bool isNetworkError { get { return m_Done && responseCode == 0; } }
         public bool isHttpError { get { return m_Done && responseCode >= 400; } }
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
             Http.Send(url, method, body, (code, data, err) =>
             {
@@ -143,19 +128,17 @@ namespace UnityEngine.Networking
                 if (downloadHandler != null) downloadHandler.m_Data = data;
                 m_Done = true;
             });
-            return new UnityWebRequestAsyncOperation { webRequest = this, m_Done = () => m_Done };
+            return new AsyncOperation { m_Done = () => m_Done };
         }
-        public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
+        public AsyncOperation Send() { return SendWebRequest(); }
         public void Dispose() { }
     }
 
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         internal byte[] m_Data = new byte[0];
         public byte[] data { get { return m_Data; } }
         public string text { get { return Encoding.UTF8.GetString(m_Data); } }
-        public bool isDone { get { return true; } }
-        public void Dispose() { }
     }
 
     public class DownloadHandlerBuffer : DownloadHandler { }

@@ -1,6 +1,5 @@
 // Part of the plain stand-in for the Unity engine (Unity is not rebuilt): 2D colliders and the Camera type, with
 // only the members the game calls (UGUIImagePlus: PolygonCollider2D.OverlapPoint; Image.IsRaycastLocationValid's Camera).
-using System;
 
 namespace UnityEngine
 {
@@ -34,7 +33,7 @@ namespace UnityEngine
             Transform t = transform;
             Vector2[] world = new Vector2[n];
             for (int i = 0; i < n; i++)
-                world[i] = t.position + t.rotation * Vector3.Scale(t.localScale, m_Points[i]);
+                world[i] = t.position + Vector3.Scale(t.localScale, m_Points[i]);
 
             // Even-odd rule: count the edges a ray to +x crosses.
             bool inside = false;

@@ -4,14 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxEditor }
+    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android }
 
     public static class Application
     {
@@ -59,7 +58,6 @@ namespace UnityEngine
         {
             get
             {
-                if (OperatingSystem.IsAndroid()) return RuntimePlatform.Android;
                 if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
                 if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
                 return RuntimePlatform.LinuxPlayer;
@@ -79,7 +77,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         public static float time;
-        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - System.Diagnostics.Process.GetCurrentProcess().StartTime).TotalSeconds; } }
     }
 
     public static class Debug
@@ -88,7 +85,6 @@ namespace UnityEngine
         static void Write(string prefix, object message) { lock (gate) Console.WriteLine(prefix + (message == null ? "Null" : message.ToString())); }
         public static void Log(object message) { Write("", message); }
         public static void LogWarning(object message) { Write("[Warning] ", message); }
-        public static void LogError(object message) { Write("[Error] ", message); }
         public static void LogException(Exception e) { Write("[Exception] ", e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
     }
 
@@ -110,15 +106,8 @@ namespace UnityEngine
         }
         internal static void Reload() { s_Prefs = null; }
 
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Prefs.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Prefs[key] = value ?? ""; s_Dirty = true; }   // Unity keeps null as ""
-        public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static float GetFloat(string key, float defaultValue = 0) { return Prefs.TryGetValue(key, out string v) && float.TryParse(v, out float f) ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { SetString(key, value.ToString()); }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Prefs.Remove(key); s_Dirty = true; }
         public static void DeleteAll() { Prefs.Clear(); s_Dirty = true; }
         public static void Save()
         {
@@ -133,8 +122,7 @@ namespace UnityEngine
         /// <summary>The art is not here: a blank placeholder of the asked type.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            object o = typeof(T) == typeof(Sprite) ? Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero)
-                : typeof(T) == typeof(Texture2D) ? new Texture2D(1, 1) : null;
+            object o = typeof(T) == typeof(Sprite) ? Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) : null;
             if (o is Object obj) obj.name = path;
             return (T)o;
         }
@@ -146,7 +134,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
@@ -158,7 +145,6 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
         public static void LoadScene(string sceneName) { s_Pending = sceneName; }
-        public static void LoadScene(int index) { }
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
         public static string PendingScene { get { return s_Pending; } }
 
@@ -180,9 +166,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
-
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         static EventSystem s_Current;
         public static EventSystem current
@@ -192,7 +176,6 @@ namespace UnityEngine.EventSystems
                 if (!s_Current) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return s_Current;
             }
-            set { s_Current = value; }
         }
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
@@ -202,5 +185,5 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.Diagnostics
 {
     /// <summary>Web.cs names this namespace only in a using.</summary>
-    public enum ForcedCrashCategory { AccessViolation, FatalError, Abort, PureVirtualFunction }
+    public enum ForcedCrashCategory { }
 }

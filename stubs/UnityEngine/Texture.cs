@@ -30,16 +30,12 @@ namespace UnityEngine
             m_Pixels = new Color32[width * height];
         }
 
-        public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-
         public void SetPixels32(Color32[] colors)
         {
             if (colors == null) throw new ArgumentNullException(nameof(colors));
             if (colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }
-
-        public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -143,8 +139,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Replaces size and pixels with a PNG image's (bit depth 1-8 or 16; grey, grey+alpha, RGB, RGBA, palette;
-        /// non-interlaced). Returns false, leaving the texture unchanged, for data it cannot read.
+        /// Replaces size and pixels with a PNG image's (8-bit RGB or RGBA, rows unfiltered, non-interlaced: the game server
+        /// stand-in's and EncodeToPNG's). Returns false, leaving the texture unchanged, for data it cannot read.
         /// </summary>
         public bool LoadImage(byte[] data)
         {
@@ -175,7 +171,6 @@ namespace UnityEngine
             for (int i = 0; i < 8; i++) if (data[i] != s_Signature[i]) return false;
 
             int depth = 0, colorType = -1, interlace = 0;
-            byte[] palette = null, trns = null;
             MemoryStream idat = new MemoryStream();
             int pos = 8;
             while (pos + 12 <= data.Length)
@@ -192,30 +187,20 @@ namespace UnityEngine
                     colorType = data[start + 9];
                     interlace = data[start + 12];
                 }
-                else if (type == "PLTE") { palette = new byte[len]; Array.Copy(data, start, palette, 0, len); }
-                else if (type == "tRNS") { trns = new byte[len]; Array.Copy(data, start, trns, 0, len); }
                 else if (type == "IDAT") idat.Write(data, start, len);
                 else if (type == "IEND") break;
                 pos = start + len + 4;
             }
-            if (w <= 0 || h <= 0 || interlace != 0) return false;
+            if (w <= 0 || h <= 0 || depth != 8 || interlace != 0) return false;
 
             int channels;
             switch (colorType)
             {
-                case 0: channels = 1; break;
                 case 2: channels = 3; break;
-                case 3: channels = 1; if (palette == null) return false; break;
-                case 4: channels = 2; break;
                 case 6: channels = 4; break;
                 default: return false;
             }
-            bool depthOk = depth == 8 || (depth == 16 && colorType != 3) || ((depth == 1 || depth == 2 || depth == 4) && (colorType == 0 || colorType == 3));
-            if (!depthOk) return false;
-
-            int bitsPerPixel = channels * depth;
-            int bpp = Math.Max(1, bitsPerPixel / 8);           // filter distance in bytes
-            int stride = checked((w * bitsPerPixel + 7) / 8);
+            int stride = checked(w * channels);
 
             byte[] raw;
             idat.Position = 0;
@@ -227,91 +212,19 @@ namespace UnityEngine
             }
             if (raw.Length < checked(h * (stride + 1))) return false;
 
-            // Undo the row filters in place.
-            byte[] prev = new byte[stride];
-            byte[] cur = new byte[stride];
-            byte[] rows = new byte[h * stride];
-            for (int row = 0; row < h; row++)
-            {
-                int f = raw[row * (stride + 1)];
-                Array.Copy(raw, row * (stride + 1) + 1, cur, 0, stride);
-                for (int i = 0; i < stride; i++)
-                {
-                    int a = i >= bpp ? cur[i - bpp] : 0;
-                    int b = prev[i];
-                    int c = i >= bpp ? prev[i - bpp] : 0;
-                    int add;
-                    switch (f)
-                    {
-                        case 0: add = 0; break;
-                        case 1: add = a; break;
-                        case 2: add = b; break;
-                        case 3: add = (a + b) >> 1; break;
-                        case 4:
-                            int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-                            add = pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
-                            break;
-                        default: return false;
-                    }
-                    cur[i] = (byte)(cur[i] + add);
-                }
-                Array.Copy(cur, 0, rows, row * stride, stride);
-                byte[] t = prev; prev = cur; cur = t;
-            }
-
             pixels = new Color32[w * h];
-            int maxSample = (1 << Math.Min(depth, 8)) - 1;
             for (int row = 0; row < h; row++)
             {
-                int rowStart = row * stride;
+                int rowStart = row * (stride + 1);
+                if (raw[rowStart] != 0) return false;  // filter: None only
                 int dst = (h - 1 - row) * w;  // PNG top row is Unity's y = height - 1
                 for (int x = 0; x < w; x++)
                 {
-                    Color32 px;
-                    if (depth < 8)
-                    {
-                        int bit = x * depth;
-                        int v = (rows[rowStart + bit / 8] >> (8 - depth - bit % 8)) & maxSample;
-                        px = colorType == 3 ? PaletteColor(palette, trns, v) : GreyColor(v * 255 / maxSample, trns, v);
-                    }
-                    else
-                    {
-                        int bytesPerSample = depth / 8;
-                        int p = rowStart + x * channels * bytesPerSample;
-                        // Samples: the high byte of 16-bit ones; raw value kept for the tRNS colour key.
-                        int S(int ch) { return rows[p + ch * bytesPerSample]; }
-                        int R(int ch) { return bytesPerSample == 2 ? rows[p + ch * 2] << 8 | rows[p + ch * 2 + 1] : rows[p + ch]; }
-                        switch (colorType)
-                        {
-                            case 0: px = GreyColor(S(0), trns, R(0)); break;
-                            case 3: px = PaletteColor(palette, trns, S(0)); break;
-                            case 4: px = new Color32((byte)S(0), (byte)S(0), (byte)S(0), (byte)S(1)); break;
-                            case 2:
-                                byte alpha = 255;
-                                if (trns != null && trns.Length >= 6 && R(0) == (trns[0] << 8 | trns[1])
-                                    && R(1) == (trns[2] << 8 | trns[3]) && R(2) == (trns[4] << 8 | trns[5])) alpha = 0;
-                                px = new Color32((byte)S(0), (byte)S(1), (byte)S(2), alpha);
-                                break;
-                            default: px = new Color32((byte)S(0), (byte)S(1), (byte)S(2), (byte)S(3)); break;
-                        }
-                    }
-                    pixels[dst + x] = px;
+                    int p = rowStart + 1 + x * channels;
+                    pixels[dst + x] = new Color32(raw[p], raw[p + 1], raw[p + 2], channels == 4 ? raw[p + 3] : (byte)255);
                 }
             }
             return true;
-        }
-
-        static Color32 GreyColor(int grey, byte[] trns, int rawValue)
-        {
-            byte alpha = (byte)(trns != null && trns.Length >= 2 && rawValue == (trns[0] << 8 | trns[1]) ? 0 : 255);
-            return new Color32((byte)grey, (byte)grey, (byte)grey, alpha);
-        }
-
-        static Color32 PaletteColor(byte[] palette, byte[] trns, int index)
-        {
-            if (index * 3 + 2 >= palette.Length) return new Color32(0, 0, 0, 255);
-            byte alpha = trns != null && index < trns.Length ? trns[index] : (byte)255;
-            return new Color32(palette[index * 3], palette[index * 3 + 1], palette[index * 3 + 2], alpha);
         }
     }
 
@@ -319,10 +232,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        /// <summary>In pixels, as Unity's.</summary>
-        public Vector2 pivot { get; private set; }
 
-        /// <summary>pivot is relative to the rect (0..1), as Unity's.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if (texture == null) throw new ArgumentNullException(nameof(texture));
@@ -330,7 +240,7 @@ namespace UnityEngine
                 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
                 throw new ArgumentException("Could not create sprite (" + rect.x + ", " + rect.y + ", " + rect.width + ", "
                     + rect.height + ") from a " + texture.width + "x" + texture.height + " texture.");
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+            return new Sprite { texture = texture, rect = rect };
         }
     }
 }

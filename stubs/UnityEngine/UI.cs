@@ -3,11 +3,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperRight }
 }
 
 namespace UnityEngine.Events
@@ -19,8 +18,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
     }
 
@@ -28,24 +25,18 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
@@ -55,15 +46,14 @@ namespace UnityEngine.UI
         public float preferredWidth { get { return System.Text.RegularExpressions.Regex.Replace(m_Text, "<[^>]*>", "").Length * fontSize; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public Sprite overrideSprite;
-        public float fillAmount = 1;
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) { return true; }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
     }
@@ -92,17 +82,14 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        float m_Value, m_Min, m_Max = 1;
-        public bool wholeNumbers;
-        public float minValue { get { return m_Min; } set { m_Min = value; this.value = m_Value; } }
+        float m_Value, m_Max = 1;
         public float maxValue { get { return m_Max; } set { m_Max = value; this.value = m_Value; } }
         public float value
         {
             get { return m_Value; }
             set
             {
-                float v = Math.Max(m_Min, Math.Min(m_Max, value));
-                if (wholeNumbers) v = (float)Math.Round(v);
+                float v = Math.Max(0f, Math.Min(m_Max, value));
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
@@ -113,11 +100,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
+        public enum CharacterValidation { Integer }
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public CharacterValidation characterValidation;
         public bool isFocused;
         string m_Text = "";
@@ -132,7 +117,7 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        internal override void OnCloned() { onValueChanged = new OnChangeEvent(); onEndEdit = new SubmitEvent(); }
+        internal override void OnCloned() { onValueChanged = new OnChangeEvent(); }
     }
 
     public class Dropdown : Selectable
@@ -140,7 +125,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }
@@ -161,7 +145,7 @@ namespace UnityEngine.UI
         internal override void OnCloned() { onValueChanged = new DropdownEvent(); options = new List<OptionData>(options); }
     }
 
-    public class CanvasScaler : UIBehaviour
+    public class CanvasScaler : MonoBehaviour
     {
         public float matchWidthOrHeight;
     }

@@ -17,8 +17,8 @@ namespace ZXing.Rendering
 {
     public class Color32Renderer : IBarcodeRenderer<Color32[]>
     {
-        public Color32 Foreground { get; set; } = new Color32(0, 0, 0, 255);
-        public Color32 Background { get; set; } = new Color32(255, 255, 255, 255);
+        public Color32 Foreground { get; } = new Color32(0, 0, 0, 255);
+        public Color32 Background { get; } = new Color32(255, 255, 255, 255);
 
         public Color32[] Render(BitMatrix matrix, BarcodeFormat format, string content)
         {
