@@ -1,14 +1,13 @@
-// Stand-in of the game's server for the department decisions (jobs J19-J28): DepartmentModel's Set_X/Get_X
-// (ASHX, key + value), the balances the department screens read and the year close. (Get_DecValues is answered
-// in Market.cs, Set_DecLog / Get_DecLog in Report.cs; without them the generic Get_/Set_ answer.)
+// Stand-in for the game's web server (not rebuilt), written from the game's calls: the department decisions
+// (jobs J19-J28) — DepartmentModel's Set_X/Get_X (ASHX, key + value), the balances the department screens read
+// and the year close. (Get_DecValues is answered in Market.cs, Set_DecLog / Get_DecLog in Report.cs; without
+// them the generic Get_/Set_ answer.)
 // What a decision keeps: Set_X adds the amount sent (value = the slider's increment) to the decision's total for
 // the game and year (Price: the price itself; Survey: its cost); Get_X answers that total (generic Get_).
 // Cash (GL 1002) moves with it: a loan adds the amount, any other decision pays cost × amount (cost from the
 // department policy in start.json; a decision without a unit cost pays the amount itself, a price pays nothing).
 // Start figures: start.json "dept" (credit line, places per plant, capacity per device).
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -18,21 +17,9 @@ namespace GameServer
     {
         static readonly string[] Loans = { "Loan1", "Loan2", "Loan3" };
 
-        static double Num(string s)
-        {
-            double d;
-            return double.TryParse((s ?? "").Replace(",", "").Trim().Trim('"'), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
-        }
+        decimal Total(Req r, string key) { return Num(Read(r.GameUid, r.Year, key)); }
 
-        static string Fmt(double d) { return d.ToString("0.##", CultureInfo.InvariantCulture); }
-
-        double Total(Req r, string key) { return Num(Read(r.GameUid, r.Year, key)); }
-
-        double DeptStart(string name)
-        {
-            JsonObject d = StartData["dept"] as JsonObject;
-            return d != null && d[name] != null ? Num(Str(d[name])) : 0;
-        }
+        decimal DeptStart(string name) { return Num(StartFigure("dept", name)); }
 
         /// <summary>The policy row of a decision code (any department), else null.</summary>
         JsonNode PolicyRow(string code)
@@ -40,19 +27,20 @@ namespace GameServer
             JsonObject policy = StartData["policy"] as JsonObject;
             if (policy == null) return null;
             foreach (var dept in policy)
-                foreach (JsonNode row in ((dept.Value as JsonObject)?["rows"] as JsonArray) ?? new JsonArray())
+                foreach (JsonNode row in Rows((dept.Value as JsonObject)?["rows"]))
                     if (Same(Str(row["deccode"]), code)) return row;
             return null;
         }
 
-        /// <summary>A decision of the department screens: adds the amount to its total and pays for it from cash.</summary>
-        object Decide(Req r, string key)
+        /// <summary>A decision of the department screens: adds the amount to its total (kept under key) and pays for it
+        /// from cash (the cost of the policy row policyCode, else of key).</summary>
+        object Decide(Req r, string key, string policyCode = null)
         {
-            double amount = Num(r["value"]);
             if (r["value"].Trim().Length == 0) return Fail("缺少决策值");
-            JsonNode row = PolicyRow(key);
-            double cost = row != null && row["cost"] != null ? Num(Str(row["cost"])) : 0;
-            double cash = Num(Gl(r.GameUid, r.Year, "1002"));
+            decimal amount = Num(r["value"]);
+            JsonNode row = PolicyRow(policyCode ?? key);
+            decimal cost = row != null ? Num(Str(row["cost"])) : 0;
+            decimal cash = Num(Gl(r.GameUid, r.Year, "1002"));
             bool isPrice = key.StartsWith("Price", StringComparison.OrdinalIgnoreCase);
             bool isSurvey = key.StartsWith("Survey", StringComparison.OrdinalIgnoreCase);
             if (Loans.Contains(key)) cash += amount;
@@ -60,13 +48,12 @@ namespace GameServer
             else if (!isPrice) cash -= cost > 0 ? cost * amount : amount;
             Write(r.GameUid, r.Year, "GL_1002", Fmt(cash));
             Write(r.GameUid, r.Year, key, Fmt(isPrice || isSurvey ? amount : Total(r, key) + amount));
-            // the counts Get_DecValues answers (Parse_DecValues: DeviceNquantity, Plantquantity)
+            // the device counts Get_DecValues answers (Parse_DecValues: DeviceNquantity)
             for (int n = 1; n <= 3; n++) Write(r.GameUid, r.Year, "Device" + n + "quantity", Fmt(Devices(r, n)));
-            Write(r.GameUid, r.Year, "Plantquantity", Fmt(Total(r, "RentPlant") + Total(r, "PurchasePlant")));
             return "1";
         }
 
-        // DepartmentModel.Set_X (DepartmentController's OK buttons; Department.DecClick sends "Set_"+its name)
+        // DepartmentModel.Set_X (DepartmentController's OK buttons)
         object Set_Loan1(Req r) { return Decide(r, "Loan1"); }
         object Set_Loan2(Req r) { return Decide(r, "Loan2"); }
         object Set_Loan3(Req r) { return Decide(r, "Loan3"); }
@@ -81,13 +68,9 @@ namespace GameServer
         object Set_Make1(Req r) { return Decide(r, "Make1"); }
         object Set_Make2(Req r) { return Decide(r, "Make2"); }
         object Set_Make3(Req r) { return Decide(r, "Make3"); }
-        // raw purchase is sent as Set_PurchaseRaw1 (DepartmentModel) and Set_Raw1Purchase (Department); one total
-        object Set_PurchaseRaw1(Req r) { return DecideRaw(r, "Raw1Purchase", "PurchaseRaw1"); }
-        object Set_PurchaseRaw2(Req r) { return DecideRaw(r, "Raw2Purchase", "PurchaseRaw2"); }
-        object Set_Raw1Purchase(Req r) { return DecideRaw(r, "Raw1Purchase", "PurchaseRaw1"); }
-        object Set_Raw2Purchase(Req r) { return DecideRaw(r, "Raw2Purchase", "PurchaseRaw2"); }
-        object Get_Raw1Purchase(Req r) { return Read(r.GameUid, r.Year, "PurchaseRaw1") ?? "0"; }
-        object Get_Raw2Purchase(Req r) { return Read(r.GameUid, r.Year, "PurchaseRaw2") ?? "0"; }
+        // raw purchase: kept as PurchaseRaw1/2 (the game then asks Get_PurchaseRaw1/2), priced by the policy's Raw1Purchase/Raw2Purchase
+        object Set_PurchaseRaw1(Req r) { return Decide(r, "PurchaseRaw1", "Raw1Purchase"); }
+        object Set_PurchaseRaw2(Req r) { return Decide(r, "PurchaseRaw2", "Raw2Purchase"); }
         object Set_Research1(Req r) { return Decide(r, "Research1"); }
         object Set_Research2(Req r) { return Decide(r, "Research2"); }
         object Set_Research3(Req r) { return Decide(r, "Research3"); }
@@ -103,14 +86,6 @@ namespace GameServer
         object Set_Performance(Req r) { return Decide(r, "Performance"); }
         object Set_Salary(Req r) { return Decide(r, "Salary"); }
 
-        object DecideRaw(Req r, string code, string key)
-        {
-            object a = Decide(r, code);
-            if (a is Failure) return a;
-            Write(r.GameUid, r.Year, key, Read(r.GameUid, r.Year, code));
-            return a;
-        }
-
         // DepartmentModel.Get_Credit (FN): the credit line (start.json dept.credit) less the loans taken.
         object Get_Credit(Req r)
         {
@@ -119,21 +94,22 @@ namespace GameServer
 
         // Get_Space: places in the plants rented or bought (start.json dept.plantspace each);
         // Get_SpaceNet: those places less the devices rented or bought.
-        double Devices(Req r, int n) { return Total(r, "RentDevice" + n) + Total(r, "PurchaseDevice" + n); }
-        double Space(Req r) { return (Total(r, "RentPlant") + Total(r, "PurchasePlant")) * DeptStart("plantspace"); }
+        decimal Devices(Req r, int n) { return Total(r, "RentDevice" + n) + Total(r, "PurchaseDevice" + n); }
+        decimal Space(Req r) { return (Total(r, "RentPlant") + Total(r, "PurchasePlant")) * DeptStart("plantspace"); }
         object Get_Space(Req r) { return Fmt(Space(r)); }
         object Get_SpaceNet(Req r) { return Fmt(Space(r) - Devices(r, 1) - Devices(r, 2) - Devices(r, 3)); }
 
         // Get_DeviceCapacityN (OP, Make N): the devices' capacity (start.json dept.devicecapacity each) less what is made.
-        double Capacity(Req r, int n) { return Devices(r, n) * DeptStart("devicecapacity") - Total(r, "Make" + n); }
+        decimal Capacity(Req r, int n) { return Devices(r, n) * DeptStart("devicecapacity") - Total(r, "Make" + n); }
         object Get_DeviceCapacity1(Req r) { return Fmt(Capacity(r, 1)); }
         object Get_DeviceCapacity2(Req r) { return Fmt(Capacity(r, 2)); }
         object Get_DeviceCapacity3(Req r) { return Fmt(Capacity(r, 3)); }
 
         // Get_Raw / Get_Resources (item I01 = raw material): bought less one unit per product made.
-        double Raw(Req r) { return Total(r, "PurchaseRaw1") + Total(r, "PurchaseRaw2") - Total(r, "Make1") - Total(r, "Make2") - Total(r, "Make3"); }
+        decimal Raw(Req r) { return Total(r, "PurchaseRaw1") + Total(r, "PurchaseRaw2") - Total(r, "Make1") - Total(r, "Make2") - Total(r, "Make3"); }
         object Get_Raw(Req r) { return Fmt(Raw(r)); }
-        // Parse_Resources splits "code:v,..." (I01 is read only when it is not the first pair).
+        // Parse_Resources splits "code:v,..." of the data with its JSON quotes still on: the first and last pairs keep a
+        // quote, so I01 is read only between two others (I00 and I02 are placeholders for that).
         object Get_Resources(Req r) { return "I00:0,I01:" + Fmt(Raw(r)) + ",I02:0"; }
 
         // Set_Closeyear (FN, value = the year closed; the market's quit sends only iyear): the game goes on to the next year.
@@ -142,7 +118,7 @@ namespace GameServer
         object Set_Closeyear(Req r)
         {
             int y;
-            string v = r["value"].Trim() == "" ? r.Year : r["value"].Trim();   // Marketing / Province 只送 iyear
+            string v = r["value"].Trim() == "" ? r.Year : r["value"].Trim();   // Marketing / Province send only iyear
             if (!int.TryParse(v, out y) || y < 1) return Fail("结账年度无效：" + v);
             Write(r.GameUid, "", "CloseYear", y.ToString());
             GameRec g = FindGame(r.GameUid);

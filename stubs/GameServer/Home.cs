@@ -3,7 +3,6 @@
 // Each method answers the game method of the same name (convention: Server.cs). Callers named per method.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -11,27 +10,24 @@ namespace GameServer
 {
     public partial class Server
     {
-        static bool Same(string a, string b) { return string.Equals(a ?? "", b ?? "", StringComparison.OrdinalIgnoreCase); }
-
         // ------------------------------------------------------------ J1-J2 start and loading
 
-        // FirstStart.TestWebService (ASHX, data "1"); Web.ServerRequest treats Get_Ping specially (ASMX).
+        // FirstStart.TestWebService (ASHX): data "1" = the server answers.
         object Get_Ping(Req r) { return "1"; }
 
-        // Config.LoadDeptPolicy / HomeController (ASHX, key = dept). Rows are the department's decisions with the
-        // fields DepartmentModel.ParseDepartmentDecision reads; "dept" comes first (Config.Parse_DeptPolicy reads
-        // the first object, Web/WebView.After_Get_DeptPolicy read the code at characters 10-12).
+        // Config.LoadDeptPolicy (ASHX, key = dept). Rows are the department's decisions with the fields
+        // DepartmentModel.ParseDepartmentDecision reads; each names its "dept" (Config.Parse_DeptPolicy keeps the
+        // policy under the first row's).
         object Get_DeptPolicy(Req r)
         {
-            string dept = (r.Key.Length > 0 ? r.Key : r["dept"]).Trim().ToUpperInvariant();
-            JsonObject policy = StartData["policy"] as JsonObject;
-            JsonObject pol = policy == null ? null : policy[dept] as JsonObject;
+            string dept = r.Key.Trim().ToUpperInvariant();
+            JsonObject pol = StartNode("policy", dept) as JsonObject;
             if (pol == null) return Fail("没有部门" + dept + "的决策政策");
-            JsonObject defaults = (policy["defaults"] as JsonObject) ?? new JsonObject();
+            JsonObject defaults = (StartNode("policy", "defaults") as JsonObject) ?? new JsonObject();
             string[] fields = { "perlimit_money", "perlimit_plant", "perlimit_device", "perlimit_raw", "perlimit_shop", "price", "cost", "step", "condition" };
             JsonArray rows = new JsonArray();
             int n = 0;
-            foreach (JsonNode row in (pol["rows"] as JsonArray) ?? new JsonArray())
+            foreach (JsonNode row in Rows(pol["rows"]))
             {
                 n++;
                 Func<string, string> f = name => row[name] != null ? Str(row[name]) : Str(defaults[name]);
@@ -46,14 +42,13 @@ namespace GameServer
                 foreach (string name in fields) o[name] = f(name);
                 rows.Add(o);
             }
-            return rows.Count > 0 ? (object)rows : "";
+            return RowsOrEmpty(rows);
         }
 
         // Config.LoadMessageList (ASHX): data = [{key, value}], each row becomes a session key.
         object Get_MessageList(Req r)
         {
-            JsonArray m = StartData["messages"] as JsonArray;
-            return m != null && m.Count > 0 ? (object)m.DeepClone() : "";
+            return RowsOrEmpty(Rows(StartData["messages"]?.DeepClone()));
         }
 
         // ------------------------------------------------------------ J5-J10 users, companies, games
@@ -65,7 +60,7 @@ namespace GameServer
             return u;
         }
 
-        // Company.Start / parse_companys (ASHX: useruid, token); Web Del_Company (ASMX). data = the user's
+        // Company.Start / parse_companys (ASHX: useruid, token): data = the user's
         // companies [{company, iyear, compuid, gameuid, teamname, role}], or "" when none (Company.cs deletes "[]").
         object Get_Companys(Req r)
         {
@@ -76,7 +71,7 @@ namespace GameServer
                     ["company"] = g.company, ["iyear"] = g.iyear.ToString(), ["compuid"] = g.compuid,
                     ["gameuid"] = g.gameuid, ["teamname"] = g.teamname, ["role"] = g.role
                 });
-            return rows.Count > 0 ? (object)rows : "";
+            return RowsOrEmpty(rows);
         }
 
         // Company.M_DeleteCompany1/2 (ASHX: useruid, token, compuid, gameuid): removes that company of the user.
@@ -99,7 +94,7 @@ namespace GameServer
             GameRec g = FindGame(r.GameUid);
             if (g == null) { g = new GameRec { gameuid = r.GameUid }; Games.Add(g); }
             int y;
-            g.useruid = r.UserUid; g.compuid = r["compuid"]; g.company = r["company"]; g.comptype = r["comptype"];
+            g.useruid = r.UserUid; g.compuid = r["compuid"]; g.company = r["company"];
             g.iyear = int.TryParse(r["iyear"], out y) ? y : 1;
             g.teamname = u != null ? u.teamname : ""; g.role = u != null && u.role.Length > 0 ? u.role : "总经理";
             return g.gameuid;
@@ -110,17 +105,17 @@ namespace GameServer
         object Game_New2(Req r) { return RestartGame(r); }
         object Game_New(Req r) { return RestartGame(r); }
 
-        string RestartGame(Req r)
+        object RestartGame(Req r)
         {
+            if (r.GameUid.Length == 0) return Fail("缺少 gameuid");
             GameRec old = r["compuid"].Length == 0 ? null :
                 Games.FirstOrDefault(x => Same(x.useruid, r.UserUid) && Same(x.compuid, r["compuid"]) && !Same(x.gameuid, r.GameUid));
-            if (r.GameUid.Length == 0) return "0";
             GameRec g = FindGame(r.GameUid);
             if (g == null) { g = new GameRec { gameuid = r.GameUid, useruid = r.UserUid, compuid = r["compuid"] }; Games.Add(g); }
             else ForgetGame(g.gameuid);
             if (old != null)
             {
-                g.company = old.company; g.comptype = old.comptype; g.teamname = old.teamname; g.role = old.role;
+                g.company = old.company; g.teamname = old.teamname; g.role = old.role;
                 Games.Remove(g);
                 Games[Games.IndexOf(old)] = g;                  // the company keeps its place in the list
                 ForgetGame(old.gameuid);
@@ -168,8 +163,7 @@ namespace GameServer
         // Web.UserlLog (ASMX: gameuid, useruid, iyear, menu): appended "year:menu" to the game's UserLog.
         object Set_UserLog(Req r)
         {
-            string old = ReadExact(r.GameUid, "", "UserLog");
-            Write(r.GameUid, "", "UserLog", (string.IsNullOrEmpty(old) ? "" : old + ",") + r.Year + ":" + r["menu"]);
+            Append(r.GameUid, "", "UserLog", r.Year + ":" + r["menu"]);
             return "1";
         }
 
@@ -206,13 +200,10 @@ namespace GameServer
             return JsonValue.Create(g.iyear);
         }
 
-        /// <summary>A GL account's balance: kept "GL_code" for the game (latest year up to year), else start.json "gl".</summary>
-        public string Gl(string gameuid, string year, string code)
+        /// <summary>A GL account's balance: kept "GL_code" for the game (latest year up to year), else start.json "gl", else "0".</summary>
+        string Gl(string gameuid, string year, string code)
         {
-            string v = Read(gameuid, year, "GL_" + code);
-            if (v != null) return v;
-            JsonObject gl = StartData["gl"] as JsonObject;
-            return gl != null && gl[code] != null ? Str(gl[code]) : "0";
+            return Read(gameuid, year, "GL_" + code) ?? StartFigure("gl", code) ?? "0";
         }
 
         /// <summary>The account codes asked in key/ccode ("1002,1211,..."), else all of start.json "gl".</summary>
@@ -221,8 +212,7 @@ namespace GameServer
             string asked = r.Has("ccode") ? r["ccode"] : r.Key;
             List<string> codes = asked.Split(',').Select(c => c.Trim()).Where(c => c.Length > 0).ToList();
             if (codes.Count > 0 && codes.All(c => c.All(char.IsDigit))) return codes;
-            JsonObject gl = StartData["gl"] as JsonObject;
-            return gl == null ? new List<string> { "1002" } : gl.Select(kv => kv.Key).ToList();
+            return ((StartData["gl"] as JsonObject) ?? new JsonObject()).Select(kv => kv.Key).ToList();
         }
 
         // DepartmentModel.Get_GLBalance, Report.Refresh_GLBalance (ASHX: key = codes or "GLBalance"),
@@ -246,7 +236,7 @@ namespace GameServer
         {
             HashSet<string> done = new HashSet<string>((ReadExact(r.GameUid, r.Year, "TaskDone") ?? "").Split(','));
             JsonArray rows = new JsonArray();
-            foreach (JsonNode t in (StartData["tasks"] as JsonArray) ?? new JsonArray())
+            foreach (JsonNode t in Rows(StartData["tasks"]))
                 if (!done.Contains(Str(t["iid"]))) rows.Add(t.DeepClone());
             return rows;
         }
@@ -254,25 +244,21 @@ namespace GameServer
         // Department.TagTaskdone (ASMX: gameuid, useruid, iyear, iid): the task is done for that year.
         object Set_TaskDone(Req r)
         {
-            string iid = r.Has("iid") ? r["iid"] : r.Key;
-            string old = ReadExact(r.GameUid, r.Year, "TaskDone");
-            Write(r.GameUid, r.Year, "TaskDone", string.IsNullOrEmpty(old) ? iid : old + "," + iid);
+            Append(r.GameUid, r.Year, "TaskDone", r["iid"]);
             return "1";
         }
 
         // ------------------------------------------------------------ J18 notices
 
-        JsonNode NoteRows()
-        {
-            JsonArray rows = new JsonArray();
-            foreach (JsonNode n in (StartData["notes"] as JsonArray) ?? new JsonArray())
-                rows.Add(new JsonObject { ["cuid"] = Str(n["cuid"]), ["title"] = Str(n["title"]), ["memo"] = Str(n["memo"]) });
-            return rows;
-        }
-
         // Note.Get_NoteList, HomeController (ASHX) -> [{cuid, title, memo}] or "" (Note reads the fields by
         // name, HomeView counts rows; ListItemView reads Get_Note's rows by position: id, title, memo).
-        object Get_NoteList(Req r) { JsonNode n = NoteRows(); return n.AsArray().Count > 0 ? (object)n : ""; }
+        object Get_NoteList(Req r)
+        {
+            JsonArray rows = new JsonArray();
+            foreach (JsonNode n in Rows(StartData["notes"]))
+                rows.Add(new JsonObject { ["cuid"] = Str(n["cuid"]), ["title"] = Str(n["title"]), ["memo"] = Str(n["memo"]) });
+            return RowsOrEmpty(rows);
+        }
         object Get_Note(Req r) { return Get_NoteList(r); }
 
         // Note.Set_NoteRead (ASHX: key = cuid), ListItemView.ReturnList (ASHX: iid): the game's ReadNote list.
@@ -280,8 +266,7 @@ namespace GameServer
         {
             string id = r.Key.Length > 0 ? r.Key : r["iid"];
             if (id.Length == 0) return Fail("缺少通知编号");
-            string old = ReadExact(r.GameUid, "", "ReadNote") ?? "";
-            if (!old.Split(',').Contains(id)) Write(r.GameUid, "", "ReadNote", old.Length == 0 ? id : old + "," + id);
+            if (!(ReadExact(r.GameUid, "", "ReadNote") ?? "").Split(',').Contains(id)) Append(r.GameUid, "", "ReadNote", id);
             return "1";
         }
     }

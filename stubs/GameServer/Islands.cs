@@ -2,8 +2,6 @@
 // and island questions (jobs J16-J17). Islands and their questions come from start.json "islands"; a game's
 // answers are kept as Answer_<questionuid>, an island all of whose questions it answered right as
 // IslandClosed_<cuid> = "1" (per game and year, see Server.Read).
-using System;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -11,9 +9,9 @@ namespace GameServer
 {
     public partial class Server
     {
-        JsonArray IslandData() { return (StartData["islands"] as JsonArray) ?? new JsonArray(); }
+        JsonArray IslandData() { return Rows(StartData["islands"]); }
 
-        static JsonArray Questions(JsonNode island) { return (island["questions"] as JsonArray) ?? new JsonArray(); }
+        static JsonArray Questions(JsonNode island) { return Rows(island["questions"]); }
 
         /// <summary>The island named by its cuid, or by one of its questions' uid.</summary>
         JsonNode IslandOf(string uid)
@@ -46,8 +44,7 @@ namespace GameServer
                 string a = Read(gameuid, year, "Answer_" + Str(q["questionuid"]));
                 if (a == null) continue;
                 if (a == Str(q["rightnumber"])) right++;
-                decimal v;
-                if (decimal.TryParse(Str(q["answer" + a + "value"]), NumberStyles.Number, CultureInfo.InvariantCulture, out v)) score += v;
+                score += Num(Str(q["answer" + a + "value"]));
             }
         }
 
@@ -62,7 +59,7 @@ namespace GameServer
                     ["cuid"] = Str(i["cuid"]), ["code"] = Str(i["code"]), ["name"] = Str(i["name"]),
                     ["bclose"] = IslandClosed(r.GameUid, r.Year, i) ? "1" : "0"
                 });
-            return rows.Count > 0 ? (object)rows : "";
+            return RowsOrEmpty(rows);
         }
 
         // Islands.ParseIsland -> Get_Gamers (ASHX): the other games' captured islands as rows
@@ -127,7 +124,7 @@ namespace GameServer
             if (island == null) return "0";
             int right; decimal score;
             IslandResult(r.GameUid, r.Year, island, out right, out score);
-            return score.ToString(CultureInfo.InvariantCulture);
+            return Fmt(score);
         }
 
         // Same key -> [{type (island), dsca (right answers), value (score), memo (captured or not)}]
@@ -142,7 +139,7 @@ namespace GameServer
             {
                 ["type"] = Str(island["name"]),
                 ["dsca"] = "答对" + right + "题，共" + Questions(island).Count + "题",
-                ["value"] = score.ToString(CultureInfo.InvariantCulture),
+                ["value"] = Fmt(score),
                 ["memo"] = IslandClosed(r.GameUid, r.Year, island) ? "已占领" : "未占领"
             });
         }

@@ -4,10 +4,8 @@
 // maxsales1 ... as Get_DecValues answers them until a Set_* of the game replaces them) and "bids" per product
 // ({biduid, quantity, questionuid}; the questionuid names a question of start.json "islands", served by Get_Question2).
 // Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), GL_1002 (+ the amount
-// received now), and each 4P
-// decision under its code (sum of the values Set_DecValue sent).
+// received now), and each 4P decision under its code (sum of the values Set_DecValue sent).
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -24,8 +22,6 @@ namespace GameServer
             "maxOpportunity1", "maxupt1", "maxsales1", "maxbidlistcount", "userlevel", "income"
         };
 
-        JsonObject MarketData() { return (StartData["market"] as JsonObject) ?? new JsonObject(); }
-
         /// <summary>A market figure of the game: kept this year (sales, income) or by a Set_*, else the start figure, else "0".</summary>
         string MarketValue(Req r, string key)
         {
@@ -33,25 +29,12 @@ namespace GameServer
                 return ReadExact(r.GameUid, r.Year, key) ?? "0";
             string v = Read(r.GameUid, r.Year, key);
             if (v != null) return v;
-            string s = Str((MarketData()["values"] as JsonObject)?[key]);
-            return s.Length > 0 ? s : "0";
+            string s = StartFigure("market", "values", key);
+            return string.IsNullOrEmpty(s) ? "0" : s;
         }
-
-        static decimal Dec(string s)
-        {
-            decimal d;
-            return decimal.TryParse((s ?? "").Replace(",", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
-        }
-
-        static string DecText(decimal d) { return d.ToString("0.##", CultureInfo.InvariantCulture); }
 
         /// <summary>P1..P3 of a productuid ("" when unknown).</summary>
-        string ProductCode(string productuid)
-        {
-            foreach (var kv in (MarketData()["products"] as JsonObject) ?? new JsonObject())
-                if (Same(kv.Key, productuid)) return Str(kv.Value);
-            return "";
-        }
+        string ProductCode(string productuid) { return StartFigure("market", "products", productuid) ?? ""; }
 
         // Province.Get_FastDecValues / DepartmentModel.Get_DecValues (ASHX, key=DecValues) and WSIO.WSR_DecValues
         // (ASMX): one object of the year's decision values (Province.Parse_decvalues / Web.After_Get_DecValues).
@@ -66,8 +49,7 @@ namespace GameServer
         // (Get_BidsList1), WSIO.WSR_BidsList12 (ASMX Get_BidsList2, kept as session BidsList2): [{biduid, quantity, questionuid}].
         object Get_BidsList(Req r)
         {
-            JsonArray bids = ((MarketData()["bids"] as JsonObject)?[ProductCode(r["productuid"])] as JsonArray) ?? new JsonArray();
-            return bids.DeepClone();
+            return Rows(StartNode("market", "bids", ProductCode(r["productuid"]))).DeepClone();
         }
         object Get_BidsList1(Req r) { return Get_BidsList(r); }
         object Get_BidsList2(Req r) { return Get_BidsList(r); }
@@ -77,9 +59,9 @@ namespace GameServer
         void Sell(Req r, string product, string qty, string currency, string accept)
         {
             string n = product.Length > 1 ? product.Substring(1) : "1";
-            Write(r.GameUid, r.Year, "Sales" + n, DecText(Dec(MarketValue(r, "Sales" + n)) + Dec(qty)));
-            Write(r.GameUid, r.Year, "income", DecText(Dec(MarketValue(r, "income")) + Dec(currency) + Dec(accept)));
-            Write(r.GameUid, r.Year, "GL_1002", DecText(Dec(Gl(r.GameUid, r.Year, "1002")) + Dec(currency)));   // 收到的款（其余 accept 部分后收）
+            Write(r.GameUid, r.Year, "Sales" + n, Fmt(Num(MarketValue(r, "Sales" + n)) + Num(qty)));
+            Write(r.GameUid, r.Year, "income", Fmt(Num(MarketValue(r, "income")) + Num(currency) + Num(accept)));
+            Write(r.GameUid, r.Year, "GL_1002", Fmt(Num(Gl(r.GameUid, r.Year, "1002")) + Num(currency)));   // cash received now (accept comes later)
         }
         object SetSales(Req r, string product)
         {
@@ -118,13 +100,13 @@ namespace GameServer
             string code = r["deccode"].Trim();
             if (code.Length == 0) return Fail("没有决策编码");
             Req g = DecReq(r);
-            Write(g.GameUid, g.Year, code, DecText(Dec(Read(g.GameUid, g.Year, code)) + Dec(r["value"])));
+            Write(g.GameUid, g.Year, code, Fmt(Num(Read(g.GameUid, g.Year, code)) + Num(r["value"])));
             return "1";
         }
         object Get_DecQuery(Req r) { return MarketValue(DecReq(r), r["deccode"].Trim()); }
 
         // Figures shown as numbers (ASHX data is a number; ASMX its text).
-        object Number(Req r, string key) { return JsonValue.Create(Dec(MarketValue(r, key))); }
+        object Number(Req r, string key) { return JsonValue.Create(Num(MarketValue(r, key))); }
         object Get_GoodWill(Req r) { return Number(r, "GoodWill"); }
         object Get_CompetitivePower(Req r) { return Number(r, "CompetitivePower"); }
         object Get_CompetitivePower1(Req r) { return Number(r, "CompetitivePower1"); }
@@ -143,7 +125,7 @@ namespace GameServer
         // Province Get_RankingList: "1.company,2.company" by this year's income.
         object Get_RankingList(Req r)
         {
-            return string.Join(",", Games.OrderByDescending(g => Dec(ReadExact(g.gameuid, r.Year, "income")))
+            return string.Join(",", Games.OrderByDescending(g => Num(ReadExact(g.gameuid, r.Year, "income")))
                 .Select((g, i) => (i + 1) + "." + g.company));
         }
     }

@@ -1,10 +1,9 @@
-// Game server stand-in: reports (Report.cs: Get_GLChange, Get_BankJournal, Get_DecLog; Get_GLBalance is in Home.cs),
-// the decision log they read (Set_DecLog), and lessons (Lesson.cs: Create_Lesson2, Create_Lesson3).
-// Start figures: start.json "report" (glchange = a year's P&L figures where nothing is kept).
+// Stand-in for the game's web server (not rebuilt), written from the game's calls: reports (jobs J32; Report.cs:
+// Get_GLChange, Get_BankJournal, Get_DecLog; Get_GLBalance is in Home.cs), the decision log they read (Set_DecLog),
+// and lessons (job J33; Lesson.cs: Create_Lesson2, Create_Lesson3).
+// Start figures: start.json "report" (glchange = a year's P&L figures: nothing the game sends changes them).
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -12,30 +11,20 @@ namespace GameServer
     {
         // ------------------------------------------------------------ J32 reports
 
-        /// <summary>start.json "report".name.code as text, else null.</summary>
-        string ReportStart(string name, string code)
-        {
-            JsonObject o = (StartData["report"] as JsonObject)?[name] as JsonObject;
-            return o != null && o[code] != null ? Str(o[code]) : null;
-        }
-
         // Report.Refresh_GLChange (ASHX: gameuid, useruid, iyear, token, key = codes) -> "4101:v,4105:v,..."
-        // (SetView_GLChange): the year's kept "GLChange_code", else the start figure, else 0.
+        // (SetView_GLChange): the start figure of each code asked, else 0.
         object Get_GLChange(Req r)
         {
-            return string.Join(",", GlCodes(r).Select(c => c + ":" + (ReadExact(r.GameUid, r.Year, "GLChange_" + c) ?? ReportStart("glchange", c) ?? "0")));
+            return string.Join(",", GlCodes(r).Select(c => c + ":" + (StartFigure("report", "glchange", c) ?? "0")));
         }
 
         // Report.Refresh_BankJournal (ASHX: gameuid, useruid, iyear, token) -> rows "text|in|out" joined by ','
-        // (SetTable): the cash at the start of the year (GL 1002 kept up to the year before, else the start figure).
+        // (SetTable): one row, the cash at the start of the year (GL 1002 kept up to the year before, else the start figure).
         object Get_BankJournal(Req r)
         {
             int y;
             string before = int.TryParse(r.Year, out y) ? (y - 1).ToString() : "0";
-            List<string> rows = new List<string> { "期初资金|" + Gl(r.GameUid, before, "1002") + "|0" };
-            string kept = ReadExact(r.GameUid, r.Year, "BankJournal");
-            if (!string.IsNullOrEmpty(kept)) rows.Add(kept);
-            return string.Join(",", rows);
+            return "期初资金|" + Gl(r.GameUid, before, "1002") + "|0";
         }
 
         // DepartmentModel.Set_DecLog (ASHX: key, value), WebView/Web.LogDec (dec, value): one row more in the
@@ -46,10 +35,8 @@ namespace GameServer
             if (dec.Length == 0) return Fail("缺少决策名");
             string v = r["value"].Trim();
             decimal d;
-            string row = v.Length == 0 ? dec : decimal.TryParse(v, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out d)
-                ? dec + "|" + v.Replace(",", "") : dec + " " + v.Replace(",", " ").Replace("|", " ");
-            string old = ReadExact(r.GameUid, r.Year, "DecLogRows");
-            Write(r.GameUid, r.Year, "DecLogRows", string.IsNullOrEmpty(old) ? row : old + "," + row);
+            string row = v.Length == 0 ? dec : TryNum(v, out d) ? dec + "|" + v.Replace(",", "") : dec + " " + v.Replace(",", " ").Replace("|", " ");
+            Append(r.GameUid, r.Year, "DecLogRows", row);
             return "1";
         }
 
@@ -76,7 +63,7 @@ namespace GameServer
         // a new game of the user at year 1, its difficulty kept as "LessonParameters" -> "1".
         object Create_Lesson3(Req r)
         {
-            if (r.GameUid.Length == 0) return Fail("缺少游戏编号");
+            if (r.GameUid.Length == 0) return Fail("缺少 gameuid");
             string[] p = r["parameters"].Split(',');
             if (p.Length != 5 || p.Any(x => x.Length == 0 || !x.All(char.IsDigit))) return Fail("难度参数无效：" + r["parameters"]);
             if (FindGame(r.GameUid) == null)

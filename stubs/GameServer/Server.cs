@@ -22,6 +22,7 @@
 // Env: GAMESERVER_VERBOSE (any value) prints each request line to stdout.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -65,13 +66,13 @@ namespace GameServer
 
     public class UserRec
     {
-        public string useruid = "", username = "", phone = "", teamname = "", role = "", password = "", token = "";
+        public string useruid = "", username = "", phone = "", teamname = "", role = "";
     }
 
     /// <summary>A game = one company row of a user (Get_Companys).</summary>
     public class GameRec
     {
-        public string gameuid = "", useruid = "", compuid = "", company = "", comptype = "", teamname = "", role = "";
+        public string gameuid = "", useruid = "", compuid = "", company = "", teamname = "", role = "";
         public int iyear = 1;
     }
 
@@ -81,7 +82,6 @@ namespace GameServer
     public partial class Server
     {
         public string BaseUrl { get; private set; }
-        public int Port { get; private set; }
         public JsonObject StartData;                       // start.json as read
         public List<UserRec> Users = new List<UserRec>();
         public List<GameRec> Games = new List<GameRec>();
@@ -92,7 +92,7 @@ namespace GameServer
         static readonly bool verbose = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAMESERVER_VERBOSE"));
         public static readonly JsonSerializerOptions JsonOut = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-        // ---------------------------------------------------------------- start / stop
+        // ------------------------------------------------------------ start / stop
 
         /// <summary>Starts a server with fresh state from start.json; port 0 picks a free port.</summary>
         public static Server Start(int port)
@@ -106,7 +106,7 @@ namespace GameServer
                 l.Prefixes.Add("http://127.0.0.1:" + p + "/");
                 try { l.Start(); }
                 catch (HttpListenerException) { l.Close(); if (port != 0 || attempt > 5) throw; continue; }
-                s.listener = l; s.Port = p; s.BaseUrl = "http://127.0.0.1:" + p;
+                s.listener = l; s.BaseUrl = "http://127.0.0.1:" + p;
                 break;
             }
             s.loop = new Thread(s.Loop) { IsBackground = true, Name = "GameServer" };
@@ -139,7 +139,7 @@ namespace GameServer
             }
         }
 
-        // ---------------------------------------------------------------- routing
+        // ------------------------------------------------------------ routing
 
         void Handle(HttpListenerContext ctx)
         {
@@ -179,11 +179,8 @@ namespace GameServer
                 string name = path.Substring("/download/".Length);
                 string file = Path.Combine(AppContext.BaseDirectory, "download", name);
                 if (!name.Contains("..") && File.Exists(file)) Send(ctx, 200, ContentType(file), File.ReadAllBytes(file));
-                else if (name.Equals("Version.txt", StringComparison.OrdinalIgnoreCase)) Send(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("1.0"));
                 else Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found: " + name));
             }
-            else if (path == "/")
-                Send(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("game server stand-in"));
             else
                 Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
         }
@@ -206,10 +203,10 @@ namespace GameServer
             ctx.Response.OutputStream.Close();
         }
 
+        /// <summary>download/ holds the department XML files and Version.txt (the .png paths are answered above).</summary>
         static string ContentType(string file)
         {
-            string e = Path.GetExtension(file).ToLowerInvariant();
-            return e == ".xml" ? "text/xml; charset=utf-8" : e == ".png" ? "image/png" : "text/plain; charset=utf-8";
+            return Path.GetExtension(file).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? "text/xml; charset=utf-8" : "text/plain; charset=utf-8";
         }
 
         /// <summary>The game does not url-encode ASHX values: split on '&amp;', a piece without '=' belongs to the value before.</summary>
@@ -244,7 +241,7 @@ namespace GameServer
             return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
-        // ---------------------------------------------------------------- dispatch and envelope
+        // ------------------------------------------------------------ dispatch and envelope
 
         string Ashx(Req r)
         {
@@ -328,7 +325,7 @@ namespace GameServer
             return text ?? "";
         }
 
-        // ---------------------------------------------------------------- store
+        // ------------------------------------------------------------ store and start figures
 
         static string StoreKey(string gameuid, string year, string key) { return (gameuid ?? "") + "|" + (year ?? "") + "|" + key; }
 
@@ -351,7 +348,7 @@ namespace GameServer
                         if (store.TryGetValue(StoreKey(gameuid, y.ToString(), key), out v)) return v;
                 if (store.TryGetValue(StoreKey(gameuid, year, key), out v)) return v;
                 if (store.TryGetValue(StoreKey(gameuid, "", key), out v)) return v;
-                return StartValue(key);
+                return StartFigure("values", key);
             }
         }
 
@@ -361,6 +358,13 @@ namespace GameServer
             lock (gate) { string v; return store.TryGetValue(StoreKey(gameuid, year, key), out v) ? v : null; }
         }
 
+        /// <summary>Adds item to the comma-separated list kept under key for exactly that game and year.</summary>
+        void Append(string gameuid, string year, string key, string item)
+        {
+            string old = ReadExact(gameuid, year, key);
+            Write(gameuid, year, key, string.IsNullOrEmpty(old) ? item : old + "," + item);
+        }
+
         /// <summary>Forgets everything kept for a game.</summary>
         public void ForgetGame(string gameuid)
         {
@@ -368,14 +372,24 @@ namespace GameServer
                 foreach (string k in store.Keys.Where(k => k.StartsWith(gameuid + "|", StringComparison.OrdinalIgnoreCase)).ToList()) store.Remove(k);
         }
 
-        /// <summary>start.json "values".key as text (non-string JSON as its JSON text), else null.</summary>
-        public string StartValue(string key)
+        /// <summary>The start.json node at the path, e.g. ("market", "bids", "P1") (names case-insensitive), else null.</summary>
+        JsonNode StartNode(params string[] path)
         {
-            JsonObject values = StartData["values"] as JsonObject;
-            if (values == null) return null;
-            foreach (var kv in values)
-                if (string.Equals(kv.Key, key, StringComparison.OrdinalIgnoreCase)) return Str(kv.Value);
-            return null;
+            JsonNode n = StartData;
+            foreach (string name in path)
+            {
+                JsonObject o = n as JsonObject;
+                n = o == null ? null : o.FirstOrDefault(kv => Same(kv.Key, name)).Value;
+                if (n == null) return null;
+            }
+            return n;
+        }
+
+        /// <summary>The start figure at the path as text (see Str), else null.</summary>
+        string StartFigure(params string[] path)
+        {
+            JsonNode n = StartNode(path);
+            return n == null ? null : Str(n);
         }
 
         /// <summary>A JSON value as text: a string's own text, anything else its JSON.</summary>
@@ -386,31 +400,24 @@ namespace GameServer
             return n.ToJsonString(JsonOut);
         }
 
-        public UserRec FindUser(string useruid)
-        {
-            return Users.FirstOrDefault(u => string.Equals(u.useruid, useruid, StringComparison.OrdinalIgnoreCase));
-        }
+        public UserRec FindUser(string useruid) { return Users.FirstOrDefault(u => Same(u.useruid, useruid)); }
 
-        public GameRec FindGame(string gameuid)
-        {
-            return Games.FirstOrDefault(g => string.Equals(g.gameuid, gameuid, StringComparison.OrdinalIgnoreCase));
-        }
+        public GameRec FindGame(string gameuid) { return Games.FirstOrDefault(g => Same(g.gameuid, gameuid)); }
 
         void LoadStart(string file)
         {
             StartData = File.Exists(file) ? (JsonNode.Parse(File.ReadAllText(file)) as JsonObject ?? new JsonObject()) : new JsonObject();
-            foreach (JsonNode u in (StartData["users"] as JsonArray) ?? new JsonArray())
+            foreach (JsonNode u in Rows(StartData["users"]))
                 Users.Add(new UserRec
                 {
-                    useruid = Str(u["useruid"]), username = Str(u["username"]), phone = Str(u["phone"]), teamname = Str(u["teamname"]),
-                    role = Str(u["role"]), password = Str(u["password"]), token = Str(u["token"])
+                    useruid = Str(u["useruid"]), username = Str(u["username"]), phone = Str(u["phone"]), teamname = Str(u["teamname"]), role = Str(u["role"])
                 });
-            foreach (JsonNode g in (StartData["games"] as JsonArray) ?? new JsonArray())
+            foreach (JsonNode g in Rows(StartData["games"]))
             {
                 GameRec rec = new GameRec
                 {
                     gameuid = Str(g["gameuid"]), useruid = Str(g["useruid"]), compuid = Str(g["compuid"]), company = Str(g["company"]),
-                    comptype = Str(g["comptype"]), teamname = Str(g["teamname"]), role = Str(g["role"])
+                    teamname = Str(g["teamname"]), role = Str(g["role"])
                 };
                 int y;
                 if (int.TryParse(Str(g["iyear"]), out y)) rec.iyear = y;
@@ -419,7 +426,27 @@ namespace GameServer
             }
         }
 
-        // ---------------------------------------------------------------- blank PNG
+        // ------------------------------------------------------------ helpers of the handler files
+
+        /// <summary>The rows of a JSON array (none when it is missing or not an array).</summary>
+        static JsonArray Rows(JsonNode n) { return (n as JsonArray) ?? new JsonArray(); }
+
+        /// <summary>A list reply: the rows, or "" when there are none (the game tests the data for "").</summary>
+        static object RowsOrEmpty(JsonArray rows) { return rows.Count > 0 ? (object)rows : ""; }
+
+        static bool Same(string a, string b) { return string.Equals(a ?? "", b ?? "", StringComparison.OrdinalIgnoreCase); }
+
+        /// <summary>A number the game sent or the store keeps ("1,000", "\"5\"" accepted).</summary>
+        static bool TryNum(string s, out decimal d)
+        {
+            return decimal.TryParse((s ?? "").Replace(",", "").Trim().Trim('"'), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+        }
+
+        static decimal Num(string s) { decimal d; return TryNum(s, out d) ? d : 0; }
+
+        static string Fmt(decimal d) { return d.ToString("0.##", CultureInfo.InvariantCulture); }
+
+        // ------------------------------------------------------------ blank PNG
 
         /// <summary>An 8x8 white RGB PNG, built here.</summary>
         public static readonly byte[] BlankPng = MakePng(8, 8);
