@@ -1,4 +1,3 @@
-using System;
 using Mono.Data.Sqlite;
 
 /// <summary>
@@ -46,10 +45,6 @@ public class SQLiteHelper
     /// </summary>
     public void CreateTable(string tableName, string[] colNames, string[] colTypes)
     {
-        if (colNames.Length != colTypes.Length)
-        {
-            throw new ArgumentException("列名与列类型个数不一致：" + tableName);
-        }
         string queryString = "CREATE TABLE IF NOT EXISTS " + tableName + " (";
         for (int i = 0; i < colNames.Length; i++)
         {
@@ -84,12 +79,10 @@ public class SQLiteHelper
     //执行下一条命令前先释放上一个读取器，避免读取器未关闭时锁住表
     private void CloseCommand()
     {
-        IDisposable reader = (object)dataReader as IDisposable;
-        if (reader != null) reader.Dispose();
+        if (dataReader != null) dataReader.Dispose();
         dataReader = null;
 
-        IDisposable command = (object)dbCommand as IDisposable;
-        if (command != null) command.Dispose();
+        if (dbCommand != null) dbCommand.Dispose();
         dbCommand = null;
     }
 }
