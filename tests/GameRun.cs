@@ -19,6 +19,7 @@ public static class GameRun
         Environment.SetEnvironmentVariable("MAKERGAME_SERVER", serverUrl ?? server.BaseUrl);
         Application.Root = Path.Combine(Path.GetTempPath(), "makergame-tests", Guid.NewGuid().ToString("N"));
         Engine.ClearScene();
+        DB.BQuit = false;   // a static of the game: a fresh start has it false
         Output = new StringWriter();
         Player p = new Player(Output);
         p.Start(scene);

@@ -57,10 +57,12 @@ public class HomeTests
     public void J12_AUdpMessageIsQueuedAndShown()
     {
         Player p = EnterHome();
-        DB.Set_Session("UdpMessage", "老师：请在十分钟内完成本年决策");
+        new System.Net.Http.HttpClient().GetStringAsync(System.Environment.GetEnvironmentVariable("MAKERGAME_SERVER")     // the teacher's message
+            + "/Api/Set_UdpMessage.ashx?gameuid=" + DB.gameuid() + "&iyear=1&value=老师：请在十分钟内完成本年决策").Wait();
         string udp = string.Format(Red, "老师：请在十分钟内完成本年决策");
         Assert.Equal(udp, WaitFor(p, "Canvas/Message/BottomMessage/Text", udp));
-        DB.Set_Session("UdpMessage", "");
+        p.Wait(4);
+        Assert.Equal("0", GameRun.Session("UdpMessage"));                       // handed once
     }
 
     [Fact]
@@ -100,6 +102,12 @@ public class HomeTests
         DB.Set_Session("Research1", "10000");
         p.Execute("click Canvas/Btn_market Menu.Menu_Market");
         Assert.Equal(string.Format(Red, "请先对产品1进行定价！"), GameRun.Text("Canvas/Message/Text"));
+        p.Execute("click Canvas/Btn_dept_mr Menu.Dept_MR");
+        p.Wait(1);
+        DB.Set_Session("Research1", "10000");                                    // the department has read its own figures
+        DB.Set_Session("Price1", "0");
+        p.Execute("click Canvas/Btn_market Menu.Menu_Market");                   // refused from the department too: back home
+        Assert.Equal("Home", Scene());
 
         DB.Set_Session("Price1", "500");
         DB.Set_Session("salary", "8000");
@@ -151,7 +159,14 @@ public class HomeTests
     public void J14_ABalanceBelowZeroShowsBankruptcy()
     {
         Player p = EnterHome();
-        DB.Set_CodeBalance("1002", "-1500");
+        DB.Set_CodeBalance("1002", "-1500");                                     // another company's department left this
+        p.Wait(0.5f);
+        Assert.False(DB.bLost);
+        GameServer.Server broke = GameServer.Server.Start(0);
+        broke.Write("10000000-0000-0000-0000-000000000001", "1", "GL_1002", "-100000");
+        p = EnterHome(broke.BaseUrl);
+        broke.Stop();
+        DB.Set_CodeBalance("1002", "10000000");                                  // as another company's department would
         p.Wait(0.5f);
         Assert.True(DB.bLost);
         Assert.Equal(string.Format(Red, "资金链断裂，你已经破产了！"), GameRun.Text("Canvas/Message/Text"));

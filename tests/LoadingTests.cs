@@ -102,6 +102,9 @@ public class LoadingTests
     public void J5_UserInformationQueriesUpdatesAndChecks()
     {
         Player p = GameRun.Start("UserInformation");
+        Assert.Equal("手机号:请退出并重新登录", GameRun.Text("Canvas/Background/Text_Phone"));   // the default phone: not logged in
+        p.Execute("click Canvas/Background/Button_New User.CreateNewUser");
+        Assert.Equal("本次模拟共六年。请按任务列表完成每年的决策。", GameRun.Text("Canvas/Note/Background/欢迎参加企业经营模拟/Text"));
         p.Execute("click Canvas/Background/Button_Query User.UserQuery");
         Assert.Equal("13800000001", GameRun.Text("Canvas/Background/Text_Phone"));
         Assert.Equal("张三", GameRun.Session("username"));
@@ -138,6 +141,9 @@ public class LoadingTests
         p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
         p.Execute("click Canvas/Background/Button_right Company.Refresh_right");
         Assert.Equal(new[] { "丙", "请新建一个公司", "3" }, new[] { GameRun.Text(Names + "Comp_name1"), GameRun.Text(Names + "Comp_name2"), GameRun.Text(Names + "Comp_ID1") });
+        p.Execute("click Canvas/Background/Button_left Company.Refresh_left");
+        p.Execute("click Canvas/Background/Button_Start2 Company.Go_home2");     // shown again for the second company
+        Assert.Equal(new[] { "Home", "丙" }, new[] { Scene(), GameRun.Session("company") });
     }
 
     [Fact]

@@ -248,7 +248,23 @@ namespace GameServer
             return "1";
         }
 
+        // udp.Refresh (ASHX: gameuid, useruid, iyear): the message kept by Set_UdpMessage (generic Set), handed once;
+        // then "0" (udp: none).
+        object Get_UdpMessage(Req r)
+        {
+            string m = ReadExact(r.GameUid, r.Year, "UdpMessage");
+            Write(r.GameUid, r.Year, "UdpMessage", "0");
+            return string.IsNullOrEmpty(m) ? "0" : m;
+        }
+
         // ------------------------------------------------------------ J18 notices
+
+        // User.CreateNewUser (ASMX): a note as "<note name><cydarex1><note text>" (User.SetView splits it).
+        object Get_Notes(Req r)
+        {
+            JsonNode n = Rows(StartData["notes"]).FirstOrDefault();
+            return n == null ? Fail("没有通知") : Str(n["title"]) + "<cydarex1>" + Str(n["memo"]);
+        }
 
         // Note.Get_NoteList, HomeController (ASHX) -> [{cuid, title, memo}] or "" (Note reads the fields by
         // name, HomeView counts rows; ListItemView reads Get_Note's rows by position: id, title, memo).

@@ -41,7 +41,7 @@ public class User : WebPage{
 	void Start () {
 		string number=DB.Get_Phonenumber();
 
-		if (number.Equals ("1234567890"))
+		if (number.Equals ("12345678901"))
 		{
 			number="请退出并重新登录";
 		}

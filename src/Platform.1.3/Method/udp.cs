@@ -114,6 +114,11 @@ public class udp : MonoBehaviour
  
     public void Refresh()
     {
+        form_parameters.Clear();
+        form_parameters.Add("gameuid", DB.gameuid());
+        form_parameters.Add("useruid", DB.useruid());
+        form_parameters.Add("iyear", DB.GateYear());
+        WebPage.AjaxGetData("Get_UdpMessage", form_parameters, new WebPage.callback(ParseData));
     }
 
 

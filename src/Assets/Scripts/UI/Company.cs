@@ -200,12 +200,12 @@ public class Company : MonoBehaviour {
 		if (tComp1.gameuid.Length == 0)
 		{
 			Delete1.SetActive(false);
-			GameObject.Find("Canvas/Background/Button_Start1").SetActive(false);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start1").gameObject.SetActive(false);
 		}
         else  
         {
 			Delete1.SetActive(true);
-			GameObject.Find("Canvas/Background/Button_Start1").SetActive(true);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start1").gameObject.SetActive(true);
 		}
 
 
@@ -236,12 +236,12 @@ public class Company : MonoBehaviour {
 		if (tComp2.gameuid.Length == 0)
 		{
 			Delete2.SetActive(false);
-			GameObject.Find("Canvas/Background/Button_Start2").SetActive(false);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start2").gameObject.SetActive(false);
 		}
 		else
 		{
 			Delete2.SetActive(true);
-			GameObject.Find("Canvas/Background/Button_Start2").SetActive(true);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start2").gameObject.SetActive(true);
 		}
 	}
     public void parse_companys(string method, string text)

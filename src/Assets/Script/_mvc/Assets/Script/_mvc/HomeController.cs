@@ -182,7 +182,7 @@ public class HomeController : MonoBehaviour
         view.SetPower("");
         view.SetYear("");
 
-        string balance = DB.Get_Session("GL_1002") + "";
+        string balance = DB.Get_Session("bankroll") + "";
 
         if (balance == null) { balance = ""; }
 
