@@ -134,7 +134,8 @@ public class Player
         while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
         {
             Console.WriteLine("> " + line);
-            if (!player.Execute(line)) break;
+            try { if (!player.Execute(line)) break; }
+            catch (Exception e) { Console.WriteLine("(" + e.GetType().Name + ": " + e.Message + ")"); }   // a wrong command, not the end of the game
         }
         player.Server?.Stop();
     }
