@@ -37,6 +37,8 @@ public class MarketTests : IDisposable
     public void J29_4PDecisionIsSentAndShownUnderItsCode()
     {
         Player p = Start("ProvinceFast");
+        p.Execute("click Canvas/Btn_4P Menu.Menu_Sales4P");            // 4P 部门：同样的面板，没有大赛
+        Assert.Equal("Dept_4P", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         p.Execute("click Canvas/Button_4P Province.ShowDec");
         // 广告（第3页）：送出决策单上的金额
         p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");

@@ -178,12 +178,10 @@ public class ReportTests
         p.Execute("click Tabs/Tab2/Button TabSheet.ChangeTab");
         Assert.Equal(new[] { "Tab3", "Tab1", "Tab2" }, tabs.Cast<Transform>().Select(t => t.name));
 
-        Transform page = GameObject.Find("Page").transform;
-        foreach (string n in new[] { "Design_option1", "Design_option3", "Design_option2" }) GameObject.Find("Page/" + n);
-        UGUIPanels panel = GameObject.Find("Page/Design_option3").AddComponent<UGUIPanels>();
-        p.Execute("click Page/Design_option3 UGUIPanels.ChangePanel");
-        Assert.Equal("Design_option3", page.GetChild(2).name);
-        Assert.Equal(2, panel.panelindex);
+        p.Execute("scene Dept_4P");
+        p.Execute("click Canvas/DecOption/Panels/Design_option3 UGUIPanels.ChangePanel");
+        Assert.Equal("Design_option3", GameObject.Find("Canvas/DecOption/Panels").transform.GetChild(8).name);
+        Assert.Equal(2, GameObject.Find("Canvas/DecOption/Panels/Design_option3").GetComponent<UGUIPanels>().panelindex);
     }
 
     [Fact]
