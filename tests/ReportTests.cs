@@ -111,12 +111,14 @@ public class ReportTests
         Player p = GameRun.Start("Lesson", server.BaseUrl);
         DB.Set_Session("token", "T-1");
         DB.Set_Session("company", "星海科技");
-        p.Execute("click Canvas/Background/Panel/PanelR/Button_Hard Lesson.CreateNewLessonGame3");
+        p.Execute("click Canvas/Background/Panel/Gate123/Button_Hard Lesson.CreateNewLessonGame3");
         string hard = DB.gameuid();
         Assert.Equal("3,3,3,1,2", server.ReadExact(hard, "", "LessonParameters"));
         Assert.Equal("3,3,,3,1", GameRun.Session("PEST"));
         Assert.Equal(1, server.FindGame(hard).iyear);
 
+        p.Execute("click Canvas/Background/Panel/Gate123/Button_SelfDefine Lesson.SelfDefine");   // the custom form instead of the presets
+        Assert.Null(GameObject.Find("Canvas/Background/Panel/Gate123"));
         p.Execute("toggle Canvas/Background/Panel/PanelR/Panel1/Toggle1 on");     // custom: Def1 = 1, devices = 3 (Start's default)
         p.Execute("click Canvas/Background/Panel/PanelR/Button_Custom Lesson.CreateNewLessonGame");
         Assert.NotEqual(hard, DB.gameuid());
@@ -145,14 +147,17 @@ public class ReportTests
     public void SceneButtonsReachTheirScenesAndKeysChangeTheResolution()
     {
         Player p = GameRun.Start("Startup");
-        new GameObject("Canvas").AddComponent<UGUIOnClick>();
+        DB.Set_Session("gameuid", "10000000-0000-0000-0000-000000000001");
+        p.Execute("scene Home");
         p.Execute("key B");
         Assert.Equal((1366, 768), (Screen.width, Screen.height));
         p.Execute("key A");                                      // the largest mode, full screen
         Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
-        p.Execute("click Canvas/Menu/Button_Report UGUIOnClick.OnbtnReport_Click");
+        p.Execute("click Canvas/Btn_report UGUIOnClick.OnbtnReport_Click");
         Assert.Equal("Report", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal("决策记录", GameRun.Text("Canvas/Report/Text_title"));
+        p.Execute("click Canvas/Btn_back Menu.Menu_GoBack");                 // a report leads back
+        Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
