@@ -90,9 +90,8 @@ public class LoadingTests
         string[] images = Directory.GetFiles(Path.Combine(Application.dataPath, "Resources", "image")).Select(Path.GetFileName).ToArray();
         Assert.Equal(15, images.Length);
         Assert.Contains("quickquestion.png", images);
-        p.Execute("scene Setting");
-        DB.Set_Session("deptname", "FN");
-        p.Execute("click Canvas/Background/Button_Pic DepartmentModel.DownloadPic 2");
+        p.Execute("scene Dept_fn");
+        p.Execute("click Canvas/Button_Pic DepartmentModel.DownloadPic 2");
         string png = Path.Combine(Application.persistentDataPath, "Resources", "download", "0", "FN", "FN_D2.png");
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4).ToArray());
         Assert.Equal("1", GameRun.Session("0/FN_FN_D2"));

@@ -207,9 +207,8 @@ public class ReportTests
     [Fact]
     public void PayOpensTheShop()
     {
-        Player p = GameRun.Start("Startup");
-        GameObject.Find("Canvas/Button_Pay").AddComponent<Pay>();
-        p.Execute("click Canvas/Button_Pay Pay.pay");
+        Player p = GameRun.Start("Setting");
+        p.Execute("click Canvas/Background/Button_Pay Pay.pay");
         Assert.Equal("http://www.shop.example/", Application.LastOpenedUrl);
     }
 
