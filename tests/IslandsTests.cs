@@ -78,7 +78,8 @@ public class IslandsTests
     [Fact]
     public void J17_AnsweringAQuestionSendsTheAnswerAndBringsTheNextWithScoreAndReport()
     {
-        Player p = At("Question", null, "I-01");
+        Player p = At("Islands", Guid.NewGuid().ToString());                    // one run: the map, an island, the map again, another island
+        p.Execute("click " + Islands + "1 Menu.Menu_Question");
         p.Execute("click Canvas/Button_Next DepartmentModel.Get_NewQuestion");
         Assert.Equal("现金流断裂会导致企业破产吗？", GameRun.Session("question"));
         Assert.Equal("会", GameRun.Session("answer1@Q-01-1"));
@@ -87,6 +88,16 @@ public class IslandsTests
         Assert.Equal("短期贷款的期限通常超过五年吗？", GameRun.Session("question"));
         Assert.Equal("10", GameRun.Session("islandscore"));
         Assert.Contains("答对1题", GameRun.Session("islandreport"));
+        p.Execute("click Canvas/Button_B DepartmentModel.Set_Answer2Value");    // the last question, answered right
+        Assert.Equal("20", GameRun.Session("islandscore"));
+        Assert.Contains("答对2题，共2题", GameRun.Session("islandreport"));
+
+        p.Execute("click Canvas/Btn_island Menu.Menu_IslandMap");
+        Assert.Equal(new[] { "<color=#FF0000>财务岛（已占领！）</color>", "营销岛", "生产岛", "蓝海贸易" },
+            new[] { 1, 2, 3, 4 }.Select(n => GameRun.Text(Islands + n + "/Text")));
+        p.Execute("click " + Islands + "2 Menu.Menu_Question");
+        p.Execute("click Canvas/Button_Next DepartmentModel.Get_NewQuestion");
+        Assert.Equal("广告投放可以提升产品竞争力吗？", GameRun.Session("question"));
     }
 
     [Fact]

@@ -371,8 +371,8 @@ public partial class DepartmentModel : WebView
                 if (questionindex.Length == 0) { questionindex = "0"; }
                 questionindex = Convert.ToString(Convert.ToInt32(questionindex) + 1);
                 DB.Set_Session("questionindex", questionindex);
-                Get_IslandValue("Get_IslandScore", "IslandScore", JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' }));
-                Get_IslandValue("Get_IslandReport", "IslandReport", JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' }));
+                Get_IslandValue("Get_IslandScore", "IslandScore", DB.Get_Session("islanduid"));
+                Get_IslandValue("Get_IslandReport", "IslandReport", DB.Get_Session("islanduid"));
 
                 Get_QuestionValue("Get_Question2", "Question", JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim(new char[] { '"' }));
                 break;

@@ -242,13 +242,13 @@ if(Gamers.Length>0)
                                if(bclose)
                                {
 								GameObject.Find(obj1).GetComponent<Text>().text="<color=#FF0000>"+name+"（已占领！）</color>";
-                                    GameObject.Find(obj2).SetActive(true);
+                                    GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(true);
                                DB.Set_Session(cuid+"_QuestionStatus","1");
                                }
                                else 
                                {
                                    GameObject.Find(obj1).GetComponent<Text>().text=name;
-								GameObject.Find(obj2).SetActive(false);
+								GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(false);
                                }
 								GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
                                  GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para2(code);

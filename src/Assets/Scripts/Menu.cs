@@ -404,6 +404,7 @@ public class Menu : MonoBehaviour
                     if (islanduid.Length > 0)
                     {
                         DB.Set_Session("islanduid", islanduid);
+                        DB.Set_Session("questionindex", "0");
                         DB.Set_Session("islandname", name);
                         Web.UserlLog("Question");
                         SceneManager.LoadScene("Question");
