@@ -1,5 +1,5 @@
 // 场景表：场景文件不在这里；每个场景一行，写明该场景运行的游戏脚本挂在哪个对象上
-// （取自代码里的 Find 路径和 GetComponent 调用）。格式："场景 = 对象路径:脚本,脚本; 对象路径:脚本"；
+// （取自代码里的 Find 路径和 GetComponent 调用）。格式："场景 = 对象路径:脚本,脚本; 对象路径:脚本"（"对象路径:" 只放这个对象）；
 // 各部分的场景写在 Scenes.*.cs 里名为 Lines* 的字符串数组中。
 // 场景在检视器里给脚本字段的值写在脚本名后的括号里："脚本(字段=对象路径|字段=值)"（也可用空格分隔）：GameObject 字段取该路径的对象，
 // 组件字段取该对象上的组件，其他字段（string、int、bool，以及 enabled）取字面值。
@@ -61,6 +61,8 @@ public static partial class Scenes
     // What else the scene holds, in the same line (parts separated by ';', set before Awake):
     //   PATH="TEXT"          the Text there reads TEXT; PATH="A","B",... gives the Dropdown there its options
     //   PATH->Script.Method  the event of the control there (Dropdown/Toggle/Slider/InputField, else Button) calls the method
+    //                        of the script on that object (else of the first such script in the scene); a method that takes
+    //                        the event's text, where no control is there yet, is the InputField's
     //                        (with the event's value; Script.Method(ARG) with the argument the inspector fixes)
 
     static string[] Quoted(string s) { return s.Split('"').Where((x, i) => i % 2 == 1).ToArray(); }
@@ -79,7 +81,8 @@ public static partial class Scenes
         int at = part.IndexOf("->");
         GameObject go = GameObject.Find(part.Substring(0, at).Trim());
         string[] sm = part.Substring(at + 2).Trim().TrimEnd(')').Split('.', '(');   // Script.Method(ARG): the argument the inspector fixes
-        MonoBehaviour m = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).FirstOrDefault(x => x.GetType().Name == sm[0])
+        MonoBehaviour m = go.GetComponents<MonoBehaviour>().Concat(Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()))
+            .FirstOrDefault(x => x.GetType().Name == sm[0])
             ?? throw new ArgumentException("no script " + sm[0] + " in the scene");
         MethodInfo mi = m.GetType().GetMethod(sm[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             ?? throw new ArgumentException("no method " + sm[0] + "." + sm[1]);
@@ -90,7 +93,8 @@ public static partial class Scenes
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         };
         Component c = go.GetComponents<Component>().FirstOrDefault(x => x is UnityEngine.UI.Dropdown || x is UnityEngine.UI.Toggle
-            || x is UnityEngine.UI.Slider || x is UnityEngine.UI.InputField);
+            || x is UnityEngine.UI.Slider || x is UnityEngine.UI.InputField)
+            ?? (sm.Length == 2 && mi.GetParameters().FirstOrDefault()?.ParameterType == typeof(string) ? go.GetComponent<UnityEngine.UI.InputField>() : null);
         if (c is UnityEngine.UI.Dropdown d) d.onValueChanged.AddListener(v => call(v));
         else if (c is UnityEngine.UI.Toggle t) t.onValueChanged.AddListener(v => call(v));
         else if (c is UnityEngine.UI.Slider s) s.onValueChanged.AddListener(v => call(v));
