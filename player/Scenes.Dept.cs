@@ -1,29 +1,32 @@
 // 部门决策场景（Dept_ceo/fn/hr/mr/op/rd）：Main Camera 上挂部门模型（FileName 由检视面板给出）、视图、控制器、Menu 和它用的 Queue
 // （DepartmentController._Model/_View/_Menu 都从 "Main Camera" 取）；每个决策面板的滑块和增量文字上挂 ParameterList
 // （视图写入步长/单价，控制器读取），滑块上挂 UGUISlider（sd = 这个滑块）；滑块的值变化调用
-// DepartmentController.OnSdValueChange(面板序号)。DialogBox 是 OK 后弹出的提示预制体。
+// DepartmentController.OnSdValueChange(面板序号)，再调用这个滑块自己的 UGUISlider.OnsdValueChange（Button_ok/Text_sdvalue =
+// 滑块值 × steplength × Text_add 的单价）；steplength 是检视面板给的每格步长（同部门政策的 step，未给为 0，代码当 1）。
+// DialogBox 是 OK 后弹出的提示预制体。
 using System.Linq;
 
 public static partial class Scenes
 {
-    static string DeptLine(string scene, string file)
+    static string DeptLine(string scene, string file, params int[] steps)
     {
         string vouch = "Canvas/Tab3/right/DecVouch";
         return scene + " = Main Camera:DepartmentModel(FileName=" + file + "),DepartmentView,"
             + "DepartmentController(DialogBox=Prefabs/DialogBox),Menu,Queue"
             + string.Concat(Enumerable.Range(1, 9).Select(n =>
-                "; " + vouch + n + "/Slider:ParameterList,UGUISlider(sd=" + vouch + n + "/Slider)"
+                "; " + vouch + n + "/Slider:ParameterList,UGUISlider(sd=" + vouch + n + "/Slider|steplength=" + steps.ElementAtOrDefault(n - 1) + ")"
                 + "; " + vouch + n + "/Image_blackboard/Label_value/Text_add:ParameterList"))
-            + string.Concat(Enumerable.Range(1, 9).Select(n => "; " + vouch + n + "/Slider->DepartmentController.OnSdValueChange(" + n + ")"));
+            + string.Concat(Enumerable.Range(1, 9).Select(n => "; " + vouch + n + "/Slider->DepartmentController.OnSdValueChange(" + n + ")"
+                + "; " + vouch + n + "/Slider->UGUISlider.OnsdValueChange"));
     }
 
     static readonly string[] LinesDept =
     {
         DeptLine("Dept_ceo", "dept_gm.xml"),
-        DeptLine("Dept_fn", "dept_fn.xml"),
-        DeptLine("Dept_hr", "dept_hr.xml"),
-        DeptLine("Dept_mr", "dept_mr.xml"),
+        DeptLine("Dept_fn", "dept_fn.xml", 10000, 10000, 10000),
+        DeptLine("Dept_hr", "dept_hr.xml", 1000, 1000),
+        DeptLine("Dept_mr", "dept_mr.xml", 0, 0, 10000),
         DeptLine("Dept_op", "dept_op.xml"),
-        DeptLine("Dept_rd", "dept_rd.xml"),
+        DeptLine("Dept_rd", "dept_rd.xml", 10000, 10000, 10000),
     };
 }

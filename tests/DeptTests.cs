@@ -189,6 +189,8 @@ public class DeptTests
         Player p = Open("MR", "Dept_mr", "3");
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick Advert");
         Assert.Equal(500, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);  // "[GL_1002]/10000&&500"
+        p.Execute("slide " + Vouch + "3/Slider 20");
+        Assert.Equal("200,000", GameRun.Text(Vouch + "3/Button_ok/Text_sdvalue"));                      // the slider's own UGUISlider
         DB.Set_Session("GL_1002", "3000000");
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick Advert");
         Assert.Equal(300, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);

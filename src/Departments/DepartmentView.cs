@@ -1902,7 +1902,7 @@ public class DepartmentView : MonoBehaviour {
                 SetDecValue(Decname);
 
                 //当前决策面板浮到最上面
-                GameObject.Find(DecVouch_url(index)).transform.SetAsLastSibling();
+                GameObject.Find(Dec_Vouch(Decname)).transform.SetAsLastSibling();
 
                 /*
                  * 动态更新滑动条数值
