@@ -4,6 +4,7 @@
 // DepartmentController.OnSdValueChange(面板序号)，再调用这个滑块自己的 UGUISlider.OnsdValueChange（Button_ok/Text_sdvalue =
 // 滑块值 × steplength × Text_add 的单价）；steplength 是检视面板给的每格步长（同部门政策的 step，未给为 0，代码当 1）。
 // DialogBox 是 OK 后弹出的提示预制体。
+// 研发部 Research2 面板的 InputField 上挂 Decide（检视面板给 ResourceCode/PutMethod/GetMethod），输入的值交给 Decide.PutData。
 using System.Linq;
 
 public static partial class Scenes
@@ -27,6 +28,8 @@ public static partial class Scenes
         DeptLine("Dept_hr", "dept_hr.xml", 1000, 1000),
         DeptLine("Dept_mr", "dept_mr.xml", 0, 0, 10000),
         DeptLine("Dept_op", "dept_op.xml"),
-        DeptLine("Dept_rd", "dept_rd.xml", 10000, 10000, 10000),
+        DeptLine("Dept_rd", "dept_rd.xml", 10000, 10000, 10000)
+            + "; Canvas/Tab3/right/DecVouch2/InputField:Decide(ResourceCode=Research2|PutMethod=Set_Research2|GetMethod=Get_Research2)"
+            + "; Canvas/Tab3/right/DecVouch2/InputField->Decide.PutData",
     };
 }

@@ -225,12 +225,11 @@ public class DeptTests
     public void J28_DecidePutsItsValueAndShowsWhatItsGetMethodReturns()
     {
         Player p = Open("RD", "Dept_rd");
-        Decide d = new GameObject("Decide").AddComponent<Decide>();
-        d.ResourceCode = "Research2"; d.PutMethod = "Set_Research2"; d.GetMethod = "Get_Research2";
-        d.PutData("70000");
+        Decide d = GameObject.Find(Vouch + "2/InputField").GetComponent<Decide>();   // Research2's, as the scene sets it
+        p.Execute("type " + Vouch + "2/InputField 70000");
         p.Wait(1);
         Assert.Equal("70000", d.DesideValue);
-        d.PutData("5000");
+        p.Execute("type " + Vouch + "2/InputField 5000");
         p.Wait(1);
         Assert.Equal("75000", d.DesideValue);
     }
