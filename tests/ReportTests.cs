@@ -172,11 +172,10 @@ public class ReportTests
     public void TabSheetAndPanelsBringTheChosenOneToTheFront()
     {
         Player p = GameRun.Start("Startup");
-        Transform tabs = GameObject.Find("Tabs").transform;
-        foreach (string t in new[] { "Tab1", "Tab2", "Tab3" }) GameObject.Find("Tabs/" + t);
-        GameObject.Find("Tabs/Tab2/Button").AddComponent<TabSheet>().tabindex = 1;
-        p.Execute("click Tabs/Tab2/Button TabSheet.ChangeTab");
-        Assert.Equal(new[] { "Tab3", "Tab1", "Tab2" }, tabs.Cast<Transform>().Select(t => t.name));
+        p.Execute("scene Dept_rd");                             // a department's tab buttons
+        Transform tabs = GameObject.Find("Canvas").transform;
+        p.Execute("click Canvas/TabButtonList/Btn_Tab2 TabSheet.ChangeTab");
+        Assert.Equal(new[] { "Tab3", "Tab1", "Tab2" }, tabs.Cast<Transform>().Select(t => t.name).Intersect(new[] { "Tab1", "Tab2", "Tab3" }));
 
         Transform page = GameObject.Find("Page").transform;
         foreach (string n in new[] { "Design_option1", "Design_option3", "Design_option2" }) GameObject.Find("Page/" + n);
