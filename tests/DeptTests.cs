@@ -189,6 +189,8 @@ public class DeptTests
         Player p = Open("MR", "Dept_mr", "3");
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick Advert");
         Assert.Equal(500, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);  // "[GL_1002]/10000&&500"
+        p.Execute("slide " + Vouch + "3/Slider 20");
+        Assert.Equal("200,000", GameRun.Text(Vouch + "3/Button_ok/Text_sdvalue"));                      // the slider's own UGUISlider
         DB.Set_Session("GL_1002", "3000000");
         p.Execute("click " + Left + "3/Image_designframe/button_decision DepartmentController.RefClick Advert");
         Assert.Equal(300, GameObject.Find(Vouch + "3/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);
@@ -223,12 +225,11 @@ public class DeptTests
     public void J28_DecidePutsItsValueAndShowsWhatItsGetMethodReturns()
     {
         Player p = Open("RD", "Dept_rd");
-        Decide d = new GameObject("Decide").AddComponent<Decide>();
-        d.ResourceCode = "Research2"; d.PutMethod = "Set_Research2"; d.GetMethod = "Get_Research2";
-        d.PutData("70000");
+        Decide d = GameObject.Find(Vouch + "2/InputField").GetComponent<Decide>();   // Research2's, as the scene sets it
+        p.Execute("type " + Vouch + "2/InputField 70000");
         p.Wait(1);
         Assert.Equal("70000", d.DesideValue);
-        d.PutData("5000");
+        p.Execute("type " + Vouch + "2/InputField 5000");
         p.Wait(1);
         Assert.Equal("75000", d.DesideValue);
     }
