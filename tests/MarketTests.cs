@@ -36,7 +36,9 @@ public class MarketTests : IDisposable
     [Fact]
     public void J29_4PDecisionIsSentAndShownUnderItsCode()
     {
-        Player p = Start("ProvinceFast");
+        Player p = Start("Startup");
+        DB.Set_Session("gameuid", "10000000-0000-0000-0000-000000000001");   // 星海科技（start.json），首页要认得这一局
+        p.Execute("scene ProvinceFast");
         p.Execute("click Canvas/Button_4P Province.ShowDec");
         // 广告（第3页）：送出决策单上的金额
         p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");
@@ -44,13 +46,24 @@ public class MarketTests : IDisposable
         p.Wait(1);
         Assert.Equal("5000", GameRun.Session("DM"));
         Assert.Equal("5,000", GameRun.Text("Canvas/DecOption/Tab3/right/DecVouch1/Image_blackboard/Label_value/Text_value"));
-        // 渠道（第2页）：开一个渠道送 1，不是决策单上的 20,000
+        Assert.Equal("9,995,000", GameRun.Text("Canvas/DecOption/Tab3/right/DecVouch1/Image_blackboard/Image_money/Text_moneybalance"));
+        // 渠道（第2页）：开一个渠道送 1，不是决策单上的 20,000；付的是决策单上的 20,000
         p.Execute("click Canvas/DecOption/Tab2/left/Decision1 Dept4P.RefClick EShop");
         p.Execute("click Canvas/DecOption/Tab2/right/DecVouch1/Button_ok Dept4P.DecClick EShop");
         p.Wait(1);
         Assert.Equal("1", GameRun.Session("EShop"));
+        Assert.Equal("9,975,000", GameRun.Text("Canvas/DecOption/Tab2/right/DecVouch1/Image_blackboard/Image_money/Text_moneybalance"));
         p.Execute("click Canvas/DecOption/Button_close Dept4P.HideDec");
         Assert.False(GameObject.Find("Canvas").GetComponent<Province>().pause);
+        Assert.StartsWith("商机增加", Tips.QueueList["恭喜！"]);                    // 排在比赛的提示之后
+        // 竞争力与商誉（决策单各行之和：传单 1/1，网店 3/1）在市场与首页
+        foreach (string scene in new[] { "Market", "Home" })
+        {
+            p.Execute("scene " + scene);
+            p.Wait(1);
+            Assert.Equal("4", GameRun.Text("Canvas/Top/Resource/Button_power/Text"));
+            Assert.Equal("2", GameRun.Text("Canvas/Top/Resource/Button_goodwill/Text"));
+        }
     }
 
     [Fact]

@@ -6,53 +6,101 @@ using Xunit;
 
 public class ReportTests
 {
-    /// <summary>A report scene of a game in its second year (year 1 closed, cash on hand as the home screen keeps it), showing the year asked.</summary>
-    static Player Report(string scene, string year)
+    /// <summary>A new game in its first year (the policies loaded as scene Loading's Config does).</summary>
+    static Player NewGame()
     {
-        Player p = GameRun.Start(scene);
-        DB.Set_Session("GateYear", "2");
-        DB.Set_CodeBalance("1002", "10000000");
-        p.Execute("click Canvas/ButtonToggleList/ButtonToggle" + year + "/Button0 Report.ChangButtonToggle " + year);
+        Player p = GameRun.Start("Startup");
+        DB.Set_Session("gameuid", System.Guid.NewGuid().ToString());
+        DB.Set_Session("GateYear", "1");
+        foreach (string d in new[] { "FN", "GM" }) Config.LoadDeptPolicy(d);
+        p.Wait(0.3f);
         return p;
+    }
+
+    /// <summary>In the department scene: decision n selected, its slider moved (unless -1), its OK button pressed.</summary>
+    static void Decide(Player p, string scene, int n, string dec, int slider, string ok)
+    {
+        p.Execute("scene " + scene);
+        p.Wait(0.5f);
+        p.Execute("click Canvas/Tab3/left/Decision" + n + "/Image_designframe/button_decision DepartmentController.RefClick " + dec);
+        if (slider >= 0) p.Execute("slide Canvas/Tab3/right/DecVouch" + n + "/Slider " + slider);
+        p.Execute("click Canvas/Tab3/right/DecVouch" + n + "/Button_ok DepartmentController." + ok);
+        p.Wait(1);
+    }
+
+    /// <summary>A first year with a loan of 230,000 and a plant bought, then closed.</summary>
+    static Player LoanAndPlant()
+    {
+        Player p = NewGame();
+        Decide(p, "Dept_fn", 1, "Loan1", 23, "SetLoan1");
+        Decide(p, "Dept_ceo", 2, "PurchasePlant", 1, "SetPurchasePlant");
+        Decide(p, "Dept_fn", 4, "Closeyear", -1, "SetCloseyear");
+        return p;
+    }
+
+    /// <summary>The report scene, showing the year asked.</summary>
+    static void Report(Player p, string scene, string year)
+    {
+        p.Execute("scene " + scene);
+        p.Wait(0.5f);
+        p.Execute("click Canvas/ButtonToggleList/ButtonToggle" + year + "/Button0 Report.ChangButtonToggle " + year);
+        p.Wait(0.5f);
     }
 
     static GameObject[] Rows() { return GameObject.Find("Canvas/Report/Table").transform.Cast<Transform>().Skip(1).Select(t => t.gameObject).ToArray(); }
 
+    static string Cell(int row, int cell) { return Rows()[row].transform.Find("Cell" + cell).GetComponent<Text>().text; }
+
     [Fact]
     public void BalanceSheetShowsTheClosedYearInTenThousands()
     {
-        Report("Report_BS", "1");
-        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_1002"));
-        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_flowassests"));
-        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Text_fixassests"));
-        Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_sum2"));
+        Player p = LoanAndPlant();
+        Report(p, "Report_BS", "1");
+        Assert.Equal("923.00", GameRun.Text("Canvas/Report/Text_1002"));
+        Assert.Equal("100.00", GameRun.Text("Canvas/Report/Text_150102"));       // the plant
+        Assert.Equal("100.00", GameRun.Text("Canvas/Report/Text_fixassests"));
+        Assert.Equal("1023.00", GameRun.Text("Canvas/Report/Text_sum2"));
+        Assert.Equal("23.00", GameRun.Text("Canvas/Report/Text_2121"));          // the loan is debt,
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Text_3131"));           // not profit
         Assert.Equal("1000.00", GameRun.Text("Canvas/Report/Text_capital"));
-        Assert.Equal("0", GameRun.Session("GL_150101"));        // the fixed-asset sub-accounts are asked for and kept
     }
 
     [Fact]
     public void ProfitAndLossHidesTheOpenYearAndShowsAClosedOneAgain()
     {
-        Player p = Report("Report_PL", "2");                   // the open year: zeros and the alert
-        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Right_text/Text_4101"));
+        Player p = NewGame();
+        p.Execute("scene Market");                             // one market order won (40 x 500: 60% now, 40% later), then the year closed
+        p.Wait(1);
+        string bag = "Canvas/Image/Anchorlist/Anchor1/" + GameObject.Find("Canvas/Image/Anchorlist/Anchor1").transform.GetChild(0).name + "/Button_MakeMoney";
+        p.Execute("click " + bag + " Sales.ClickGoldbag");
+        p.Execute("click " + bag + "/Button_View Sales.PurchaseBids");
+        p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_ok Sales.AcceptBids");
+        p.Wait(1);
+        p.Execute("click Canvas/Button_quit Marketing.QuitAndSave");
+        Report(p, "Report_PL", "2");                           // the open year: zeros and the alert
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Right_text/Text_5101"));
         Assert.True(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
         p.Execute("click Canvas/ButtonToggleList/ButtonToggle1/Button0 Report.ChangButtonToggle 1");
         Assert.False(GameObject.Find("Canvas/Report").transform.Find("Msg_Alert").gameObject.activeSelf);
-        Assert.Equal("320.00", GameRun.Text("Canvas/Report/Right_text/Text_4101"));
-        Assert.Equal("160.00", GameRun.Text("Canvas/Report/Right_text/Text_sum1"));   // 5101 - 4101
-        Assert.Equal("140.00", GameRun.Text("Canvas/Report/Right_text/Text_sum2"));   // - 4105 - 5501 - 5502 - 5503
-        Assert.Equal("136.00", GameRun.Text("Canvas/Report/Right_text/Text_sum3"));   // + 5301 - 5601
+        Assert.Equal("2.00", GameRun.Text("Canvas/Report/Right_text/Text_5101"));   // the sales
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Right_text/Text_4101"));   // nothing else booked
+        Assert.Equal("0.00", GameRun.Text("Canvas/Report/Right_text/Text_5501"));
+        Assert.Equal("2.00", GameRun.Text("Canvas/Report/Right_text/Text_sum1"));   // 5101 - 4101
+        Assert.Equal("2.00", GameRun.Text("Canvas/Report/Right_text/Text_sum3"));
+        Report(p, "Report_BANK", "1");
+        Assert.Equal(("销售产品1", "12,000.00"), (Cell(1, 1), Cell(1, 2)));       // the cash received
     }
 
     [Fact]
     public void BankJournalRowsAreFormattedAsNumbers()
     {
-        Report("Report_BANK", "1");
-        GameObject row = Assert.Single(Rows());
-        Assert.Equal("期初资金", row.transform.Find("Cell1").GetComponent<Text>().text);
-        Assert.Equal("10,000,000.00", row.transform.Find("Cell2").GetComponent<Text>().text);
-        Assert.Equal("0.00      ", row.transform.Find("Cell3").GetComponent<Text>().text);
-        Assert.Equal("____", row.transform.Find("Cell1/Underline").GetComponent<Text>().text);
+        Player p = LoanAndPlant();
+        Report(p, "Report_BANK", "1");
+        Assert.Equal(3, Rows().Length);
+        Assert.Equal(("期初资金", "10,000,000.00", "0.00      "), (Cell(0, 1), Cell(0, 2), Cell(0, 3)));
+        Assert.Equal(("短期贷款", "230,000.00", "0.00      "), (Cell(1, 1), Cell(1, 2), Cell(1, 3)));
+        Assert.Equal(("购买厂房", "0.00", "1,000,000.00      "), (Cell(2, 1), Cell(2, 2), Cell(2, 3)));
+        Assert.Equal("____", Rows()[0].transform.Find("Cell1/Underline").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -5,7 +5,8 @@
 // What a decision keeps: Set_X adds the amount sent (value = the slider's increment) to the decision's total for
 // the game and year (Price: the price itself; Survey: its cost); Get_X answers that total (generic Get_).
 // Cash (GL 1002) moves with it: a loan adds the amount, any other decision pays cost × amount (cost from the
-// department policy in start.json; a decision without a unit cost pays the amount itself, a price pays nothing).
+// department policy in start.json; a decision without a unit cost pays the amount itself, a price pays nothing),
+// booked against the decision's counter account (CounterAccount) with a row in the bank journal (Report.cs Pay).
 // Start figures: start.json "dept" (credit line, places per plant, capacity per device).
 using System;
 using System.Linq;
@@ -32,6 +33,13 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>The name of a decision (its policy row's decname), else its code.</summary>
+        string DecName(string code)
+        {
+            string name = Str(PolicyRow(code)?["decname"]);
+            return name.Length > 0 ? name : code;
+        }
+
         /// <summary>A decision of the department screens: adds the amount to its total (kept under key) and pays for it
         /// from cash (the cost of the policy row policyCode, else of key).</summary>
         object Decide(Req r, string key, string policyCode = null)
@@ -40,17 +48,27 @@ namespace GameServer
             decimal amount = Num(r["value"]);
             JsonNode row = PolicyRow(policyCode ?? key);
             decimal cost = row != null ? Num(Str(row["cost"])) : 0;
-            decimal cash = Num(Gl(r.GameUid, r.Year, "1002"));
             bool isPrice = key.StartsWith("Price", StringComparison.OrdinalIgnoreCase);
             bool isSurvey = key.StartsWith("Survey", StringComparison.OrdinalIgnoreCase);
-            if (Loans.Contains(key)) cash += amount;
-            else if (isSurvey) cash -= amount;
-            else if (!isPrice) cash -= cost > 0 ? cost * amount : amount;
-            Write(r.GameUid, r.Year, "GL_1002", Fmt(cash));
+            decimal cash = Loans.Contains(key) ? amount : isPrice ? 0 : isSurvey ? -amount : -(cost > 0 ? cost * amount : amount);
+            Pay(r.GameUid, r.Year, DecName(policyCode ?? key), cash, CounterAccount(key));
             Write(r.GameUid, r.Year, key, Fmt(isPrice || isSurvey ? amount : Total(r, key) + amount));
             // the device counts Get_DecValues answers (Parse_DecValues: DeviceNquantity)
             for (int n = 1; n <= 3; n++) Write(r.GameUid, r.Year, "Device" + n + "quantity", Fmt(Devices(r, n)));
             return "1";
+        }
+
+        /// <summary>The account a decision's cash goes against, in the chart of accounts the reports ask (Report.cs: 2121 loans,
+        /// 150101 devices, 150102 plant, 1211 raw material; P&amp;L: 4101 production, 5501 selling, 5502 administration).</summary>
+        static string CounterAccount(string key)
+        {
+            if (Loans.Contains(key)) return "2121";
+            if (key.StartsWith("PurchaseDevice")) return "150101";
+            if (key == "PurchasePlant") return "150102";
+            if (key.StartsWith("PurchaseRaw")) return "1211";
+            if (key.StartsWith("Make")) return "4101";
+            if (key.StartsWith("Survey") || key.StartsWith("Shop") || key == "Advert") return "5501";
+            return "5502";                                      // rent, research, salary, performance
         }
 
         // DepartmentModel.Set_X (DepartmentController's OK buttons)

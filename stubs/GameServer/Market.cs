@@ -3,8 +3,10 @@
 // Start figures come from start.json "market": "products" (productuid -> P1..P3), "values" (Make1, Price1,
 // maxsales1 ... as Get_DecValues answers them until a Set_* of the game replaces them) and "bids" per product
 // ({biduid, quantity, questionuid}; the questionuid names a question of start.json "islands", served by Get_Question2).
-// Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), GL_1002 (+ the amount
-// received now), and each 4P decision under its code (sum of the values Set_DecValue sent).
+// Kept per game and year: SalesN (sum of the quantities sold), income (sum of the amounts), the books (sales 5101, cash
+// received now 1002, the rest receivable 1131), and each 4P decision under its code (sum of the values Set_DecValue sent),
+// its cost paid (selling cost 5501) and its policy row's competitivepower / goodwill / opportunity added to the figures
+// CompetitivePower, CompetitivePower1 (the 4P panel is product 1's), GoodWill and maxOpportunity1 (start: "values", else 0).
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -61,7 +63,9 @@ namespace GameServer
             string n = product.Length > 1 ? product.Substring(1) : "1";
             Write(r.GameUid, r.Year, "Sales" + n, Fmt(Num(MarketValue(r, "Sales" + n)) + Num(qty)));
             Write(r.GameUid, r.Year, "income", Fmt(Num(MarketValue(r, "income")) + Num(currency) + Num(accept)));
-            Write(r.GameUid, r.Year, "GL_1002", Fmt(Num(Gl(r.GameUid, r.Year, "1002")) + Num(currency)));   // cash received now (accept comes later)
+            Pay(r.GameUid, r.Year, DecName("Sales" + n), Num(currency), "5101");   // cash received now
+            Post(r.GameUid, r.Year, "5101", Num(accept));       // accept comes later: receivable
+            Post(r.GameUid, r.Year, "1131", Num(accept));
         }
         object SetSales(Req r, string product)
         {
@@ -101,6 +105,12 @@ namespace GameServer
             if (code.Length == 0) return Fail("没有决策编码");
             Req g = DecReq(r);
             Write(g.GameUid, g.Year, code, Fmt(Num(Read(g.GameUid, g.Year, code)) + Num(r["value"])));
+            JsonNode row = PolicyRow(code);
+            if (row == null) return "1";
+            Pay(g.GameUid, g.Year, DecName(code), -Num(Str(row["cost"])), "5501");
+            foreach (var (figure, field) in new[] { ("CompetitivePower", "competitivepower"), ("CompetitivePower1", "competitivepower"),
+                                                    ("GoodWill", "goodwill"), ("maxOpportunity1", "opportunity") })
+                Write(g.GameUid, g.Year, figure, Fmt(Num(MarketValue(g, figure)) + Num(Str(row[field]))));
             return "1";
         }
         object Get_DecQuery(Req r) { return MarketValue(DecReq(r), r["deccode"].Trim()); }
@@ -108,6 +118,8 @@ namespace GameServer
         // Figures shown as numbers (ASHX data is a number; ASMX its text).
         object Number(Req r, string key) { return JsonValue.Create(Num(MarketValue(r, key))); }
         object Get_GoodWill(Req r) { return Number(r, "GoodWill"); }
+        object Get_Goodwill(Req r) { return Number(r, "GoodWill"); }                 // HomeController, DepartmentModel
+        object Get_Competitive(Req r) { return Number(r, "CompetitivePower"); }      // HomeController, Dept4P.Refresh_CompetitivePower
         object Get_CompetitivePower(Req r) { return Number(r, "CompetitivePower"); }
         object Get_CompetitivePower1(Req r) { return Number(r, "CompetitivePower1"); }
         object Get_CompetitivePower2(Req r) { return Number(r, "CompetitivePower2"); }

@@ -1,7 +1,9 @@
 // Stand-in for the game's web server (not rebuilt), written from the game's calls: reports (jobs J32; Report.cs:
 // Get_GLChange, Get_BankJournal, Get_DecLog; Get_GLBalance is in Home.cs), the decision log they read (Set_DecLog),
-// and lessons (job J33; Lesson.cs: Create_Lesson2, Create_Lesson3).
-// Start figures: start.json "report" (glchange = a year's P&L figures: nothing the game sends changes them).
+// the books the decisions and sales keep (Post, Pay), and lessons (job J33; Lesson.cs: Create_Lesson2, Create_Lesson3).
+// The books: each GL account's balance is kept as GL_code per game and year (opening balances: start.json "gl"); the
+// codes are those the reports ask, read by the sums Report.cs makes of them: 5101 sales (income), 4101 production,
+// 5501 selling and 5502 administration costs (P&L sum1 = 5101 - 4101, sum2 less 4105, 5501-5503), 1131 receivable.
 using System;
 using System.Linq;
 
@@ -11,20 +13,38 @@ namespace GameServer
     {
         // ------------------------------------------------------------ J32 reports
 
+        /// <summary>Adds amount to the balance of a GL account for the game and year.</summary>
+        void Post(string gameuid, string year, string code, decimal amount)
+        {
+            Write(gameuid, year, "GL_" + code, Fmt(Num(Gl(gameuid, year, code)) + amount));
+        }
+
+        /// <summary>A cash movement (in &gt; 0, out &lt; 0): cash (1002) against the counter account (a loan or income rises with
+        /// cash in, an asset or cost with cash out), and a row "text|in|out" in the year's bank journal.</summary>
+        void Pay(string gameuid, string year, string text, decimal cash, string counter)
+        {
+            if (cash == 0) return;
+            Post(gameuid, year, "1002", cash);
+            Post(gameuid, year, counter, Math.Abs(cash));
+            Append(gameuid, year, "BankRows", text.Replace(",", " ").Replace("|", " ") + "|" + Fmt(Math.Max(cash, 0)) + "|" + Fmt(Math.Max(-cash, 0)));
+        }
+
+        static string YearBefore(Req r) { int y; return int.TryParse(r.Year, out y) ? (y - 1).ToString() : "0"; }
+
         // Report.Refresh_GLChange (ASHX: gameuid, useruid, iyear, token, key = codes) -> "4101:v,4105:v,..."
-        // (SetView_GLChange): the start figure of each code asked, else 0.
+        // (SetView_GLChange): what was booked on each code asked in the year (its balance less the year before's).
         object Get_GLChange(Req r)
         {
-            return string.Join(",", GlCodes(r).Select(c => c + ":" + (StartFigure("report", "glchange", c) ?? "0")));
+            return string.Join(",", GlCodes(r).Select(c => c + ":" + Fmt(Num(Gl(r.GameUid, r.Year, c)) - Num(Gl(r.GameUid, YearBefore(r), c)))));
         }
 
         // Report.Refresh_BankJournal (ASHX: gameuid, useruid, iyear, token) -> rows "text|in|out" joined by ','
-        // (SetTable): one row, the cash at the start of the year (GL 1002 kept up to the year before, else the start figure).
+        // (SetTable): the cash at the start of the year (GL 1002 kept up to the year before, else the start figure),
+        // then one row per cash movement of the year.
         object Get_BankJournal(Req r)
         {
-            int y;
-            string before = int.TryParse(r.Year, out y) ? (y - 1).ToString() : "0";
-            return "期初资金|" + Gl(r.GameUid, before, "1002") + "|0";
+            string rows = ReadExact(r.GameUid, r.Year, "BankRows");
+            return "期初资金|" + Gl(r.GameUid, YearBefore(r), "1002") + "|0" + (rows != null ? "," + rows : "");
         }
 
         // DepartmentModel.Set_DecLog (ASHX: key, value), WebView/Web.LogDec (dec, value): one row more in the
