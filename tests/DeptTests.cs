@@ -9,7 +9,7 @@ public class DeptTests
     const string Vouch = "Canvas/Tab3/right/DecVouch", Left = "Canvas/Tab3/left/Decision";
 
     /// <summary>A new game in that year with the department policies loaded (as scene Loading's Config does), then the department scene.</summary>
-    static Player Open(string dept, string scene, string year = "1", string noderight = null)
+    internal static Player Open(string dept, string scene, string year = "1", string noderight = null)
     {
         Player p = GameRun.Start("Startup");
         DB.Set_Session("gameuid", Guid.NewGuid().ToString());
@@ -23,14 +23,14 @@ public class DeptTests
     }
 
     /// <summary>Another department of the same game, through its menu button (Menu.Dept_*, on the department's camera).</summary>
-    static void Enter(Player p, string dept)
+    internal static void Enter(Player p, string dept)
     {
         p.Execute("click Canvas/Menu/Dept_" + dept + " Menu.Dept_" + dept);
         p.Wait(0.5f);
     }
 
     /// <summary>Selects decision n (its name in Util's list), moves its slider, presses its OK button.</summary>
-    static void Decide(Player p, int n, string dec, int slider, string ok)
+    internal static void Decide(Player p, int n, string dec, int slider, string ok)
     {
         p.Execute("click " + Left + n + "/Image_designframe/button_decision DepartmentController.RefClick " + dec);
         if (slider >= 0) p.Execute("slide " + Vouch + n + "/Slider " + slider);

@@ -6,35 +6,15 @@ using Xunit;
 
 public class ReportTests
 {
-    /// <summary>A new game in its first year (the policies loaded as scene Loading's Config does).</summary>
-    static Player NewGame()
-    {
-        Player p = GameRun.Start("Startup");
-        DB.Set_Session("gameuid", System.Guid.NewGuid().ToString());
-        DB.Set_Session("GateYear", "1");
-        foreach (string d in new[] { "FN", "GM" }) Config.LoadDeptPolicy(d);
-        p.Wait(0.3f);
-        return p;
-    }
-
-    /// <summary>In the department scene: decision n selected, its slider moved (unless -1), its OK button pressed.</summary>
-    static void Decide(Player p, string scene, int n, string dec, int slider, string ok)
-    {
-        p.Execute("scene " + scene);
-        p.Wait(0.5f);
-        p.Execute("click Canvas/Tab3/left/Decision" + n + "/Image_designframe/button_decision DepartmentController.RefClick " + dec);
-        if (slider >= 0) p.Execute("slide Canvas/Tab3/right/DecVouch" + n + "/Slider " + slider);
-        p.Execute("click Canvas/Tab3/right/DecVouch" + n + "/Button_ok DepartmentController." + ok);
-        p.Wait(1);
-    }
-
-    /// <summary>A first year with a loan of 230,000 and a plant bought, then closed.</summary>
+    /// <summary>A first year with a loan of 230,000 and a plant bought, then closed (through the department scenes).</summary>
     static Player LoanAndPlant()
     {
-        Player p = NewGame();
-        Decide(p, "Dept_fn", 1, "Loan1", 23, "SetLoan1");
-        Decide(p, "Dept_ceo", 2, "PurchasePlant", 1, "SetPurchasePlant");
-        Decide(p, "Dept_fn", 4, "Closeyear", -1, "SetCloseyear");
+        Player p = DeptTests.Open("FN", "Dept_fn");
+        DeptTests.Decide(p, 1, "Loan1", 23, "SetLoan1");
+        DeptTests.Enter(p, "GM");
+        DeptTests.Decide(p, 2, "PurchasePlant", 1, "SetPurchasePlant");
+        DeptTests.Enter(p, "FN");
+        DeptTests.Decide(p, 4, "Closeyear", -1, "SetCloseyear");
         return p;
     }
 
@@ -68,9 +48,8 @@ public class ReportTests
     [Fact]
     public void ProfitAndLossHidesTheOpenYearAndShowsAClosedOneAgain()
     {
-        Player p = NewGame();
-        p.Execute("scene Market");                             // one market order won (40 x 500: 60% now, 40% later), then the year closed
-        p.Wait(1);
+        Player p = DeptTests.Open("FN", "Market");             // one market order won (40 x 500: 60% now, 40% later), then the year closed
+        p.Wait(0.5f);
         string bag = "Canvas/Image/Anchorlist/Anchor1/" + GameObject.Find("Canvas/Image/Anchorlist/Anchor1").transform.GetChild(0).name + "/Button_MakeMoney";
         p.Execute("click " + bag + " Sales.ClickGoldbag");
         p.Execute("click " + bag + "/Button_View Sales.PurchaseBids");
