@@ -18,9 +18,9 @@ public static partial class Scenes
         + "; Canvas/DecOption/Tab3/left/Decision4:ParameterList(para1=BUS); Canvas/DecOption/Tab3/right/DecVouch4/Button_ok:ParameterList"
         + "; Canvas/DecOption/Tab3/left/Decision5:ParameterList(para1=Baidu); Canvas/DecOption/Tab3/right/DecVouch5/Button_ok:ParameterList"
         + "; Canvas/DecOption/Tab3/left/Decision6:ParameterList(para1=Youku); Canvas/DecOption/Tab3/right/DecVouch6/Button_ok:ParameterList";
-    // Canvas 上 Province 之后的脚本，和 Main Camera 上的 Dept4P
+    // Canvas 上 Province 之后的脚本，和 Main Camera 上的 Dept4P（大赛的 Province 另有自己的 DepartmentModel：价格全为 0 时它刷新余额）
     const string Rest4P = "Tips(Tipsbox=Canvas/Tips|_messagename=TipsMessage),Queue,Menu; Main Camera:Dept4P(Dec4P=Canvas/DecOption|DialogBox=DialogBox|tabcount=3)";
-    const string ProvinceLine = Anchors + "; " + Dec4P + "; Canvas:Province(Obj_Dec4P=Canvas/DecOption|playerprefab=Goldbag|ViewBidsObj=Canvas/Image_ViewBids|Obj_rankinglist=Canvas/Text_rankinglist|mp3_success=Sound|mp3_fail=Sound|mp3_abandon=Sound|mp3_victory=Sound|mp3_lost=Sound)," + Rest4P + "; Canvas/Image_ViewBids:ParameterList; Goldbag:Province(enabled=false),Bid";
+    const string ProvinceLine = Anchors + "; " + Dec4P + "; Canvas:Province(Obj_Dec4P=Canvas/DecOption|playerprefab=Goldbag|ViewBidsObj=Canvas/Image_ViewBids|Obj_rankinglist=Canvas/Text_rankinglist|Text_Goodwill=Canvas/Top/Resource/Button_goodwill/Text|mp3_success=Sound|mp3_fail=Sound|mp3_abandon=Sound|mp3_victory=Sound|mp3_lost=Sound),DepartmentModel," + Rest4P + "; Canvas/Image_ViewBids:ParameterList; Goldbag:Province(enabled=false),Bid";
 
     static readonly string[] LinesMarket =
     {

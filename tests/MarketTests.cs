@@ -130,6 +130,19 @@ public class MarketTests : IDisposable
         Assert.Equal("单价为0，请进入市场部进行定价！", GameRun.Text("Canvas/Message/Text"));
         Assert.Equal("0", GameRun.Session("Sales2"));
         Assert.NotEqual("30", GameRun.Session("Sales"));
+        // 产品1也定价为 0（市场部）：价格全为 0 时大赛每秒向服务器刷新余额与商誉，顶栏显示服务器答的商誉（DM 加 1）
+        Config.LoadDeptPolicy("MR");
+        p.Execute("scene Dept_mr");
+        p.Execute("click Canvas/Tab3/left/Decision4/Image_designframe/button_decision DepartmentController.RefClick Price1");
+        p.Execute("type Canvas/Tab3/right/DecVouch4/InputField 0");
+        p.Execute("click Canvas/Tab3/right/DecVouch4/Button_ok DepartmentController.SetPrice1");
+        p.Execute("scene ProvinceFast");
+        p.Execute("click Canvas/Button_4P Province.ShowDec");
+        p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");
+        p.Execute("click Canvas/DecOption/Tab3/right/DecVouch1/Button_ok Dept4P.DecClick DM");
+        p.Execute("click Canvas/DecOption/Button_close Dept4P.HideDec");
+        Assert.Equal("1", WaitForText(p, "Canvas/Top/Resource/Button_goodwill/Text", "1", 5));
+        Assert.Equal("0", GameRun.Session("Price1"));
     }
 
     [Fact]
