@@ -86,7 +86,10 @@ public class Player
     /// <summary>Selects the object and runs what its button is wired to, as a scene's OnClick would.</summary>
     public void Click(string args)
     {
-        string[] a = args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] w = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int m = Array.FindIndex(w, 1, x => x.Contains('.') && !x.Contains('/'));   // Component.Method: the path before it may hold spaces
+        string[] a = (m < 0 ? new[] { string.Join(" ", w) } : new[] { string.Join(" ", w.Take(m)), w[m], string.Join(" ", w.Skip(m + 1)) })
+            .Where(x => x != "").ToArray();
         GameObject go = GameObject.Find(a[0]);
         if (go == null) { output.WriteLine("(" + a[0] + " is not active)"); return; }
         EventSystem.current.SetSelectedGameObject(go);

@@ -38,7 +38,7 @@ public class IslandsTests
         Assert.Equal("I-01", GameRun.Session("islanduid"));
 
         p = At("Islands", Game1);
-        p.Execute("click " + Islands + "4 Menu.Menu_Question");
+        p.Execute("click Canvas/Scroll View/" + Islands + "4 Menu.Menu_Question");   // the whole path, with its space
         Assert.Equal("Gamer", SceneManagerName());
         Assert.Equal("蓝海贸易", GameRun.Text("Canvas/Tab3/Text_company"));
     }
