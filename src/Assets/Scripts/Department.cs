@@ -101,9 +101,9 @@ public class Department : DepartmentModel
 		}
 		else if(Util.Get_ActiveDept().ToUpper().Equals("OP"))
 		{
-			string newvalue=((int.Parse(Math.Floor(DB.Get_SessionFloat("mak1")/(DB.Get_SessionFloat("mak1")-1)).ToString("########0")))+
-			int.Parse(Math.Floor(DB.Get_SessionFloat("mak2")/(DB.Get_SessionFloat("mak2")-1)).ToString("########0"))+
-			int.Parse(Math.Floor(DB.Get_SessionFloat("mak3")/(DB.Get_SessionFloat("mak3")-1)).ToString("########0"))+1).ToString("########0");
+			string newvalue=((int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak1")/(DB.Get_SessionFloat("mak1")+1)).ToString("########0")))+
+			int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak2")/(DB.Get_SessionFloat("mak2")+1)).ToString("########0"))+
+			int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak3")/(DB.Get_SessionFloat("mak3")+1)).ToString("########0"))+1).ToString("########0");
 			GameObject.Find("Tab2/Panel_competency/Image_Resource/Image_staff/Text_staffbalance").GetComponent<Text>().text =""+newvalue;
 		}
 	}
@@ -235,7 +235,6 @@ public class Department : DepartmentModel
 					
 					print("监测数据：T_value="+(float.Parse(vstr)+float.Parse(cstr)).ToString("###,###,###,###,##0"));
 					
-					DepartmentView.T_Value(DepartmentModel.DecIndex).GetComponent<Text>().text=(float.Parse(vstr)+float.Parse(cstr)).ToString("###,###,###,###,##0");
 					
 				}
 				DepartmentModel.DecName=Decname;
@@ -607,7 +606,7 @@ public class Department : DepartmentModel
 							{
 								print("准备进入下一个年度！");
 								string gateyear=DB.Get_SessionDefault("GateYear","1");
-								string ygy=gateyear;
+								string ygy=(int.Parse(gateyear)+1).ToString();
 								DB.Set_Session("GateYear",ygy);
 								DB.Set_Session("Closeyear",ygy);
 								DB.Set_Session("Closeyear@"+DB.Get_GameUid(),v);

@@ -102,7 +102,7 @@ public class Tips : MonoBehaviour {
 					
 				}
 			}
-			queue=Util.DelJsondata(queue,firstkey, Tips.QueueList[firstkey].ToString());
+			queue=Util.DelJsondata(queue,firstkey, Tips.QueueList[firstkey]);
 			DB.Set_Session (this._messagename, queue);  
 			Tips.QueueList.Remove(firstkey);
 			// 暂停n秒：即消息内容显示时间
