@@ -71,10 +71,12 @@ public class MarketTests : IDisposable
     [Fact]
     public void J30_MarketOrderAcceptedAbandonedAndYearClosed()
     {
+        new System.Net.Http.HttpClient().GetStringAsync(server.BaseUrl + "/Api/Set_Sales1.ashx?gameuid=10000000-0000-0000-0000-000000000002"
+            + "&iyear=1&value=30,30,500,15000,0").Wait();                         // 蓝海贸易 leads product 1 (not 2 or 3)
         Player p = Start("Market");
         p.Wait(1);
         Assert.Equal("最大产能：100", GameRun.Text("Canvas/Label_maxmake"));
-        Assert.StartsWith("领先者：", GameRun.Text("Canvas/Label_queue"));
+        Assert.Equal("领先者：\r\n蓝海贸易\r\n星海科技", GameRun.Text("Canvas/Label_queue"));   // product 1's leaders
         string bag = "Canvas/Image/Anchorlist/Anchor1/" + BagOn("Anchor1");
         Assert.Equal("P1:40", GameRun.Text(bag + "/Button_MakeMoney/Text"));
         p.Execute("click " + bag + "/Button_MakeMoney Sales.ClickGoldbag");

@@ -127,12 +127,18 @@ namespace GameServer
         object Get_Opportunity1(Req r) { return MarketValue(r, "maxOpportunity1"); }
         object Get_Upt1(Req r) { return MarketValue(r, "maxupt1"); }
 
-        // The other companies in the market (Province Get_RivalQueue, Marketing Get_MarketQueue): their names, one a line.
+        // The other companies in the market (Province Get_RivalQueue, Marketing Get_MarketQueue): their names, one a line;
+        // Get_MarketQueue (productuid) puts the leaders of that product first (the most of it sold this year).
         object Get_RivalQueue(Req r)
         {
             return string.Join("\r\n", Games.Where(g => !Same(g.gameuid, r.GameUid)).Select(g => g.company));
         }
-        object Get_MarketQueue(Req r) { return Get_RivalQueue(r); }
+        object Get_MarketQueue(Req r)
+        {
+            string sales = "Sales" + ProductCode(r["productuid"]).Replace("P", "");
+            return string.Join("\r\n", Games.Where(g => !Same(g.gameuid, r.GameUid))
+                .OrderByDescending(g => Num(ReadExact(g.gameuid, r.Year, sales))).Select(g => g.company));
+        }
 
         // Province Get_RankingList: "1.company,2.company" by this year's income.
         object Get_RankingList(Req r)

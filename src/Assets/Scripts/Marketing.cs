@@ -62,6 +62,7 @@ public class Marketing : WebView {
         if (CurrentProduct.Equals("") || DB.Get_Session("Province").Equals("0"))
         {
             DB.Set_Session("Province", "P1");
+            CurrentProduct = "P1";
             DB.Set_Session("oldmenu", DB.Get_SessionDefault("newmenu", "Home"));
             DB.Set_Session("newmenu", "Province");
         }
@@ -463,7 +464,7 @@ public class Marketing : WebView {
         string resultstring = jsonObject["data"].ToString();
         resultstring = Util.zhuanma(resultstring);
 
-        if (resultstring.Length > 0)
+        if (resultstring.Length > 0 && KeyCode.Equals("MarketQueue" + para.Replace("P", "")))   //只留当前产品的市场队列
         {
             //市场队列
             DB.Set_Session("CompetitorQueue", resultstring);          //市场队列	
