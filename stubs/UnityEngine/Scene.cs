@@ -136,6 +136,8 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
+    public enum LoadSceneMode { Single, Additive }
+
     public static class SceneManager
     {
         static string s_Active = "";
@@ -146,6 +148,8 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
         public static void LoadScene(string sceneName) { s_Pending = sceneName; }
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
+        /// <summary>The stand-in holds one scene at a time: an additive load replaces the scene as well.</summary>
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
         public static string PendingScene { get { return s_Pending; } }
 
         /// <summary>Replaces the scene's objects with the asked scene's (done at the end of a frame, as in Unity).</summary>

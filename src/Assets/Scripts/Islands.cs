@@ -85,7 +85,7 @@ public void ParseGamers(string resultdata)
         if(GameObject.Find("Canvas/Top/Userinformation/Text_TeamUser")!=null)
         {
         GameObject.Find("Canvas/Top/Userinformation/Text").GetComponent<Text>().text=DB.Get_SessionDefault("username","")+" "+DB.Get_SessionCompany();//自带空格
-        if(!GameObject.Find("Canvas/Top/Userinformation/Text_TeamUser"))
+        if(GameObject.Find("Canvas/Top/Userinformation/Text_TeamUser"))
         GameObject.Find("Canvas/Top/Userinformation/Text_TeamUser").GetComponent<Text>().text=LessonName+DB.Get_SessionDefault("teamname","");
         }
 

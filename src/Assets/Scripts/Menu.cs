@@ -290,7 +290,7 @@ public class Menu : MonoBehaviour
 
         Web.UserlLog("ReportBank");
 
-        SceneManager.LoadSceneAsync("Report_BANK");
+        SceneManager.LoadSceneAsync("Report_BANK", LoadSceneMode.Additive);
         DB.Set_Session("oldmenu", oldmenu);
         DB.Set_Session("newmenu", "Report_BANK");
 
@@ -553,7 +553,7 @@ public class Menu : MonoBehaviour
         //发货价格页面异步加载专用，返回时直接注销
         if (newmenu.Equals("ProvinceFast"))
         {
-            Application.UnloadLevel("Report_Bank");
+            Application.UnloadLevel("Report_BANK");
         }
         else
         {

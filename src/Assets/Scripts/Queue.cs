@@ -119,7 +119,7 @@ public class Queue : MonoBehaviour {
 	{
 		// 空白时间
 		yield return new WaitForSeconds(waitTime);
-		timer = 0f;
+		timer = timer_blank;	//空白时间已过：下一次 pop 即显示下一条
 		processend = true;
 	}
 

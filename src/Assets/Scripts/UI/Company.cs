@@ -292,11 +292,11 @@ public class Company : MonoBehaviour {
 					Array.Resize<TCompany>(ref complist, companycnt);
 					for (int i = 0; i < companycnt; i++)
 					{
-						complist[i].companyname = jd["data"][i]["company"].ToString();
+						complist[i].companyname = jd["data"][i]["company"].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");//拼进 Comp1/Comp2 的 JSON 串，先转义
 						complist[i].iyear = jd["data"][i]["iyear"].ToString();
 						complist[i].compuid = jd["data"][i]["compuid"].ToString();
 						complist[i].gameuid = jd["data"][i]["gameuid"].ToString();
-						complist[i].teamname = jd["data"][i]["teamname"].ToString();
+						complist[i].teamname = jd["data"][i]["teamname"].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
 						complist[i].role = jd["data"][i]["role"].ToString();//角色
 					}
 
@@ -400,8 +400,8 @@ public class Company : MonoBehaviour {
 				GameObject.Find("Canvas/Background/CompNames/Comp_year2").SetActive(false);
 				GameObject.Find("Canvas/Background/CompNames/Button_delete2").SetActive(false);
 			}
-			GameObject.Find("Canvas/Background/Button_Start1").SetActive(false);
-			GameObject.Find("Canvas/Background/Button_Start2").SetActive(false);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start1").gameObject.SetActive(false);
+			GameObject.Find("Canvas/Background").transform.Find("Button_Start2").gameObject.SetActive(false);
 		}
 	}
 
