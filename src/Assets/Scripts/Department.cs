@@ -101,9 +101,9 @@ public class Department : DepartmentModel
 		}
 		else if(Util.Get_ActiveDept().ToUpper().Equals("OP"))
 		{
-			string newvalue=((int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak1")/(DB.Get_SessionFloat("mak1")+1)).ToString("########0")))+
-			int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak2")/(DB.Get_SessionFloat("mak2")+1)).ToString("########0"))+
-			int.Parse(Math.Ceiling(DB.Get_SessionFloat("mak3")/(DB.Get_SessionFloat("mak3")+1)).ToString("########0"))+1).ToString("########0");
+			string newvalue=((int.Parse(Math.Floor(DB.Get_SessionFloat("mak1")/(DB.Get_SessionFloat("mak1")-1)).ToString("########0")))+
+			int.Parse(Math.Floor(DB.Get_SessionFloat("mak2")/(DB.Get_SessionFloat("mak2")-1)).ToString("########0"))+
+			int.Parse(Math.Floor(DB.Get_SessionFloat("mak3")/(DB.Get_SessionFloat("mak3")-1)).ToString("########0"))+1).ToString("########0");
 			GameObject.Find("Tab2/Panel_competency/Image_Resource/Image_staff/Text_staffbalance").GetComponent<Text>().text =""+newvalue;
 		}
 	}
@@ -235,6 +235,7 @@ public class Department : DepartmentModel
 					
 					print("监测数据：T_value="+(float.Parse(vstr)+float.Parse(cstr)).ToString("###,###,###,###,##0"));
 					
+					DepartmentView.T_Value(DepartmentModel.DecIndex).GetComponent<Text>().text=(float.Parse(vstr)+float.Parse(cstr)).ToString("###,###,###,###,##0");
 					
 				}
 				DepartmentModel.DecName=Decname;
