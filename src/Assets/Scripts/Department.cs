@@ -607,7 +607,7 @@ public class Department : DepartmentModel
 							{
 								print("准备进入下一个年度！");
 								string gateyear=DB.Get_SessionDefault("GateYear","1");
-								string ygy=gateyear;
+								string ygy=(int.Parse(gateyear)+1).ToString();
 								DB.Set_Session("GateYear",ygy);
 								DB.Set_Session("Closeyear",ygy);
 								DB.Set_Session("Closeyear@"+DB.Get_GameUid(),v);
