@@ -92,6 +92,14 @@ public class MarketTests : IDisposable
         p.Execute("click " + bag + "/Button_MakeMoney/Button_View Sales.PurchaseBids");
         p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_abandon Sales.AbandonBids");
         Assert.Equal(0, GameObject.Find("Canvas/Image/Anchorlist/Anchor2").transform.childCount);
+        // 接单：钱袋订单框（预制里的文字）上 40 件、单价 0，金额为 0：余额不变，销售照样记下
+        bag = "Canvas/Image/Anchorlist/Anchor3/" + BagOn("Anchor3") + "/Button_MakeMoney/OrderBackground/SalesOrder";
+        GameObject.Find(bag + "/Text_qty").GetComponent<UnityEngine.UI.Text>().text = "40";
+        GameObject.Find(bag + "/Text_pric").GetComponent<UnityEngine.UI.Text>().text = "0";
+        p.Execute("click " + bag + "/Button_ok Sales.AcceptOrder");
+        p.Wait(1);
+        Assert.Equal("10,012,000", GameRun.Text("Canvas/Top/Resource/Button_money/Text_money"));
+        Assert.Equal("80", GameRun.Session("Sales1"));
         // 退出：有销量时年度结账，进入下一年
         p.Execute("click Canvas/Button_quit Marketing.QuitAndSave");
         Assert.Equal("2", GameRun.Session("GateYear"));
