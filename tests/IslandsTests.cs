@@ -141,6 +141,12 @@ public class IslandsTests
         Assert.Equal("N-02", ServerValue("ReadNote", game));
         p.Execute("click Content/N-01/Button");
         Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
+        // 会话里还存着上一局的通知时进来：取回的通知换下旧的
+        DB.Set_Session("Note", "[{\"cuid\":\"N-09\",\"title\":\"上一局的通知\",\"memo\":\"已过期\"}]");
+        p.Execute("scene NoteList");
+        p.Wait(1);
+        Assert.Equal(new[] { "N-01", "N-02" },
+            GameObject.Find("Canvas/Background/Scroll View/Viewport/Content").transform.Cast<Transform>().Select(t => t.name));
     }
 
     static string Field(string xy) { return GameObject.Find("Canvas/Button_Find/InputField_" + xy).GetComponent<UnityEngine.UI.InputField>().text; }

@@ -12,6 +12,7 @@ public class ListItemView : WebView
     private bool isPostBack = false;
     private bool isviewed = false;
     private string taskliststr = "";
+    private string viewedliststr = "";   // 列表上画着的通知（会话 Note 的内容）
     public bool submitok = true;
     private string sessionname;
     void Start()
@@ -48,11 +49,13 @@ public class ListItemView : WebView
     void Update()
     {
         Set_Liststr();
+        if (!taskliststr.Equals(viewedliststr)) isviewed = false;   // 会话里的通知换了（新的回发），列表要重画
         if (isPostBack) //当isPostBack==true回发结束时 
         {
             if (!isviewed)
             {
                 isPostBack = true;
+                viewedliststr = taskliststr;
                 RefreshList();
                 isviewed = true;
             }
@@ -107,6 +110,7 @@ public class ListItemView : WebView
         startpos.z = 0;
 
         float angle = 0;
+        foreach (Transform olditem in listframeobj.transform) Destroy(olditem.gameObject);   // 重画：先清掉旧的通知
         if (taskliststr.Length == 0)
         {
 
