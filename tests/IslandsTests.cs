@@ -126,6 +126,11 @@ public class IslandsTests
         Assert.Null(GameObject.Find("Canvas/Background/NoteDetail"));
         p.Execute("click Content/N1/Button");
         Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
+        // 取一条通知的全文（Get_Notes：标题<mengyue1>信息）：存进会话，信息写到以标题命名的对象上
+        p.Execute("click Canvas/Button_Notes Note.Get_Notes N-01");
+        p.Wait(1);
+        Assert.Equal("欢迎参加企业经营模拟<mengyue1>本次模拟共六年。请按任务列表完成每年的决策。", GameRun.Session("Notes"));
+        Assert.Equal("本次模拟共六年。请按任务列表完成每年的决策。", GameRun.Text("Canvas/Note/Background/欢迎参加企业经营模拟/Text"));
     }
 
     [Fact]

@@ -122,6 +122,7 @@ public class Note : WebView
     public void Parse_keyvalue(string Method, string KeyCode, string resultdata)
     {
         Debug.Log(Method + "-->data:=" + resultdata);
+        string rawdata = resultdata;//未清除标签的整个回复：Get_Notes 的标题与信息以 <mengyue1> 分隔
         resultdata = deltag(resultdata);//清除所有标签
 
         if (resultdata.IndexOf("\"result\":\"false\"") > 0)
@@ -173,7 +174,7 @@ public class Note : WebView
                             Parse_NoteList(rd);
                             break;
                         case "Get_Notes":
-                            Parse_Notes(rd);
+                            Parse_Notes(rawdata);
                             break;
                         default:
                             {
@@ -202,7 +203,7 @@ public class Note : WebView
     {
         if (JsonMapper.ToObject(resultdata)["code"].ToJson().Trim('\"').Equals("0"))
         {
-            string notes = JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "");
+            string notes = zhuanma(JsonMapper.ToObject(resultdata)["data"].ToJson()).Replace("\"", "").Replace("\"", "");
             DB.Set_Session("Notes", notes);
             SetNotes(notes);
         }

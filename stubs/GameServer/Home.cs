@@ -259,11 +259,12 @@ namespace GameServer
 
         // ------------------------------------------------------------ J18 notices
 
-        // User.CreateNewUser (ASMX): a note as "<note name><cydarex1><note text>" (User.SetView splits it).
+        // User.CreateNewUser (ASMX): a note as "<note name><cydarex1><note text>" (User.SetView splits it);
+        // Note.Get_Notes (ASHX): the same with "<mengyue1>" (Note.SetNotes splits it).
         object Get_Notes(Req r)
         {
             JsonNode n = Rows(StartData["notes"]).FirstOrDefault();
-            return n == null ? Fail("没有通知") : Str(n["title"]) + "<cydarex1>" + Str(n["memo"]);
+            return n == null ? Fail("没有通知") : Str(n["title"]) + (r.Asmx ? "<cydarex1>" : "<mengyue1>") + Str(n["memo"]);
         }
 
         // Note.Get_NoteList, HomeController (ASHX) -> [{cuid, title, memo}] or "" (Note reads the fields by
