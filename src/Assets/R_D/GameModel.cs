@@ -10,7 +10,7 @@ public class GameModel : MonoBehaviour {
 	public event OnValueChangeEventHandle OnIYearChange;
 
 	public static GameModel Instance(){
-		if (_instance ==null)
+		if ((object)_instance ==null)//new 出来的组件没有挂在物体上，按 Unity 的比较总等于 null，只能按引用判断
 		{
 			_instance = new GameModel();
 		}

@@ -37,7 +37,7 @@ public class HomeModel : MonoBehaviour {
 	public event OnValueChangeEventHandle OnIslandListChange;
 	public event OnValueChangeEventHandle OnQueueChange;
 	public static HomeModel Instance(){
-		if (_instance ==null)
+		if ((object)_instance ==null)//new 出来的组件没有挂在物体上，按 Unity 的比较总等于 null，只能按引用判断
 		{
 			_instance = new HomeModel();
 		}
