@@ -171,7 +171,7 @@ public class Report : WebView
 		WebPage.form_parameters.Add("useruid", DB.useruid());
 		WebPage.form_parameters.Add("iyear", year);
 		WebPage.form_parameters.Add("token", DB.GateToken());
-		WebPage.AjaxGetData("Get_DecLog", WebPage.form_parameters, new WebPage.callback(Parse_report));
+		WebPage.AjaxGetData("Get_DecLog", WebPage.form_parameters, delegate (string m, string r) { if (year.Equals(iyear)) Parse_report(m, r); });//回复到时已换了年份，就不按新年份存、不显示
 	}	
 	public void Refresh_BankJournal(string year){
 
@@ -186,7 +186,7 @@ public class Report : WebView
         WebPage.form_parameters.Add("useruid", DB.useruid());
         WebPage.form_parameters.Add("iyear", year);
         WebPage.form_parameters.Add("token", DB.GateToken());
-        WebPage.AjaxGetData("Get_BankJournal", WebPage.form_parameters, new WebPage.callback(Parse_report));
+        WebPage.AjaxGetData("Get_BankJournal", WebPage.form_parameters, delegate (string m, string r) { if (year.Equals(iyear)) Parse_report(m, r); });//回复到时已换了年份，就不按新年份存、不显示
     }
 
 
@@ -212,7 +212,7 @@ public class Report : WebView
                 WebPage.form_parameters.Add("iyear", year);
                 WebPage.form_parameters.Add("token", DB.GateToken());
                 WebPage.form_parameters.Add("key",codes);
-                WebPage.AjaxGetData("Get_GLBalance", WebPage.form_parameters, new WebPage.callback(Parse_report));
+                WebPage.AjaxGetData("Get_GLBalance", WebPage.form_parameters, delegate (string m, string r) { if (year.Equals(iyear)) Parse_report(m, r); });//回复到时已换了年份，就不按新年份存、不显示
 	}
  
 	//*************************************************************************	
@@ -233,7 +233,7 @@ public class Report : WebView
 		WebPage.form_parameters.Add("iyear", year);
 		WebPage.form_parameters.Add("token", DB.GateToken());
 		WebPage.form_parameters.Add("key",codes);
-		WebPage.AjaxGetData("Get_GLChange", WebPage.form_parameters, new WebPage.callback(Parse_report));
+		WebPage.AjaxGetData("Get_GLChange", WebPage.form_parameters, delegate (string m, string r) { if (year.Equals(iyear)) Parse_report(m, r); });//回复到时已换了年份，就不按新年份存、不显示
 	}
 
 	
