@@ -531,7 +531,7 @@ public partial class Lesson : MonoBehaviour
         {
             Tast = (int.Parse(Tast) - 1).ToString();
         }
-        else
+        else if (int.Parse(Tast) > 2)//2 以下（开始时是 1）减少时保持原值，不再变成 2
         {
             Tast = "2";
         }
