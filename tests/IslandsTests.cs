@@ -126,6 +126,11 @@ public class IslandsTests
         Assert.Null(GameObject.Find("Canvas/Background/NoteDetail"));
         p.Execute("click Content/N1/Button");
         Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
+        // 取一条通知的全文（Get_Notes：标题<mengyue1>信息）：存进会话，信息写到以标题命名的对象上
+        p.Execute("click Canvas/Button_Notes Note.Get_Notes N-01");
+        p.Wait(1);
+        Assert.Equal("欢迎参加企业经营模拟<mengyue1>本次模拟共六年。请按任务列表完成每年的决策。", GameRun.Session("Notes"));
+        Assert.Equal("本次模拟共六年。请按任务列表完成每年的决策。", GameRun.Text("Canvas/Note/Background/欢迎参加企业经营模拟/Text"));
     }
 
     [Fact]
@@ -141,6 +146,12 @@ public class IslandsTests
         Assert.Equal("N-02", ServerValue("ReadNote", game));
         p.Execute("click Content/N-01/Button");
         Assert.Equal("欢迎参加企业经营模拟", GameRun.Text("Canvas/Background/NoteDetail/Title"));
+        // 会话里还存着上一局的通知时进来：取回的通知换下旧的
+        DB.Set_Session("Note", "[{\"cuid\":\"N-09\",\"title\":\"上一局的通知\",\"memo\":\"已过期\"}]");
+        p.Execute("scene NoteList");
+        p.Wait(1);
+        Assert.Equal(new[] { "N-01", "N-02" },
+            GameObject.Find("Canvas/Background/Scroll View/Viewport/Content").transform.Cast<Transform>().Select(t => t.name));
     }
 
     static string Field(string xy) { return GameObject.Find("Canvas/Button_Find/InputField_" + xy).GetComponent<UnityEngine.UI.InputField>().text; }
