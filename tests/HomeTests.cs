@@ -195,5 +195,11 @@ public class HomeTests
         Assert.Equal("申请贷款", tasks[0].taskname);
         Assert.Equal("Dept_FN", tasks[0].taskmenu);
         Assert.Equal(DB.Get_Session("TaskList"), TaskService.GetTaskList());
+        // 任务树：删去一个任务，列表与计数都少了它，别的任务不受影响
+        TaskService.ClearAll();
+        foreach (string t in new[] { "Loan1", "RentPlant", "Loan12" }) TaskService.AddTask(t);
+        TaskService.DeleteTask("Loan1");
+        Assert.Equal("RentPlant,Loan12", TaskService.GetTaskList());
+        Assert.Equal(2, TaskService.count);
     }
 }

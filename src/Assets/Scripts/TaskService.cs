@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// 任务树列表管理模块
@@ -51,7 +52,10 @@ public class TaskService : MonoBehaviour {
 	/// <param name="tsk">Tsk.</param>
 	public static void DeleteTask(string tsk)
 	{
-		taskstring = taskstring.Replace (tsk, "");
+		List<string> tasks = new List<string> (taskstring.Split (','));
+		if (tasks.Remove (tsk)) count--;
+		taskstring = string.Join (",", tasks.ToArray ());
+		DB.Set_Session ("TaskList", taskstring);
 	}
 
 	// Use this for initialization
