@@ -174,7 +174,7 @@ public class Sales : MonoBehaviour
         orderquty = this.transform.Find("Button_MakeMoney/OrderBackground/SalesOrder/Text_qty").GetComponent<Text>().text;
         deliveryquty = orderquty;
         price = this.transform.Find("Button_MakeMoney/OrderBackground/SalesOrder/Text_pric").GetComponent<Text>().text;
-        currency = (float.Parse(orderquty) * float.Parse(price)) .ToString ("#######");
+        currency = (float.Parse(orderquty) * float.Parse(price)) .ToString ("######0");
         accept = "0";
 
 		if (currency.Trim().Length > 0) {
@@ -323,7 +323,7 @@ public class Sales : MonoBehaviour
                         return;
                     }
                 }
-                currency = (float.Parse(orderquty) * float.Parse(price) * 0.6).ToString("#######");
+                currency = (float.Parse(orderquty) * float.Parse(price) * 0.6).ToString("######0");
                 accept = (float.Parse(orderquty) * float.Parse(price) * 0.4).ToString("#######");
 
                 if (currency.Trim().Length > 0)
