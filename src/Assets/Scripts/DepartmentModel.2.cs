@@ -208,7 +208,7 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, jsStr.IndexOf("}") - 1);
+        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
         int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
         string[][] strArray = new string[stringCount][];
         for (int i = 0; i < stringCount; i++)
@@ -238,7 +238,7 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, jsStr.IndexOf("}") - 1);
+        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
         int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
 
         string[,] twoArray = new string[stringCount, ColsCount];
@@ -1029,7 +1029,7 @@ public partial class DepartmentModel : WebView
         {
             return 0;
         }
-        if (decname.ToLower().IndexOf("device") <= 0)
+        if (decname.ToLower().IndexOf("device") < 0)
         {
             return 0;
         }
@@ -1058,7 +1058,7 @@ public partial class DepartmentModel : WebView
                     value = Decisions[i].max;
                 }
         }
-        if (value.Equals(""))
+        if (value == null || value.Equals(""))
         {
             value = "1";
         }
