@@ -1671,7 +1671,7 @@ public partial class DepartmentModel : WebView
 
                     //从policy中取条件限制，并转换成对象格式
                     Decisions[i].conditions_limit1 = "{\"limit\":\"" + policyData[i]["condition"].ToString() + "\",\"ratio\":\"\",\"adjust\":\"\"}";
-                    if (Convert.ToString(Decisions[i]).ToUpper().Equals(dec.ToUpper()))
+                    if (Decisions[i].code.ToUpper().Equals(dec.ToUpper()))
                     {
                         if (costtype.Equals("cost"))
                         {

@@ -303,8 +303,9 @@ public partial class DepartmentModel : WebView
             for (int i = 0; i< Decisions.Length;i++ )
             {
                 maxDecision = i+1;
-                if (Convert.ToString(Decisions[i])==null)
+                if (Convert.ToString(Decisions[i].code)==null)
                 {
+                    maxDecision = i;
                     break;
                 }
             }
@@ -318,7 +319,7 @@ public partial class DepartmentModel : WebView
         bool isavailable = false;
         for (int i = 0; i< Decisions.Length;i++ )
         {
-            if(Convert.ToString(Decisions[i]).ToLower()==decname.ToLower()) 
+            if(string.Equals(Decisions[i].code, decname, StringComparison.OrdinalIgnoreCase)) 
             {
                 isavailable = true;//如果当前的决策名称，存在于部门的决策中。
                 break;
@@ -341,7 +342,7 @@ public partial class DepartmentModel : WebView
                 tempvalue = "0";
             }
             decalert = value;
-            OnDecAlertChange(decalert);
+            if (OnDecAlertChange!=null) OnDecAlertChange(decalert);
         }
     }
     /// 新AddNew的决策名称
