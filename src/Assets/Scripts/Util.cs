@@ -204,7 +204,7 @@ public class Util : MonoBehaviour {
 			switch (index)
 			{
 			case 0:result="cutprice";break;
-			case 1:result="shop";break;
+			case 1:result="eshop";break;
 			case 2:result="taobao";break;
 			case 3:result="agent";break;
 
@@ -440,6 +440,7 @@ public class Util : MonoBehaviour {
 					sdfinal.Add (sd [i]);
 				}
 			}
+			else sdfinal.Add (sd [i]);
 		}
 		ss = sdfinal.ToJson ();
 		return ss;
