@@ -30,6 +30,7 @@ public partial class DepartmentModel : WebView
         Web.form_parameters.Add("useruid", DB.useruid());
         Web.form_parameters.Add("itemuid", DB.Get_OpportunityUid());
         Web.form_parameters.Add("iyear", DB.GateYear());
+        Web.form_parameters.Add("value", value);
 
         Web.PostData("Set_"+DecName);
     }
@@ -52,6 +53,7 @@ public partial class DepartmentModel : WebView
         Web.form_parameters.Add("useruid", DB.useruid());
         Web.form_parameters.Add("itemuid", DB.Get_GoodwillUid());
         Web.form_parameters.Add("iyear", DB.GateYear());
+        Web.form_parameters.Add("value", value);
 
         Web.PostData("Set_"+DecName);
     }
