@@ -6,6 +6,7 @@
 //                                                         (data always last: Config.Parse_DeptPolicy cuts on it)
 //   GET  /download/{file}                               -> the file from download/ beside this assembly
 //   GET  any path ending in .png (any case)             -> a small blank PNG
+//   GET/POST /httpserver.json (WebPage.ConnectHttpServer) -> {"url":"<this server>/Api"}
 //
 // HOW TO ADD A METHOD (from any file: `public partial class Server`):
 //   write an instance method named exactly like the game's method, taking one Req and returning object:
@@ -174,6 +175,8 @@ namespace GameServer
             }
             else if (lower.EndsWith(".png"))
                 Send(ctx, 200, "image/png", BlankPng);
+            else if (lower == "/httpserver.json")
+                Send(ctx, 200, "application/json; charset=utf-8", Encoding.UTF8.GetBytes("{\"url\":\"" + BaseUrl + "/Api\"}"));
             else if (lower.StartsWith("/download/"))
             {
                 string name = path.Substring("/download/".Length);

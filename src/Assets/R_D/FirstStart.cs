@@ -26,7 +26,8 @@ public class FirstStart : MonoBehaviour {
         else {
             print("screen is wider");
             //screen is wider
-            DB.Set_Session("guiScaleFactor", (Screen.width / nativeSize.x).ToString());
+            DB._guiScaleFactor = Screen.height / nativeSize.y;
+            DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + screenRadio.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
 

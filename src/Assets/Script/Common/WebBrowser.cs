@@ -208,15 +208,16 @@ public class WebPage : MonoBehaviour
         yield return w;
         if (w.isDone)
         {
-            if (w.error != null)
+            string error = w.error == null ? "" : w.error;   // 成功时 WWW.error 为 null（有的平台为空串）
+            if (error != null)
             {
-                if (w.error.Length > 0)
+                if (error.Length > 0)
                 {
-                    print("网络不通：" + LitJson.JsonMapper.ToObject(w.text)["url"].ToJson());
-                    DB.Set_Session(LitJson.JsonMapper.ToObject(w.text)["url"].ToJson(), "ERROR");   // 测试联通             
+                    print("网络不通：" + url);   // 失败时没有可解析的应答，记下探测的配置地址
+                    DB.Set_Session(url, "ERROR");   // 测试联通             
 
                 }
-                else if (w.error.Trim().Length == 0)
+                else if (error.Trim().Length == 0)
                 {
                     print("网络测通：" + LitJson.JsonMapper.ToObject(w.text)["url"].ToJson());
 
