@@ -80,7 +80,12 @@ public class LoadingTests
         p.Execute("scene Setting");
         Assert.Equal("1.0", GameRun.Session("LocalVersion"));
         p.Execute("click Canvas/Background/Button_Check DownloadXml.downloadxml");
-        Assert.EndsWith("已经是最新版本，无需更新！", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "MakerGameLog.txt")).Trim());
+        Assert.EndsWith("已经是最新版本，无需更新！", FileOpt.ReadFile("MakerGameLog.txt").Trim());
+        Environment.SetEnvironmentVariable("MAKERGAME_SERVER", "http://127.0.0.1:9");   // the server goes down: the files stay
+        p.Execute("click Canvas/Background/Button_Update DownloadXml.Forcedownloadxml");
+        p.Wait(1);
+        Assert.Contains("<department>", File.ReadAllText(Path.Combine(Application.persistentDataPath, "dept_gm.xml")));
+        Assert.Equal("1.0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Version.txt")).Trim());
     }
 
     [Fact]

@@ -31,6 +31,7 @@ public class FileOpt : MonoBehaviour {
 				var rnum = sr.Read(buffer, 0, buffer.Length);
 				var results = System.Text.Encoding.UTF8.GetString(buffer);
 				dataholder = results;
+				sr.Close();
 			}
 		}
 		catch (IOException e) {
@@ -62,7 +63,7 @@ public class FileOpt : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			tempFilePath = Application.persistentDataPath + "/" + FileName;
 		} else {
-			tempFilePath = Application.streamingAssetsPath + "/" + FileName;
+			tempFilePath = Application.persistentDataPath + "/" + FileName;	//与 ReadFile 读的同一个目录
 		}
 
 		SaveFile(tempFilePath, textmemo);

@@ -62,6 +62,7 @@ public class DownloadXml : MonoBehaviour
             StartCoroutine(LoadXML("dept_mr.xml"));
             StartCoroutine(LoadXML("dept_op.xml"));
             StartCoroutine(LoadXML("dept_rd.xml"));
+            StartCoroutine(LoadXML("Version.txt"));
             FileOpt.WriteLog("下载最新的xml文件成功！");
         }
         else
@@ -76,7 +77,10 @@ public class DownloadXml : MonoBehaviour
         WWW www = new WWW(FullFileName);
         yield return www;
 
-        WriteXml(FileName, www.text);
+        if (string.IsNullOrEmpty(www.error))    //下载失败时不拿错误内容覆盖本地文件
+        {
+            WriteXml(FileName, www.text);
+        }
     }
 
     public void WriteXml(string FileName, string textmemo)
@@ -90,7 +94,14 @@ public class DownloadXml : MonoBehaviour
         else
         {
             data_path = Application.streamingAssetsPath + "/" + FileName;
-            SaveFile(data_path, textmemo);
+            try
+            {
+                SaveFile(data_path, textmemo);
+            }
+            catch (Exception e) when (e is UnauthorizedAccessException || e is IOException)
+            {
+                print(e.Message);   //StreamingAssets 只读时照样写下面 persistentDataPath 的副本
+            }
 
             data_path = Application.persistentDataPath + "/" + FileName;
             SaveFile(data_path, textmemo);
