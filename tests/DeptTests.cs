@@ -105,6 +105,7 @@ public class DeptTests
     public void J21_RentingAPlantAndDevicesPaysAndUsesItsPlaces()
     {
         Player p = Open("GM", "Dept_ceo");
+        Assert.Equal("0", DepartmentModel.Get_4PDecisionHaveSpace(3, 1));      // RentPlant: its policy row names no havespace
         Decide(p, 1, "RentPlant", 1, "SetRentPlant");
         Assert.Equal("1", Board(1, "Label_value/Text_value"));
         Assert.Equal("9,800,000", Board(1, "Image_money/Text_moneybalance"));
@@ -142,6 +143,9 @@ public class DeptTests
         Assert.Equal("20", Board(1, "Label_value/Text_value"));
         Assert.Equal("10", Board(1, "Image_Raw/Text_Balance"));
         Assert.Equal("980", Board(1, "Image_device/Text_devicebalance"));
+        DB.Set_Session("Research1", "5.5");                                     // a research amount with a fraction, below the raw limit
+        GameObject.Find("Main Camera").GetComponent<DepartmentModel>().CalMaxmake();
+        Assert.Equal("5", GameRun.Session("maxmake1"));
     }
 
     [Fact]

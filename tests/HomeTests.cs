@@ -173,6 +173,19 @@ public class HomeTests
     }
 
     [Fact]
+    public void J14_ADepartmentFindsBankruptcyInTheBalanceItReads()
+    {
+        GameServer.Server broke = GameServer.Server.Start(0);
+        broke.Write("10000000-0000-0000-0000-000000000001", "1", "GL_1002", "0");   // no cash left (Home counts only below 0)
+        Player p = EnterHome(broke.BaseUrl);
+        Assert.False(DB.bLost);
+        p.Execute("scene Dept_fn");                                             // its balance reply lists 1002 first, then 1211 ...
+        p.Wait(1);
+        broke.Stop();
+        Assert.True(DB.bLost);
+    }
+
+    [Fact]
     public void J13_GetAuthorityDeniesANodeMarkedOne()
     {
         GameRun.Start("Startup");

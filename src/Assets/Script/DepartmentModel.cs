@@ -181,6 +181,7 @@ public partial class DepartmentModel : WebView
 
         }
 
+        if (space == null) { space = ""; }
         if (space.Equals("")) { space = "0"; }
         return space;
     }
@@ -604,9 +605,9 @@ public partial class DepartmentModel : WebView
             maxmake = DB.MinInt(maxmakerow, maxmakecapacity);
 
             //增加本季研发金额限制最大值
-            int knowledge1 = int.Parse(DB.Get_SessionFloat("Research1").ToString());
-            int knowledge2 = int.Parse(DB.Get_SessionFloat("Research2").ToString());
-            int knowledge3 = int.Parse(DB.Get_SessionFloat("Research3").ToString());
+            int knowledge1 = (int)DB.Get_SessionFloat("Research1");
+            int knowledge2 = (int)DB.Get_SessionFloat("Research2");
+            int knowledge3 = (int)DB.Get_SessionFloat("Research3");
             string alertMessage = "";
             DecAlert = ""; //决策警告界面
 
@@ -1256,7 +1257,7 @@ public partial class DepartmentModel : WebView
                     {
                         DB.bLost = true;
                     }
-                    else
+                    else if (newkey.Equals("1002"))
                     {
                         DB.bLost = false;
                     }
