@@ -24,6 +24,8 @@ public class StartTests
             p.Execute("scene Startup");
             Assert.Equal(768f / 720f, DB._guiScaleFactor);
             Assert.Equal((768f / 720f).ToString(), GameRun.Session("guiScaleFactor"));
+            p.Execute("scene Market");                                           // the market scales the same way
+            Assert.Equal((768f / 720f).ToString(), GameRun.Session("guiScaleFactor"));
         }
         finally { Screen.SetResolution(1920, 1080, false); }
     }

@@ -104,7 +104,8 @@ public class Marketing : WebView {
         {
             //This indicates the screen is wider than the aspect.
             print("screen is wider");
-            DB.Set_Session("guiScaleFactor", (Screen.width / viewnamesize.x).ToString());
+            DB._guiScaleFactor = Screen.height / viewnamesize.y;
+            DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + aspect.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
             offset.x += (Screen.width - viewnamesize.x * DB._guiScaleFactor) * 0.5f;
