@@ -62,7 +62,7 @@ public class Proc_Destroy : MonoBehaviour
             price = transform.Find("Button_MakeMoney/OrderBackground/SalesOrder/Text_pric").GetComponent<Text>().text;
 
 
-            aprice = (float.Parse(ordersqty) * float.Parse(price) * 0.6).ToString("#######");      //确收部分60%
+            aprice = (float.Parse(ordersqty) * float.Parse(price) * 0.6).ToString("######0");      //确收部分60%
             naprice = (float.Parse(ordersqty) * float.Parse(price) * 0.4).ToString("#######");     //递延部分40%
 
             print("金额:" + aprice);
