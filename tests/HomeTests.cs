@@ -170,6 +170,8 @@ public class HomeTests
         p.Wait(0.5f);
         Assert.True(DB.bLost);
         Assert.Equal(string.Format(Red, "资金链断裂，你已经破产了！"), GameRun.Text("Canvas/Message/Text"));
+        new UnityEngine.GameObject("WebBrowser").AddComponent<Web>().AfterQuery_new("Get_GLBalance", "1002:-100000,1211:0");   // the balance answer (Web) names 1002 first
+        Assert.True(DB.bLost);
     }
 
     [Fact]

@@ -50,6 +50,12 @@ public class LoadingTests
         p.Wait(1);
         Assert.Equal("Loading", Scene());
         Assert.Equal("1", GameRun.Session("LoadingCheck_LoadXml"));
+        GameServer.Server gone = GameServer.Server.Start(0);
+        string goneUrl = gone.BaseUrl;
+        gone.Stop();
+        p = GameRun.Start("Loading", goneUrl);                       // the department files cannot be downloaded
+        p.Wait(1);
+        Assert.Equal(new[] { "0", "(none)" }, new[] { GameRun.Session("LoadingCheck_LoadXml"), GameRun.Session("dept_fn.xml") });
     }
 
     [Fact]
@@ -58,10 +64,21 @@ public class LoadingTests
         GameRun.Start("Login");
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":\"\"}");
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"1\",\"message\":\"没有部门\",\"data\":\"\"}");
+        foreach (string data in new[] { "[]", "null", "\"无\"" })
+            Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":" + data + "}");
+        Config.Parse_Messagelist("Get_MessageList", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":null}");
         Assert.Equal("(none)", GameRun.Session("HRPOLICY"));
         string rows = "[{\"dept\":\"HR\",\"decid\":\"1\",\"deccode\":\"salary\"},{\"dept\":\"HR\",\"decid\":\"2\",\"deccode\":\"performance\"}]";
         Config.Parse_DeptPolicy("Get_DeptPolicy", "{\"code\":\"0\",\"message\":\"执行成功\",\"data\":" + rows + "}");
         Assert.Equal(rows, GameRun.Session("HRPOLICY"));
+        // the ASMX answer (Web): a policy of 61-69 characters is kept under its dept, one with no comma in reach under no dept
+        Web web = new GameObject("WebBrowser").AddComponent<Web>();
+        string shortRows = "[{\"dept\":\"GM\",\"decid\":\"1\",\"deccode\":\"salary\",\"decname\":\"薪酬\"}]";
+        web.After_Get_DeptPolicy(shortRows);
+        web.AfterQuery_new("Get_DeptPolicy", shortRows.Replace("GM", "OP"));
+        web.AfterQuery_new("Get_DeptPolicy", "[{\"dept\":\"" + new string('R', 60) + "\"}]");
+        Assert.Equal(new[] { shortRows, shortRows.Replace("GM", "OP") }, new[] { GameRun.Session("GMPOLICY"), GameRun.Session("OPPOLICY") });
+        Assert.StartsWith("[{\"dept\":\"RRR", GameRun.Session("POLICY"));
     }
 
     [Fact]

@@ -69,6 +69,21 @@ public class MarketTests : IDisposable
     }
 
     [Fact]
+    public void J29_ClosingThePanelRightAfterOkStillFinishesTheDecision()
+    {
+        Player p = Start("Startup");
+        DB.Set_Session("gameuid", "10000000-0000-0000-0000-000000000001");
+        p.Execute("scene ProvinceFast");
+        p.Execute("click Canvas/Btn_4P Menu.Menu_Sales4P");
+        p.Execute("click Canvas/Button_4P Province.ShowDec");
+        p.Execute("click Canvas/DecOption/Tab3/left/Decision1 Dept4P.RefClick DM");
+        p.Click("Canvas/DecOption/Tab3/right/DecVouch1/Button_ok Dept4P.DecClick DM");   // the answers come after the close is clicked
+        p.Execute("click Canvas/DecOption/Button_close Dept4P.HideDec");
+        p.Wait(1);
+        Assert.Equal(new[] { "0,0,0", "" }, new[] { GameRun.Session("CG_DM"), GameRun.Session("LastSetClick") });   // sent, read back, refreshed: done
+    }
+
+    [Fact]
     public void J30_MarketOrderAcceptedAbandonedAndYearClosed()
     {
         Player p = Start("Market");

@@ -90,6 +90,11 @@ public class Config : WebView
 			yield return www;
 
 			MonoBehaviour.print("ParseXml FullFileName =" + FullFileName);
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				MonoBehaviour.print("更新配置文件" + FileName + "失败：" + www.error);
+				yield break;
+			}
 
 			DB.Set_Session(FileName, www.text);
 		}
@@ -130,7 +135,7 @@ public class Config : WebView
 
         else
         {
-            string sData = jd["data"].ToString();
+            string sData = jd["data"] == null ? "" : jd["data"].ToJson();
 			MonoBehaviour.print("parsedata=" + sData);
             //这里，之后如果没有数据会导致崩溃
 			
@@ -170,8 +175,8 @@ public class Config : WebView
 
         else
         {
-            string newjson = LitJson.JsonMapper.ToObject(text)["data"].ToJson().Replace("\"", "");
-            if (newjson.Length==0)
+            string newjson = jd["data"] == null ? "" : jd["data"].ToJson().Replace("\"", "");
+            if (!newjson.StartsWith("[{"))
             {
                 MonoBehaviour.print("method=" + method + ",text=" + text + " 数据不存在 ");
 
@@ -205,8 +210,8 @@ public class Config : WebView
             string s_dept="";
             if (v.Length > 60)
             {
-                s_dept = v.Substring(10, 60);
-                s_dept = s_dept.Substring(0, s_dept.IndexOf(",") - 1);
+                s_dept = v.Substring(10, Math.Min(60, v.Length - 10));
+                s_dept = s_dept.IndexOf(",") > 0 ? s_dept.Substring(0, s_dept.IndexOf(",") - 1) : "";
                 s_dept = s_dept.Replace("\"", "").Trim();
 
             }

@@ -28,6 +28,7 @@ public class Web : MonoBehaviour {
 	public string FileName="";
 	public bool getwebdone=false;
 	private string  webdata="";
+	private string replydeccode="";//回复所属请求送出的决策编码（回复到来时选中的按钮可能已经变了）
 	private HomeModel model;
 	private enum Click_Type{SUBMIT,QUERY};
 
@@ -78,6 +79,10 @@ public class Web : MonoBehaviour {
 			yield return www;
 			
 			print("ParseXml FullFileName ="+FullFileName);
+			if(!string.IsNullOrEmpty(www.error)){
+				print("更新配置文件"+FileName+"失败："+www.error);
+				yield break;
+			}
 			DB.Set_Session(FileName,www.text);
 		}
 		
@@ -133,6 +138,7 @@ public class Web : MonoBehaviour {
 		
 		getwebdone=false;
 		string canshu="";
+		string deccode=_form_parameters.ContainsKey("deccode") ? _form_parameters["deccode"] : "";
 		WWWForm form = new WWWForm();		
 		foreach(KeyValuePair<string, string> kvp in _form_parameters )
 		{
@@ -146,6 +152,7 @@ public class Web : MonoBehaviour {
 		url=DB.WebServerUrl() +"/"+Method;
 		WWW w = new WWW(url, form);  
 		yield return w;		
+		replydeccode=deccode;
 		
 		if (w.isDone)
 		{
@@ -345,8 +352,8 @@ public class Web : MonoBehaviour {
 	public void After_Get_DeptPolicy(string v){
 		string tmpkey="";
 		if(v.Length>60){
-			tmpkey=v.Substring(10,60);
-			tmpkey=tmpkey.Substring(0,tmpkey.IndexOf(",")-1);
+			tmpkey=v.Substring(10,Math.Min(60,v.Length-10));
+			tmpkey=tmpkey.IndexOf(",")>0 ? tmpkey.Substring(0,tmpkey.IndexOf(",")-1) : "";
 			tmpkey=tmpkey.Replace("\"","");
 			tmpkey=tmpkey.Trim();
 		}
@@ -807,7 +814,7 @@ public class Web : MonoBehaviour {
 							if(GameObject.Find("Canvas/Message/Text")!=null){												
 								GameObject.Find("Canvas/Message/Text").GetComponent<Text>().text="<color=#FF0000>资金链断裂，你已经破产了！</color>";
 							}								
-						}else{
+						}else if(tmpcode.Equals("1002")){
 							DB.bLost=false;
 						}					
 					}
@@ -895,8 +902,8 @@ public class Web : MonoBehaviour {
 					if (v.Length>0){
 					string tmpkey="";
 					if(v.Length>60){
-						tmpkey=v.Substring(10,60);
-						tmpkey=tmpkey.Substring(0,tmpkey.IndexOf(",")-1);
+						tmpkey=v.Substring(10,Math.Min(60,v.Length-10));
+						tmpkey=tmpkey.IndexOf(",")>0 ? tmpkey.Substring(0,tmpkey.IndexOf(",")-1) : "";
 						tmpkey=tmpkey.Replace("\"","");
 						tmpkey=tmpkey.Trim();
 					}
@@ -937,16 +944,15 @@ public class Web : MonoBehaviour {
 				case "Set_DecValue":				
 				//部门决策记录，包括个性化决策和定量决策（研发有其他的设计）		
 					if(v.Length>0){																										
-						//1-查询部门决策值							
-						GameObject clickedObj = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;	
-						if (clickedObj.GetComponent<ParameterList>()==null){
+						//1-查询部门决策值（送出时的决策编码）							
+						if (replydeccode.Length==0){
 							break;
 						}
-						string Text_ButtonValue=clickedObj.GetComponent<ParameterList>().get_para1();												
+						string Text_ButtonValue=replydeccode;												
 						
 						int Text_TabIndex=int.Parse(Util.Get_TabIndexFromDec(Text_ButtonValue));
 						
-						print("决策按钮xyz是:"+clickedObj.name);						
+						print("决策按钮xyz是:"+Text_ButtonValue);						
 						DB.Set_Session("LastSetClick",Text_ButtonValue);				
 						
 						ControlGroup cg =new ControlGroup(Text_ButtonValue);
@@ -975,11 +981,9 @@ public class Web : MonoBehaviour {
 				case "Get_DecQuery":					
 				//部门决策记录，包括个性化决策和定量决策（研发有其他的设计）		
 					if(v.Length>0){
-						GameObject clickedObj = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
-						
-						if (clickedObj.GetComponent<ParameterList>()!=null){
+						if (replydeccode.Length>0){
 												
-						string tmpValue2=clickedObj.GetComponent<ParameterList>().get_para1();							
+						string tmpValue2=replydeccode;							
 						
 							
 						print("当前的决策xxxxxx是:"+ tmpValue2);	
