@@ -31,9 +31,9 @@ public class User : WebPage{
 	 /// </summary>
 	public bool submitok = true;
 
-	private string phonenumber; 
-	private string password;
-	private string phoneuid;
+	private string phonenumber=""; 
+	private string password="";
+	private string phoneuid="";
 
 	private int noteindex = 0;
 
@@ -132,9 +132,11 @@ public class User : WebPage{
 	{
 		if (Method.Equals ("User_Query")) {
 			v=v.Replace("  "," ");
-			string Uname=v.Split(' ')[0];
-			string Uphone=v.Split(' ')[1];
-			string Tname=v.Split(' ')[2];
+			string[] us=v.Split(new char[]{' '},System.StringSplitOptions.RemoveEmptyEntries);
+			if (us.Length<3) return;
+			string Uname=us[0];
+			string Uphone=us[1];
+			string Tname=us[2];
 			DB.Set_Session("username",Uname);
 			DB.Set_Session("phonenumber",Uphone);
 			DB.Set_Session("teamname",Tname);
