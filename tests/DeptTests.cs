@@ -145,6 +145,22 @@ public class DeptTests
     }
 
     [Fact]
+    public void J22_ProductionOfProduct2IsLimitedByAResearchFeeWithCents()
+    {
+        Player p = Open("GM", "Dept_ceo", "2");
+        Decide(p, 1, "RentPlant", 1, "SetRentPlant");
+        Decide(p, 4, "RentDevice2", 1, "SetRentDevice2");
+        Enter(p, "OP");
+        Decide(p, 4, "Raw1Purchase", 30, "SetRaw1Purchase");
+        Enter(p, "RD");
+        p.Execute("type " + Vouch + "2/InputField 5000.5");
+        p.Wait(1);
+        Enter(p, "OP");
+        p.Execute("click " + Left + "2/Image_designframe/button_decision DepartmentController.RefClick Make2");
+        Assert.Equal(30, GameObject.Find(Vouch + "2/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);
+    }
+
+    [Fact]
     public void J23_ResearchSpendsMoney()
     {
         Player p = Open("RD", "Dept_rd");

@@ -2290,9 +2290,9 @@ public class DepartmentView : MonoBehaviour {
         smax3 = DB.MinInt(smax1, smax2);
 
         //判断研发费用限制
-        int research1 = int.Parse(DB.Get_SessionFloat("Research1").ToString());
-        int research2 = int.Parse(DB.Get_SessionFloat("Research2").ToString());
-        int research3 = int.Parse(DB.Get_SessionFloat("Research3").ToString());
+        int research1 = (int)DB.Get_SessionFloat("Research1");
+        int research2 = (int)DB.Get_SessionFloat("Research2");
+        int research3 = (int)DB.Get_SessionFloat("Research3");
         string alert = "";
         _Model().DecAlert = "";
         string lastdecname = DB.Get_Session("lastdecname");
