@@ -181,6 +181,10 @@ public class DeptTests
         p.Execute("click " + Vouch + "4/Button_ok DepartmentController.SetPrice1");
         p.Wait(1);
         Assert.Equal("88", Board(4, "Label_value/Text_value"));
+        p.Execute("type " + Vouch + "4/InputField");                                // an empty price is 0
+        p.Execute("click " + Vouch + "4/Button_ok DepartmentController.SetPrice1");
+        p.Wait(1);
+        Assert.Equal("0", Board(4, "Label_value/Text_value"));
         Decide(p, 7, "Shop1", 2, "SetShop1");
         Assert.Equal("2", Board(7, "Label_value/Text_value"));
         Assert.Equal("9,780,000", Board(7, "Image_money/Text_moneybalance"));

@@ -3088,7 +3088,7 @@ public class DepartmentView : MonoBehaviour {
     public void InputPrice(int index)
     {
         InputField inputfield = GameObject.Find(DecVouch_url(index) + "/InputField").GetComponent<InputField>();
-        string v = inputfield.text;
+        string v = DB.StrToFloat(inputfield.text).ToString();
         string decname = Util.Get_DecFromIndex(index);
         if (T_Add(index) != null)
         {
