@@ -156,6 +156,9 @@ public class MarketTests : IDisposable
             p.Execute("click Canvas/Image_ViewBids/SalesOrder/Button_A Province.Click_A");
         }
         Assert.Equal("100/100", GameRun.Text("Canvas/Image_process/Text_Sum"));
+        WaitForBag(p, "Anchor2", "B-102");                               // 40 more than the 100 made: no OK
+        p.Execute("click Canvas/Image/Anchorlist/Anchor2/B-102/Button_MakeMoney Province.PurchaseBids");
+        Assert.Null(GameObject.Find("Canvas/Image_ViewBids/SalesOrder/Button_ok"));
         Assert.NotNull(GameObject.Find("Canvas/Image_best"));          // ≥ 80%：胜利画面
         Assert.Null(GameObject.Find("Canvas/Image_gameover"));
         Assert.Equal("0秒", WaitForText(p, "Canvas/Image/Text_Leftsecond", "0秒", 3));  // 倒计时停在结束时

@@ -2068,6 +2068,7 @@ public class Province: WebView
         //	检查是否大于最大上限
         if (totalsales + int.Parse(quantity) > maxproductquantity)
         {
+            Obj_ViewBids.transform.Find("SalesOrder/Button_ok").gameObject.SetActive(false);
         }
         else
         {
@@ -2076,10 +2077,11 @@ public class Province: WebView
 			max_sales = int.Parse(DB.Get_Session("salemax"));
             if (totalsales + int.Parse(quantity) > max_sales)
             {
+                Obj_ViewBids.transform.Find("SalesOrder/Button_ok").gameObject.SetActive(false);
             }
             else
             {
-                GameObject.Find("Canvas/Image_ViewBids/SalesOrder/Button_ok").SetActive(true);
+                Obj_ViewBids.transform.Find("SalesOrder/Button_ok").gameObject.SetActive(true);
             }
         }
 		string province = DB.Get_SessionDefault("Province","P1");
