@@ -155,7 +155,7 @@ public class WebView : WebPage
         string deptname = "";
         if (v.Length > 60)
         {
-            deptname = v.Substring(10, 60);
+            deptname = v.Substring(10, Math.Min(60, v.Length - 10));
             deptname = deptname.Substring(0, deptname.IndexOf(",") - 1);
 
             deptname = deptname.Replace("\"", "");
@@ -221,7 +221,7 @@ public class WebView : WebPage
         {
             After_Set_TaskDone();
 
-        }
+        }else
 
 
 
@@ -241,7 +241,7 @@ public class WebView : WebPage
 
         if (Method.Equals("Get_Closeyear"))
         {
-            DB.Set_Session("GateYear", int.Parse( DB.Get_SessionDefault("GateYear","1")).ToString() );
+            DB.Set_Session("GateYear", v);
         }else
         if (Method.Equals("Game_New"))
         {
