@@ -70,6 +70,7 @@ public class HomeTests
     {
         Player p = EnterHome();
         DB.AddMessage("first", "一号提示");
+        DB.AddMessage("stock", "原材料不足,请采购");                            // a comma in a message
         DB.AddMessage("second", "二号提示");
         Assert.Equal(string.Format(Red, "一号提示"), WaitFor(p, "Canvas/Message/BottomMessage/Text", string.Format(Red, "一号提示"), 120));
         Assert.DoesNotContain("first", GameRun.Session("MessageQueue"));

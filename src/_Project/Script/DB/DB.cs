@@ -1099,7 +1099,7 @@ public class DB : MonoBehaviour {
 
             if (onestr.Length == 0) continue;
 
-            if (onestr.Split(':').Length == 0) continue;
+            if (onestr.Split(':').Length < 2) continue;
 
             for (int j = 0; j < 2; j++)
             {
