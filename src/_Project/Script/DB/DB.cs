@@ -315,7 +315,7 @@ public class DB : MonoBehaviour {
     
 	
 	public static void Set_CodeAdd(string code,string v){
-        string v2 = DB.Get_CodeBalance("GL_" + code, "0");
+        string v2 = DB.Get_CodeBalance(code, "");
         DB.Set_Session("GL_" + code, (float.Parse(v2) + float.Parse(v)).ToString("#########.00"));
     }
 
@@ -1141,7 +1141,7 @@ public class DB : MonoBehaviour {
 
         }
 
-
+        if (RowsCnt == 0) return new string[0, 0];//空数组没有行
         string onerowstr=jsStr.Substring(0,jsStr.IndexOf("}")-1);
         int cols = onerowstr.Split(',').Length;
         string[,] returnstr = new string[RowsCnt,cols];
