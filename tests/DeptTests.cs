@@ -54,6 +54,15 @@ public class DeptTests
     }
 
     [Fact]
+    public void J19_TheDepartmentTakesTagsOutOfARepliesText()
+    {
+        Open("RD", "Dept_rd");
+        DepartmentModel model = GameObject.Find("Main Camera").GetComponent<DepartmentModel>();
+        Assert.Equal("研发费用", model.deltag("<b>研发</b>费用"));      // what Parse_keyvalue does to each reply
+        Assert.Equal("产能<上限", model.deltag("产能<上限"));
+    }
+
+    [Fact]
     public void J19_ResearchOfProducts2And3OpensInYears2And3()
     {
         Open("RD", "Dept_rd", "1");

@@ -19,9 +19,10 @@ public partial class DepartmentModel : WebView {
   public string deltag(string s) {
     string mi = "";
     int a, b = 0;
-    while (s.IndexOf("<") > 0) {
+    while (s.IndexOf("<") >= 0) {
       a = s.IndexOf("<");
-      b = s.IndexOf(">");
+      b = s.IndexOf(">", a);
+      if (b < 0) break;
       s = s.Substring(0, a) + s.Substring(b + 1, s.Length - b - 1);
     }
     return s;
