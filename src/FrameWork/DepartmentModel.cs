@@ -97,7 +97,7 @@ public partial class DepartmentModel : WebView
                 break;
             case "Get_Goodwill":
                 {
-                    Competitive = JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "");
+                    Goodwill = JsonMapper.ToObject(resultdata)["data"].ToJson().Replace("\"", "").Replace("\"", "");
 
                 }
                 break;
@@ -238,6 +238,7 @@ public partial class DepartmentModel : WebView
 
             case "Get_DecValues":
                 JsonData jd = new JsonData();
+                strdata = JsonMapper.ToObject(resultdata)["data"].ToJson();//保留引号：按JSON解析，科目以 GL_xxxx" 查找
 
                 print("decvalues=" + strdata);
                 try
