@@ -1129,7 +1129,7 @@ public class DepartmentView : MonoBehaviour {
             {
                 if (DepartmentModel.bsliding)
                 {
-                    T_RawBalance(index).GetComponent<Text>().text = (fvalue - Single.Parse(rawbalance) * Single.Parse("1")).ToString("###,###,##0");
+                    T_RawBalance(index).GetComponent<Text>().text = (fvalue - S_Slider(index).value * DepartmentModel.steplength * Single.Parse("1")).ToString("###,###,##0");
                 }
                 else
                 {
