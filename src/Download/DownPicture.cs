@@ -73,11 +73,13 @@ public class DownPicture : MonoBehaviour
             else
             {
                 //输出图片为png
+                if (_newTexture != null) Destroy(_newTexture);
                 _newTexture = _www.texture;
                 byte[] pngData = _newTexture.EncodeToPNG();
                 System.IO.File.WriteAllBytes(_filePath, pngData);
             }
 
         }
+        _www.Dispose();
     }
 }

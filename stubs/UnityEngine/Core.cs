@@ -222,7 +222,8 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (!Object.Alive(obj)) return;
-            GameObject go = (GameObject)obj;
+            GameObject go = obj as GameObject;
+            if (go == null) { obj.m_Destroyed = true; return; }   // a texture: only itself
             foreach (GameObject g in go.Descendants().Reverse().ToList())
             {
                 foreach (Component c in g.components) c.m_Destroyed = true;

@@ -69,7 +69,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         volatile bool m_Done;
         byte[] m_Bytes = new byte[0];
@@ -86,6 +86,7 @@ namespace UnityEngine
         public string error { get { return m_Error; } }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
         public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(m_Bytes); return t; } }
+        public void Dispose() { }
     }
 
     public class AsyncOperation

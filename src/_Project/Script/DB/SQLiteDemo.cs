@@ -59,18 +59,20 @@ public class SQLiteDemo : MonoBehaviour {
         string result = "select  dvalue from gamekeyvalue where gameuid='" + Escape(gameuid)+ "' and year='" + Escape(year) + "' and dkey='" + Escape(key)+ "'  ";
 
 
-        Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(result);
-
-
-        if (reader.Read())
+        try
         {
-            value=reader.GetString(0);
+            Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(result);
+
+
+            if (reader.Read())
+            {
+                value=reader.GetString(0);
+            }
         }
-
-                    
-
-
-        sql.CloseConnection();
+        finally
+        {
+            sql.CloseConnection();
+        }
         return value;
     }
 
@@ -87,19 +89,21 @@ public class SQLiteDemo : MonoBehaviour {
         sql = new SQLiteHelper(source);
 
         
-        Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(ssql);
-
-
-        while (reader.Read())
+        try
         {
-            value = reader.GetString(0);
-            Debug.Log(reader.GetString(0));
+            Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(ssql);
+
+
+            while (reader.Read())
+            {
+                value = reader.GetString(0);
+                Debug.Log(reader.GetString(0));
+            }
         }
-
-
-
-
-        sql.CloseConnection();
+        finally
+        {
+            sql.CloseConnection();
+        }
         return value;
     }
 
