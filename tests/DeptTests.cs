@@ -54,6 +54,15 @@ public class DeptTests
     }
 
     [Fact]
+    public void J19_TheDepartmentTakesTagsOutOfARepliesText()
+    {
+        Open("RD", "Dept_rd");
+        DepartmentModel model = GameObject.Find("Main Camera").GetComponent<DepartmentModel>();
+        Assert.Equal("研发费用", model.deltag("<b>研发</b>费用"));      // what Parse_keyvalue does to each reply
+        Assert.Equal("产能<上限", model.deltag("产能<上限"));
+    }
+
+    [Fact]
     public void J19_ResearchOfProducts2And3OpensInYears2And3()
     {
         Open("RD", "Dept_rd", "1");
@@ -149,6 +158,22 @@ public class DeptTests
     }
 
     [Fact]
+    public void J22_ProductionOfProduct2IsLimitedByAResearchFeeWithCents()
+    {
+        Player p = Open("GM", "Dept_ceo", "2");
+        Decide(p, 1, "RentPlant", 1, "SetRentPlant");
+        Decide(p, 4, "RentDevice2", 1, "SetRentDevice2");
+        Enter(p, "OP");
+        Decide(p, 4, "Raw1Purchase", 30, "SetRaw1Purchase");
+        Enter(p, "RD");
+        p.Execute("type " + Vouch + "2/InputField 5000.5");
+        p.Wait(1);
+        Enter(p, "OP");
+        p.Execute("click " + Left + "2/Image_designframe/button_decision DepartmentController.RefClick Make2");
+        Assert.Equal(30, GameObject.Find(Vouch + "2/Slider").GetComponent<UnityEngine.UI.Slider>().maxValue);
+    }
+
+    [Fact]
     public void J23_ResearchSpendsMoney()
     {
         Player p = Open("RD", "Dept_rd");
@@ -169,6 +194,10 @@ public class DeptTests
         p.Execute("click " + Vouch + "4/Button_ok DepartmentController.SetPrice1");
         p.Wait(1);
         Assert.Equal("88", Board(4, "Label_value/Text_value"));
+        p.Execute("type " + Vouch + "4/InputField");                                // an empty price is 0
+        p.Execute("click " + Vouch + "4/Button_ok DepartmentController.SetPrice1");
+        p.Wait(1);
+        Assert.Equal("0", Board(4, "Label_value/Text_value"));
         Decide(p, 7, "Shop1", 2, "SetShop1");
         Assert.Equal("2", Board(7, "Label_value/Text_value"));
         Assert.Equal("9,780,000", Board(7, "Image_money/Text_moneybalance"));

@@ -1129,7 +1129,7 @@ public class DepartmentView : MonoBehaviour {
             {
                 if (DepartmentModel.bsliding)
                 {
-                    T_RawBalance(index).GetComponent<Text>().text = (fvalue - Single.Parse(rawbalance) * Single.Parse("1")).ToString("###,###,##0");
+                    T_RawBalance(index).GetComponent<Text>().text = (fvalue - S_Slider(index).value * DepartmentModel.steplength * Single.Parse("1")).ToString("###,###,##0");
                 }
                 else
                 {
@@ -2290,9 +2290,9 @@ public class DepartmentView : MonoBehaviour {
         smax3 = DB.MinInt(smax1, smax2);
 
         //判断研发费用限制
-        int research1 = int.Parse(DB.Get_SessionFloat("Research1").ToString());
-        int research2 = int.Parse(DB.Get_SessionFloat("Research2").ToString());
-        int research3 = int.Parse(DB.Get_SessionFloat("Research3").ToString());
+        int research1 = (int)DB.Get_SessionFloat("Research1");
+        int research2 = (int)DB.Get_SessionFloat("Research2");
+        int research3 = (int)DB.Get_SessionFloat("Research3");
         string alert = "";
         _Model().DecAlert = "";
         string lastdecname = DB.Get_Session("lastdecname");
@@ -3088,7 +3088,7 @@ public class DepartmentView : MonoBehaviour {
     public void InputPrice(int index)
     {
         InputField inputfield = GameObject.Find(DecVouch_url(index) + "/InputField").GetComponent<InputField>();
-        string v = inputfield.text;
+        string v = DB.StrToFloat(inputfield.text).ToString();
         string decname = Util.Get_DecFromIndex(index);
         if (T_Add(index) != null)
         {
