@@ -502,7 +502,7 @@ public class Sales : MonoBehaviour
             }
             else
             {
-                GameObject.Find("Canvas/Image_ViewBids/SalesOrder/Button_ok").SetActive(true);
+                BidsVouch.transform.Find("SalesOrder/Button_ok").gameObject.SetActive(true);   //关着的按钮 GameObject.Find 找不到
             }
         }
 
