@@ -2049,7 +2049,7 @@ public class DepartmentView : MonoBehaviour {
             }
             else
             {
-                imax = (int)Mathf.FloorToInt(fcredit / fvalue);
+                imax = Mathf.FloorToInt(fcredit / fvalue);
             }
 
             string s_max = imax.ToString("########0");
@@ -2115,7 +2115,7 @@ public class DepartmentView : MonoBehaviour {
         }
         else
         {
-            imax = (int)Mathf.FloorToInt(fcapacity / fvalue);
+            imax = Mathf.FloorToInt(fcapacity / fvalue);
         }
 
         //决策制定最大值
@@ -2177,12 +2177,12 @@ public class DepartmentView : MonoBehaviour {
         }
         else
         {
-            imax = (int)Mathf.FloorToInt(fbalance / fvalue);
+            imax = Mathf.FloorToInt(fbalance / fvalue);
         }
 
         if (_Model().GetLimit_new(i).Equals("plant"))
         {
-            imax = (int)Mathf.FloorToInt(fbalance);
+            imax = Mathf.FloorToInt(fbalance);
         }
 
         //决策制定最大值
@@ -2740,12 +2740,12 @@ public class DepartmentView : MonoBehaviour {
                 }
                 else
                 {
-                    imax = (int)Mathf.FloorToInt(fbalance / fvalue);
+                    imax = Mathf.FloorToInt(fbalance / fvalue);
                 }
 
                 if (_Model().GetLimit_new(i).Equals("plant"))
                 {
-                    imax = (int)Mathf.FloorToInt(fbalance);
+                    imax = Mathf.FloorToInt(fbalance);
                 }
 
                 //决策制定最大值
