@@ -244,8 +244,8 @@ public class DepartmentView : MonoBehaviour {
         int ibrothers = GameObject.Find("Tab3/right").transform.childCount;
 
         //将第一个显示成最后一个
-        GameObject item4 = GameObject.Find("DecVouch1");
-        item4.transform.SetSiblingIndex(ibrothers-1);
+        GameObject firstvouch = GameObject.Find("DecVouch1");
+        firstvouch.transform.SetSiblingIndex(ibrothers-1);
 
     }
     public void SetNow(string v1)
@@ -1037,8 +1037,8 @@ public class DepartmentView : MonoBehaviour {
     /// <summary>
     /// 根据最后执行的决策显示产品或原材料的库存
     /// </summary>
-    /// <param name="vvv"></param>
-    public void SetStockView(string vvv)
+    /// <param name="value"></param>
+    public void SetStockView(string value)
     {
         string decprefix = "";
 
@@ -2764,19 +2764,19 @@ public class DepartmentView : MonoBehaviour {
                 strlimit = _Model().Getlimit1_new(i);
                 if (strlimit.Trim().Length > 0 && !strlimit.Trim().Equals("{\"limit\":\"\",\"ratio\":\"\",\"adjust\":\"\"}"))
                 {
-                    int ijj = (int)Single.Parse(DB.CalculatLimit(strlimit));
-                    if (ijj > 0)
+                    int ilimit = (int)Single.Parse(DB.CalculatLimit(strlimit));
+                    if (ilimit > 0)
                     {
                         if (imax > 0)
                         {
-                            if (imax > ijj)
+                            if (imax > ilimit)
                             {
-                                imax = ijj;
+                                imax = ilimit;
                             }
                         }
                         else
                         {
-                            imax = ijj;
+                            imax = ilimit;
                         }
                     }
                     else
