@@ -256,123 +256,123 @@ public class DepartmentController : MonoBehaviour
         int value1 = Convert.ToInt32(DepartmentView.S_Slider(index).value);
         print("实时刷新最大值:" + DepartmentView.S_Slider(index).maxValue);
 
-        string str4 = (value1 * ratio).ToString();//STEP1 从选择滑块中取出倍数代入计算
-        print("进度条：=" + str4);
+        string addvalue = (value1 * ratio).ToString();//STEP1 从选择滑块中取出倍数代入计算
+        print("进度条：=" + addvalue);
         string decname = DB.Get_Session("lastdecname");
         if (decname.ToLower().Equals("loan1"))
         {
-            _Model().Loan1Add = str4;
+            _Model().Loan1Add = addvalue;
         }
         else if (decname.ToLower().Equals("loan2"))
         {
-            _Model().Loan2Add = str4;
+            _Model().Loan2Add = addvalue;
         }
         else if (decname.ToLower().Equals("loan3"))
         {
-            _Model().Loan3Add = str4;
+            _Model().Loan3Add = addvalue;
         }
         else if (decname.ToLower().Equals("rentplant"))
         {
-            _Model().RentPlantAdd = str4;
+            _Model().RentPlantAdd = addvalue;
         }
         else if (decname.ToLower().Equals("purchaseplant"))
         {//人力资源部分
-            _Model().PurchasePlantAdd = str4;
+            _Model().PurchasePlantAdd = addvalue;
         }
         else if (decname.ToLower().Equals("purchasedevice1"))
         {//固定资产1
-            _Model().PurchaseDevice1Add = str4;
+            _Model().PurchaseDevice1Add = addvalue;
         }
         else if (decname.ToLower().Equals("purchasedevice2"))
         {//固定资产2
-            _Model().PurchaseDevice2Add = str4;
+            _Model().PurchaseDevice2Add = addvalue;
         }
         else if (decname.ToLower().Equals("purchasedevice3"))
         {//固定资产3
-            _Model().PurchaseDevice3Add = str4;
+            _Model().PurchaseDevice3Add = addvalue;
         }
         else if (decname.ToLower().Equals("rentdevice1"))
         {//租赁设备1
-            print("租赁设备1，滑动值:" + str4);
-            _Model().RentDevice1Add = str4;
+            print("租赁设备1，滑动值:" + addvalue);
+            _Model().RentDevice1Add = addvalue;
         }
         else if (decname.ToLower().Equals("rentdevice2"))
         {
-            print("rentdevice2add:=" + str4);
-            _Model().RentDevice2Add = str4;
+            print("rentdevice2add:=" + addvalue);
+            _Model().RentDevice2Add = addvalue;
         }
         else if (decname.ToLower().Equals("rentdevice3"))
         {
-            _Model().RentDevice3Add = str4;
+            _Model().RentDevice3Add = addvalue;
         }
         else if (decname.ToLower().Equals("raw1purchase"))
         {
-            _Model().PurchaseRaw1Add = str4;
+            _Model().PurchaseRaw1Add = addvalue;
         }
         else if (decname.ToLower().Equals("raw2purchase"))
         {
-            _Model().PurchaseRaw2Add = str4;
+            _Model().PurchaseRaw2Add = addvalue;
         }
         else if (decname.ToLower().Equals("make1"))
         {
-            _Model().Make1Add = str4;
+            _Model().Make1Add = addvalue;
         }
         else if (decname.ToLower().Equals("make2"))
         {
-            _Model().Make2Add = str4;
+            _Model().Make2Add = addvalue;
         }
         else if (decname.ToLower().Equals("make3"))
         {
-            _Model().Make3Add = str4;
+            _Model().Make3Add = addvalue;
         }
         else if (decname.ToLower().Equals("shop1"))
         {
-            _Model().Shop1Add = str4;
+            _Model().Shop1Add = addvalue;
         }
         else if (decname.ToLower().Equals("shop2"))
         {
-            _Model().Shop2Add = str4;
+            _Model().Shop2Add = addvalue;
         }
         else if (decname.ToLower().Equals("shop3"))
         {
-            _Model().Shop3Add = str4;
+            _Model().Shop3Add = addvalue;
         }
         else if (decname.ToLower().Equals("advert"))
         {
-            _Model().AdvertAdd = str4;
+            _Model().AdvertAdd = addvalue;
         }
         else if (decname.ToLower().Equals("price1"))
         {
-            _Model().Price1Add = str4;
+            _Model().Price1Add = addvalue;
         }
         else if (decname.ToLower().Equals("price2"))
         {
-            _Model().Price2Add = str4;
+            _Model().Price2Add = addvalue;
         }
         else if (decname.ToLower().Equals("price3"))
         {
-            _Model().Price3Add = str4;
+            _Model().Price3Add = addvalue;
         }
 
         else if (decname.ToLower().Equals("research1"))
         {
-            _Model().Research1Add = str4;
+            _Model().Research1Add = addvalue;
         }
         else if (decname.ToLower().Equals("research2"))
         {
-            _Model().Research2Add = str4;
+            _Model().Research2Add = addvalue;
         }
         else if (decname.ToLower().Equals("research3"))
         {
-            _Model().Research3Add = str4;
+            _Model().Research3Add = addvalue;
         }
         else if (decname.ToLower().Equals("performance"))
         {
-            _Model().PerformanceAdd = str4;
+            _Model().PerformanceAdd = addvalue;
         }
         else if (decname.ToLower().Equals("salary"))
         {
-            _Model().SalaryAdd = str4;
+            _Model().SalaryAdd = addvalue;
         }
     }
     public static void MakeToast(string info)
