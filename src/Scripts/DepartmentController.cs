@@ -256,7 +256,7 @@ public class DepartmentController : MonoBehaviour
         int value1 = Convert.ToInt32(DepartmentView.S_Slider(index).value);
         print("实时刷新最大值:" + DepartmentView.S_Slider(index).maxValue);
 
-        string addvalue = (value1 * ratio).ToString();//STEP1 从选择滑块中取出倍数代入计算
+        string addvalue = (value1 * ratio).ToString();//从选择滑块中取出倍数代入计算
         print("进度条：=" + addvalue);
         string decname = DB.Get_Session("lastdecname");
         if (decname.ToLower().Equals("loan1"))
