@@ -251,9 +251,7 @@ public partial class DepartmentModel : WebView
 
                     DB.Set_Session("Shop", jd["Shop"].ToString());
 
-                    string shop1 = jd["Shop1"].ToString();
-
-                    DB.Set_Session("Shop1", shop1);
+                    DB.Set_Session("Shop1", jd["Shop1"].ToString());
                     DB.Set_Session("Shop2", jd["Shop2"].ToString());
                     DB.Set_Session("Shop3", jd["Shop3"].ToString());
 
@@ -855,8 +853,7 @@ public partial class DepartmentModel : WebView
 
     public static string Get_DefaultFirstDecname()
     {
-        string str = Util.Get_DeptDecName(Util.Get_ActiveDept(), 0);
-        return str;
+        return Util.Get_DeptDecName(Util.Get_ActiveDept(), 0);
     }
 
     private string loan1pre = "0";
