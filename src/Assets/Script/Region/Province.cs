@@ -595,24 +595,24 @@ public class Province: WebView
                     if (!pause)
                     {
                        
-                        GameObject NewJapan = GameObject.Find("Anchorlist");
+                        GameObject anchorlist = GameObject.Find("Anchorlist");
 
-                        if (AnchorMax > NewJapan.transform.childCount)
+                        if (AnchorMax > anchorlist.transform.childCount)
 						{
-							AnchorMax = NewJapan.transform.childCount;
+							AnchorMax = anchorlist.transform.childCount;
 						}
 						//清理摊位
                         for (int i = 0; i < AnchorMax; i++)//清理超市摊位
                         {
-                            Transform anchor = NewJapan.transform.GetChild(i);//获取摊位
+                            Transform anchor = anchorlist.transform.GetChild(i);//获取摊位
                             if (anchor.transform.childCount > 0)
                             {
                                 GameObject tmpOb = anchor.transform.GetChild(0).gameObject;
                                 DateTime Now = System.DateTime.Now;
                                 DateTime tStart = tmpOb.GetComponent<Bid>().Starttime;
                                 TimeSpan Ts = Now - tStart;
-                                int Time = (int)Ts.TotalSeconds;
-                                if (Time >=  shuaxinpinlv)
+                                int seconds = (int)Ts.TotalSeconds;
+                                if (seconds >=  shuaxinpinlv)
                                 {
                                     UnityEngine.Object.Destroy(tmpOb);//清理摊位
                                     int index = this.goldbatch_index * AnchorMax + i - 1;
@@ -1624,14 +1624,14 @@ public class Province: WebView
     /// </summary>  
     public void NextGoldbag(int bag_index, int bid_index)
     {
-        GameObject NewJapan = GameObject.Find("Anchorlist");//超市摊位
-        if (bag_index > (NewJapan.transform.childCount - 1))
+        GameObject anchorlist = GameObject.Find("Anchorlist");//超市摊位
+        if (bag_index > (anchorlist.transform.childCount - 1))
         {
             print("goldbag越界：" + bag_index.ToString() + " | " + bid_index.ToString());
         }
         else
         {
-            Transform anchor = NewJapan.transform.GetChild(bag_index);
+            Transform anchor = anchorlist.transform.GetChild(bag_index);
             JsonBids = LitJson.JsonMapper.ToObject(BidsList);//BidsList为完整的标书
             print("BidsList=" + BidsList + "(" + JsonBids.Count.ToString() + ")");//标书个数
             if (bid_index < JsonBids.Count)
@@ -1647,14 +1647,14 @@ public class Province: WebView
     public void NextGoldbag_Random()
     {
         int aIndex = -1;
-        GameObject NewJapan = GameObject.Find("Anchorlist");//超市摊位
-        if (AnchorMax > NewJapan.transform.childCount)
+        GameObject anchorlist = GameObject.Find("Anchorlist");//超市摊位
+        if (AnchorMax > anchorlist.transform.childCount)
         {
-            AnchorMax = NewJapan.transform.childCount;
+            AnchorMax = anchorlist.transform.childCount;
         }
         for (int i = 0; i < AnchorMax; i++)
         {
-            if (NewJapan.transform.GetChild(i).transform.childCount == 0)
+            if (anchorlist.transform.GetChild(i).transform.childCount == 0)
             {
                 aIndex = i;
                 break;
@@ -1664,7 +1664,7 @@ public class Province: WebView
         {
             return;
         }
-        if (aIndex > (NewJapan.transform.childCount - 1))
+        if (aIndex > (anchorlist.transform.childCount - 1))
             {
             print("goldbag越界：" + aIndex.ToString() + " | " + bid_index.ToString());
             return;
@@ -1672,7 +1672,7 @@ public class Province: WebView
        
         else
         {
-            Transform anchor = NewJapan.transform.GetChild(aIndex);
+            Transform anchor = anchorlist.transform.GetChild(aIndex);
 
             if (BidsList != null) if (BidsList.Length > 4)//将标书中的金额取出来，求和
                 {
@@ -1964,11 +1964,11 @@ public class Province: WebView
 		}
 
 	      //从标书列表中删除当前的
-        string bidbidliststr = bidObj.GetComponent<Bid>().Guid;
+        string bidguid = bidObj.GetComponent<Bid>().Guid;
         string biddinglist = DB.Get_SessionDefault("BidsList2", "");
         print("放弃前的Biduid(" + JsonMapper.ToObject(biddinglist).Count + ")=" + biddinglist);
 
-        biddinglist = Util.DelJsondata(biddinglist, "biduid", bidbidliststr);
+        biddinglist = Util.DelJsondata(biddinglist, "biduid", bidguid);
         DB.Set_Session("BidsList2", biddinglist);
         print("放弃后的Biduid(" + JsonMapper.ToObject(biddinglist).Count + ")=" + biddinglist);
 
@@ -2200,8 +2200,8 @@ public class Province: WebView
         string jindu = GameObject.Find("Canvas/Image_process/Text_Sum").GetComponent<Text>().text;
         if (jindu.IndexOf("/") > 0)
         {
-            float aaa = float.Parse(jindu.Split('/')[0]) / float.Parse(jindu.Split('/')[1]);
-            if (  aaa >= 0.8f)
+            float ratio = float.Parse(jindu.Split('/')[0]) / float.Parse(jindu.Split('/')[1]);
+            if (  ratio >= 0.8f)
             {
                 this.victory.transform.SetAsLastSibling();
                 this.victory.SetActive(true);                         //打开胜利界面
