@@ -12,10 +12,10 @@ public class TabSheet : MonoBehaviour
         for (int i=0;i<=2;i++)
         {
 
-            GameObject gmanimal = GameObject.Find(tabname[i]);
+            GameObject tab = GameObject.Find(tabname[i]);
             if (i== tabindex)
             {
-                gmanimal.transform.SetSiblingIndex(2);
+                tab.transform.SetSiblingIndex(2);
 
 
                 //第三个TAB,重新加载默认决策
@@ -29,7 +29,7 @@ public class TabSheet : MonoBehaviour
 
 
             } else {
-                gmanimal.transform.SetSiblingIndex(0);
+                tab.transform.SetSiblingIndex(0);
             }
 
         }
