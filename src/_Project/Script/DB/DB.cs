@@ -842,9 +842,9 @@ public class DB : MonoBehaviour {
                     string temp="1000000";
 
                     if(limitorg.IndexOf("&&")>0){
-                        string[] caroundssp=limitorg.Split(new string[]{"&&"},System.StringSplitOptions.None);
-                        for(int i=0;i<caroundssp.Length;i++){
-                            object limitresult=Calculator.Compute(caroundssp[i]);
+                        string[] limitparts=limitorg.Split(new string[]{"&&"},System.StringSplitOptions.None);
+                        for(int i=0;i<limitparts.Length;i++){
+                            object limitresult=Calculator.Compute(limitparts[i]);
                             
                            
                             iresult=limitresult.ToString();
