@@ -56,12 +56,12 @@ public class SQLiteDemo : MonoBehaviour {
         string source = "URI=file:" + path;
         sql = new SQLiteHelper(source);
 
-        string result = "select  dvalue from gamekeyvalue where gameuid='" + Escape(gameuid)+ "' and year='" + Escape(year) + "' and dkey='" + Escape(key)+ "'  ";
+        string query = "select  dvalue from gamekeyvalue where gameuid='" + Escape(gameuid)+ "' and year='" + Escape(year) + "' and dkey='" + Escape(key)+ "'  ";
 
 
         try
         {
-            Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(result);
+            Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(query);
 
 
             if (reader.Read())
@@ -116,10 +116,10 @@ public class SQLiteDemo : MonoBehaviour {
         string source = "URI=file:" + path;
         sql = new SQLiteHelper(source);
 
-        string result = "SELECT COUNT(*) as CNT FROM sqlite_master where type='table' and name='gamekeyvalue'";
+        string query = "SELECT COUNT(*) as CNT FROM sqlite_master where type='table' and name='gamekeyvalue'";
 
 
-        Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(result);
+        Mono.Data.Sqlite.SqliteDataReader reader = sql.ExecuteQuery(query);
        
 
         if (reader.Read())
