@@ -152,25 +152,25 @@ public partial class DepartmentModel : WebView {
   //{"code":"0","datab":{"islanduid":"0_CP_0100_1","questionlist":[{"questionuid":"0001_P01_001_010","question":"题目10","answer1":"","answer1value":"","answer2":"","answer2value":"","checkedanswer":"","checkedscole":"0"},{"questionuid":"0001_P01_002_010","question":"题目20","answer1":"","answer1value":"","answer2":"","answer2value":"","checkedanswer":"","checkedscole":"0"}]},"result":"成功!","results":""}
   public void Parse_QuestionBatchList(string resultdata) {
     IList < TQuestion > TQuestionList = new List < TQuestion > ();
-    string kk = JsonMapper.ToObject(resultdata) ["data"].ToJson();
+    string datajson = JsonMapper.ToObject(resultdata) ["data"].ToJson();
     //转换
     Regex regex = new Regex(@"(?i)\\[uU]([0-9a-f]{4})");
-    kk = regex.Replace(kk, delegate (Match m) {
+    datajson = regex.Replace(datajson, delegate (Match m) {
       return ((char) Convert.ToInt32(m.Groups[1].Value, 16)).ToString();
     });
-    string lastused = JsonMapper.ToObject(kk) ["islanduid"].ToJson().Replace("\"", "").Replace("\"", "");
-    print(" Parse_QuestionBatchList:" + kk);
+    string islanduid = JsonMapper.ToObject(datajson) ["islanduid"].ToJson().Replace("\"", "").Replace("\"", "");
+    print(" Parse_QuestionBatchList:" + datajson);
     print(" 看到我了吗？ ");
     if (JsonMapper.ToObject(resultdata) ["code"].ToJson().Trim(new char[] {
         '"'
       }) .Equals("0")) {
       print("questionbatchlist :=" + resultdata);
       //{"code":"0","data":{"questionlist":[{"questionuid":"0001_P01_001_010","question":"题目10","answer1":"","answer1value":"","answer2":"","answer2value":"","checkedanswer":"","checkedscole":0}],"islanduid":"0_CP_0100_1"},"result":"成功!","results":""}
-      string questionlist = JsonMapper.ToObject(kk) ["questionlist"].ToJson();
+      string questionlist = JsonMapper.ToObject(datajson) ["questionlist"].ToJson();
       if (questionlist.Trim().Length == 0) {
         return;
       }
-      DB.Set_Session(lastused, questionlist);
+      DB.Set_Session(islanduid, questionlist);
       DB.Set_Session("QuestionBatchList", questionlist);
       JsonData jssss = JsonMapper.ToObject(resultdata);
       TQuestionList = JsonConvert.DeserializeObject < IList < TQuestion >> (questionlist);
