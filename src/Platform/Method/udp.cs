@@ -128,14 +128,14 @@ public class udp : MonoBehaviour
 
         LitJson.JsonData res = LitJson.JsonMapper.ToObject(resultdata);
 
-        if (((object)res["code"]).ToString() != "0")
+        if (res["code"].ToString() != "0")
         {
 
-            print(Method + ":" + ((object)res["message"]).ToString());
+            print(Method + ":" + res["message"].ToString());
             return;
         }
         else {
-            string data = ((object)res["data"]).ToString();
+            string data = res["data"].ToString();
 
             if (Method.Substring(0, 4).ToUpper().Equals("GET_")) {
                                 

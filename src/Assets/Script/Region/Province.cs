@@ -1501,8 +1501,8 @@ public class Province: WebView
 
         num10 = 10;
         double Scatter = (float)num10/10;
-        float buttonx = (float)float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
-        float buttony = (float)float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
+        float buttonx = float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
+        float buttony = float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
         GameObject aBag = (GameObject)UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(num2, Vector3.up));
 
         aBag.transform.parent = GameObject.Find(bagname).transform;
@@ -1541,8 +1541,8 @@ public class Province: WebView
         int num10 = 0;
         num10 = 10;
         double Scatter = (float)num10/10;
-        float buttonx = (float)float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
-        float buttony = (float)float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
+        float buttonx = float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
+        float buttony = float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
         GameObject aBag = (GameObject)UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(num2, Vector3.up));
         aBag.transform.parent = GameObject.Find(bagname).transform;
 
@@ -1873,7 +1873,7 @@ public class Province: WebView
 		
 		JsonData results=LitJson.JsonMapper.ToObject(tmpjson.Trim());
 
-		quantity = ((JsonData)results)["quantity"].ToString();
+		quantity = results["quantity"].ToString();
 		if(quantity ==null){quantity = "";}
 		if(quantity.Length==0){quantity="0";}
 

@@ -806,7 +806,7 @@ public class DB : MonoBehaviour {
             conditions_limit1=conditions_limit1.Replace("上年",DB.GetPreYear("上年"));
             JsonData  limitdata=JsonMapper.ToObject(conditions_limit1);
 
-            string limitorg=((JsonData)limitdata["limit"]).ToString();
+            string limitorg=limitdata["limit"].ToString();
 
             
 
