@@ -20,8 +20,6 @@ public class UGUIImagePlus : Image
     public override bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
     {
         
-        bool retVal = collider.OverlapPoint(screenPoint);
-
-        return retVal;
+        return collider.OverlapPoint(screenPoint);
     }
 }

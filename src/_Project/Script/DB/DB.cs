@@ -154,8 +154,7 @@ public class DB : MonoBehaviour {
     }
 
     public static string  GateYear(){
-		string token= DB.Get_SessionDefault("GateYear","1");
-		return token;
+		return DB.Get_SessionDefault("GateYear","1");
 	}
 
 
