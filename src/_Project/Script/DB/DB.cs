@@ -154,8 +154,7 @@ public class DB : MonoBehaviour {
     }
 
     public static string  GateYear(){
-		string token= DB.Get_SessionDefault("GateYear","1");
-		return token;
+		return DB.Get_SessionDefault("GateYear","1");
 	}
 
 
@@ -806,7 +805,7 @@ public class DB : MonoBehaviour {
             conditions_limit1=conditions_limit1.Replace("上年",DB.GetPreYear("上年"));
             JsonData  limitdata=JsonMapper.ToObject(conditions_limit1);
 
-            string limitorg=((JsonData)limitdata["limit"]).ToString();
+            string limitorg=limitdata["limit"].ToString();
 
             
 
@@ -842,9 +841,9 @@ public class DB : MonoBehaviour {
                     string temp="1000000";
 
                     if(limitorg.IndexOf("&&")>0){
-                        string[] caroundssp=limitorg.Split(new string[]{"&&"},System.StringSplitOptions.None);
-                        for(int i=0;i<caroundssp.Length;i++){
-                            object limitresult=Calculator.Compute(caroundssp[i]);
+                        string[] limitparts=limitorg.Split(new string[]{"&&"},System.StringSplitOptions.None);
+                        for(int i=0;i<limitparts.Length;i++){
+                            object limitresult=Calculator.Compute(limitparts[i]);
                             
                            
                             iresult=limitresult.ToString();
