@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using static Util;
 
-// #007.1 增加空间上限数值监听
+// 增加空间上限数值监听
 public delegate void OnValueChange(string content);
 
 public partial class DepartmentModel : WebView
@@ -229,7 +229,7 @@ public partial class DepartmentModel : WebView
     public OnValueChange OnQuestionStatusChange;
 
     public static bool bsliding;
-    /// #PEQ-001.1 在DepartmentModel()新建下列决策到数组Decisions中。
+    /// 在DepartmentModel()新建下列决策到数组Decisions中。
     public static Decision[] Decisions;
     public static Decision[] Decisions_gm;
     public static Decision[] Decisions_fn;
@@ -331,7 +331,7 @@ public partial class DepartmentModel : WebView
     
     #region 数据调用
     /// 警示事件1-1产品设计部:研发费用为负值（分设置了警报）
-    public string DecAlert//#-Alert-011
+    public string DecAlert
     {       
         get{return decalert;}
         set
@@ -403,7 +403,7 @@ public partial class DepartmentModel : WebView
             if (OnSpaceAlertChange!=null) OnSpaceAlertChange(spacealert);
         }
     }
-    //#A1-02 修改某一借贷金额时，计算其他数值！
+    //修改某一借贷金额时，计算其他数值！
     public string Loan1
     {
         get{return loan1;}
