@@ -1129,8 +1129,7 @@ public class Department : DepartmentModel
 				
 				DepartmentView.S_Slider(index).GetComponent<ParameterList>().set_para1(DepartmentModel.GetDecisionCost(decIndex));//onebalance
 				
-				string bravp=DepartmentModel.GetDecisionPrice(index-1); 
-				DepartmentView.S_Slider(index).GetComponent<ParameterList>().set_para2(bravp);//rawbalance1
+				DepartmentView.S_Slider(index).GetComponent<ParameterList>().set_para2(DepartmentModel.GetDecisionPrice(index-1));//rawbalance1
 				
 				DepartmentView.T_Add(index).GetComponent<ParameterList>().set_para1(DepartmentModel.GetDecisionPrice(decIndex));
 			}

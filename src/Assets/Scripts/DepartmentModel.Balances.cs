@@ -465,8 +465,7 @@ public partial class DepartmentModel : WebView
             DB.Set_Session("Sales2", listdata["Sales2"].ToString());
             DB.Set_Session("Sales3", listdata["Sales3"].ToString());
             DB.Set_Session("Shop", listdata["Shop"].ToString());
-            string shop1 = listdata["Shop1"].ToString();
-            DB.Set_Session("Shop1", shop1);
+            DB.Set_Session("Shop1", listdata["Shop1"].ToString());
             DB.Set_Session("Shop2", listdata["Shop2"].ToString());
             DB.Set_Session("Shop3", listdata["Shop3"].ToString());
             DB.Set_Session("Make1", listdata["Make1"].ToString());
@@ -663,8 +662,7 @@ public partial class DepartmentModel : WebView
         DecName = "ResourceCompetitivePower";
         Exec_Method = "Set_ResourceAdd";
         Qry_Method = "Get_ResourceBalance";
-        GameObject _CompetitivePower = DepartmentView.T_CompetitivePower(DecIndex);
-        value = _CompetitivePower.GetComponent<Text>().text;
+        value = DepartmentView.T_CompetitivePower(DecIndex).GetComponent<Text>().text;
         value = ((float.Parse(value) * 1.0f)).ToString();
 
         print("初始化参数" + DecName + "!");

@@ -914,9 +914,7 @@ public partial class DepartmentModel : WebView
     }
     public int GetMaxValue_SpaceLimit(int index)
     {
-        int SpaceLimit = DB.StrToInt(SpaceNet);
-
-        return SpaceLimit;
+        return DB.StrToInt(SpaceNet);
     }
     public int GetMaxValue_CostLimit(int index)
     {
@@ -1180,8 +1178,7 @@ public partial class DepartmentModel : WebView
             }
             else
             {
-                string value = Decisions[i].desc;
-                return value;
+                return Decisions[i].desc;
             }
         }
         else
@@ -1200,8 +1197,7 @@ public partial class DepartmentModel : WebView
             }
             else
             {
-                string value = dec[i].desc;
-                return value;
+                return dec[i].desc;
             }
         }
         else

@@ -59,23 +59,19 @@ public class Dept4P: DepartmentModel{
 	}
 
 	public  static int get_max_make(){
-		int max = DB.Get_SessionInt("Make1");
-		return max;
+		return DB.Get_SessionInt("Make1");
 	}
 
 	public  static int get_max_sales(){
-		int max = DB.Get_SessionInt("maxsales1");
-		return max;
+		return DB.Get_SessionInt("maxsales1");
 	}
 
 	public  static int get_max_Opportunity1(){
-		int max = DB.Get_SessionInt("Opportunity1");
-		return max;
+		return DB.Get_SessionInt("Opportunity1");
 	}
 
 	public  static int get_max_upt(){
-		int max = DB.Get_SessionInt("upt1");
-		return max;
+		return DB.Get_SessionInt("upt1");
 	}
 	//启动
 	public void Qidong1() {
