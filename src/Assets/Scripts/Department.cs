@@ -472,7 +472,7 @@ public class Department : DepartmentModel
 				if(list[k]["defaultdec"].Equals(_Decname))
 				{
 					print("任务"+_Decname+"已经完成！");
-					 string iid=(string)(list[k]["iid"]+"");
+					 string iid=list[k]["iid"]+"";
 					Web.form_parameters.Clear();
 					Web.form_parameters.Add("gameuid",  DB.gameuid()   );
 					Web.form_parameters.Add("useruid", DB.useruid()  );
@@ -758,7 +758,7 @@ public class Department : DepartmentModel
 					}
 					else 
 					{
-							((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+							GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 							GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>暂未开放</color>";
 							
 							GameObject.Find(path).SetActive(false);
@@ -771,17 +771,17 @@ public class Department : DepartmentModel
 				{
 					if(v<=1)
 					{
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第2年开放</color>";
 						
 						
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 					}
 					else if(v<=2)
 					{
 						
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 					}
 				}
@@ -789,9 +789,9 @@ public class Department : DepartmentModel
 				{
 					if(v<=1)
 					{
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(5)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(5)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(5)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第2年开放</color>";
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
@@ -799,8 +799,8 @@ public class Department : DepartmentModel
 					}
 					else if(v<=2)
 					{
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(6)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 						
@@ -810,15 +810,15 @@ public class Department : DepartmentModel
 				{
 					if(v<=1)
 					{
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(2)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第2年开放</color>";
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 						
 					}
 					else if(v<=2)
 					{
-						((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 						GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(3)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>第3年开放</color>";
 					}
 				}
@@ -885,7 +885,7 @@ public class Department : DepartmentModel
 				else 
 				{
 					
-					((Button)GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/button_decision").GetComponent<Button>()).interactable=false;
+					GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/button_decision").GetComponent<Button>().interactable=false;
 					GameObject.Find("Tab3/left/Decision"+System.Convert.ToString(i+1)+"/Image_designframe/Text_name").GetComponent<Text>().text="<color=#E16D6DFF>暂未开放</color>";
 					
 						GameObject.Find("Tab3/right/DecVouch"+System.Convert.ToString(i+1)).SetActive(false);
