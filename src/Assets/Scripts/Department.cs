@@ -356,8 +356,8 @@ public class Department : DepartmentModel
 									return ;
 								}
 								
-								float p1research=DB.Get_SessionFloat("Research2@"+DB.GetPreYear("上上年"))+DB.Get_SessionFloat("Research2@"+DB.GetPreYear("上年"))+DB.Get_SessionFloat("Research2");
-								if(p1research<=0)
+								float p2research=DB.Get_SessionFloat("Research2@"+DB.GetPreYear("上上年"))+DB.Get_SessionFloat("Research2@"+DB.GetPreYear("上年"))+DB.Get_SessionFloat("Research2");
+								if(p2research<=0)
 								{
 									AlertMessage("你3年内没有研发产品2，暂时不能生产！赶快去研发产品2吧！");
 									return ;
@@ -374,8 +374,8 @@ public class Department : DepartmentModel
 									AlertMessage("你的产能不足，请购买或者租赁一些产品3的设备！");
 									return ;
 								}
-								float p1research=DB.Get_SessionFloat("Research3@"+DB.GetPreYear("上上年"))+DB.Get_SessionFloat("Research3@"+DB.GetPreYear("上年"))+DB.Get_SessionFloat("Research3");
-								if(p1research<=0)
+								float p3research=DB.Get_SessionFloat("Research3@"+DB.GetPreYear("上上年"))+DB.Get_SessionFloat("Research3@"+DB.GetPreYear("上年"))+DB.Get_SessionFloat("Research3");
+								if(p3research<=0)
 								{
 									AlertMessage("你3年内没有研发产品3，暂时不能生产！赶快去研发产品3吧！");
 									return ;
@@ -514,11 +514,11 @@ public class Department : DepartmentModel
 				string growth=list[k].Split(':')[2];
 				
 				string B_path="Canvas/Tab2/Panel_competency/competencygroup/Button_"+System.Convert.ToString(k+1);
-				GameObject bGameb=GameObject.Find(B_path);
-				if(bGameb != null)
+				GameObject button=GameObject.Find(B_path);
+				if(button != null)
 				{
-					bGameb.transform.Find("Text_name").GetComponent<Text>().text=iname;
-					bGameb.transform.Find("Text_change").GetComponent<Text>().text="资金-"+cost+",竞争力+"+growth;
+					button.transform.Find("Text_name").GetComponent<Text>().text=iname;
+					button.transform.Find("Text_change").GetComponent<Text>().text="资金-"+cost+",竞争力+"+growth;
 				}
 			}
 			
@@ -543,10 +543,10 @@ public class Department : DepartmentModel
 					string level=list[k].Split(':')[1];
 					
 					string B_path="Canvas/Tab2/Panel_competency/competencygroup/Button_"+iid;
-					GameObject bGameb=GameObject.Find(B_path);
-					if(bGameb != null)
+					GameObject button=GameObject.Find(B_path);
+					if(button != null)
 					{
-						bGameb.transform.Find("Text_grade").GetComponent<Text>().text=" "+level+"级";
+						button.transform.Find("Text_grade").GetComponent<Text>().text=" "+level+"级";
 					}
 					else
 					{
@@ -607,12 +607,12 @@ public class Department : DepartmentModel
 							{
 								print("准备进入下一个年度！");
 								string gateyear=DB.Get_SessionDefault("GateYear","1");
-								string ygy=(int.Parse(gateyear)+1).ToString();
-								DB.Set_Session("GateYear",ygy);
-								DB.Set_Session("Closeyear",ygy);
+								string nextyear=(int.Parse(gateyear)+1).ToString();
+								DB.Set_Session("GateYear",nextyear);
+								DB.Set_Session("Closeyear",nextyear);
 								DB.Set_Session("Closeyear@"+DB.Get_GameUid(),v);
 								print("年份加1，现在结果是："+DB.GateYear());
-								DepartmentView.T_Value(Util.Get_DecIndex("Closeyear")).GetComponent<Text>().text=ygy;
+								DepartmentView.T_Value(Util.Get_DecIndex("Closeyear")).GetComponent<Text>().text=nextyear;
 								//决策文件发生了变化，需要重新加载决策界面
 								
 

@@ -208,8 +208,8 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
-        int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
+        string firstItem = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
+        int ColsCount = firstItem.Split(new Char[] { ',' }).Length;  //每个小题项数量
         string[][] strArray = new string[stringCount][];
         for (int i = 0; i < stringCount; i++)
         {
@@ -238,8 +238,8 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
-        int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
+        string firstItem = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
+        int ColsCount = firstItem.Split(new Char[] { ',' }).Length;  //每个小题项数量
 
         string[,] twoArray = new string[stringCount, ColsCount];
         for (int i = 0; i < stringCount; i++)

@@ -84,8 +84,8 @@ public partial class DepartmentModel : WebView
         }
         print("部门配置参数表：" + xml.InnerText);
 
-        XmlNode XX = xml.SelectSingleNode("department");
-        foreach (XmlNode xn in XX) //遍历DecisionsConfig
+        XmlNode departmentNode = xml.SelectSingleNode("department");
+        foreach (XmlNode xn in departmentNode) //遍历DecisionsConfig
         {
             XmlElement xe = (XmlElement)xn;
             //读取子节点
@@ -426,14 +426,14 @@ public partial class DepartmentModel : WebView
         int index = i + 1;
         if (DepartmentView.T_RawBalance(i + 1) != null)
         {
-            int a = Convert.ToInt32(DepartmentView.S_Slider(index).value);
-            string b = (a * steplength).ToString();
+            int sliderValue = Convert.ToInt32(DepartmentView.S_Slider(index).value);
+            string sliderTotal = (sliderValue * steplength).ToString();
             float initdata = float.Parse(DB.StrToMoney(DB.Get_SessionDefault("RawBalance", "0")));
             if (DepartmentView.T_RawBalance(index) != null)
             {
                 if (bsliding)
                 {
-                    DepartmentView.T_RawBalance(index).GetComponent<Text>().text = (initdata - float.Parse(b) * (float.Parse("1"))).ToString("###,###,##0");
+                    DepartmentView.T_RawBalance(index).GetComponent<Text>().text = (initdata - float.Parse(sliderTotal) * (float.Parse("1"))).ToString("###,###,##0");
                 }
                 else
                 {
