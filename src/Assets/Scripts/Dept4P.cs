@@ -484,23 +484,23 @@ public class Dept4P: DepartmentModel{
     }
 
 	public void RefClick_m(string Deccode) {
-		int _tabindex = int.Parse(Util.Get_IndexFromDec(Deccode));
+		int _decindex = int.Parse(Util.Get_IndexFromDec(Deccode));
 		if(lastclickdectabindex==null){
 			lastclickdectabindex="";
 		}
 		if (lastclickdectabindex.Equals("")) {//最后点击的决策项为空，则置为3
 			lastclickdectabindex = "3";
 		}
-		int _detindex = int.Parse (lastclickdectabindex);
+		int _tabindex = int.Parse (lastclickdectabindex);
         Refresh_Noderight();//刷新营销活动列表，将有value的且未使用的放在节点列表中
 		bsliding = false;
 		Web.YunDebug("RawBalance");
-		Moneybalanceobj = GameObject.Find (DepartmentView.DecVouch_url (_tabindex)+ "/Image_blackboard/Image_money/Text_moneybalance");//获取决策单的黑板上的资金静态控件
-		Lastvalueobj =GameObject.Find (DepartmentView.DecVouch_url (_tabindex) + "/Image_blackboard/Label_value/Text_value");//获取决策单的黑板上的资金值控件
+		Moneybalanceobj = GameObject.Find (DepartmentView.DecVouch_url (_decindex)+ "/Image_blackboard/Image_money/Text_moneybalance");//获取决策单的黑板上的资金静态控件
+		Lastvalueobj =GameObject.Find (DepartmentView.DecVouch_url (_decindex) + "/Image_blackboard/Label_value/Text_value");//获取决策单的黑板上的资金值控件
 		GameObject objself = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;//以后的都是获取的这个Deccode
 		DecName = Deccode;
 		DecIndex= int.Parse(Util.Get_IndexFromDec(Deccode));//决策项索引，从1开始
-		string tempvouchid = DepartmentView.DecVouch4P_url (_detindex,DecIndex);
+		string tempvouchid = DepartmentView.DecVouch4P_url (_tabindex,DecIndex);
 		if(GameObject.Find(tempvouchid)==null){
 			return;
 		}
@@ -509,9 +509,9 @@ public class Dept4P: DepartmentModel{
 		Web.form_parameters.Clear();//清空web参数
 		Web.form_parameters.Add("deccode", Deccode);//添加当前选项的编码
 		string parameter="";
-		if(_detindex==3){
+		if(_tabindex==3){
 		   parameter=DB.Get_parameters_Advert();//拿到广告参数
-		}else if(_detindex==2){//价格项目
+		}else if(_tabindex==2){//价格项目
 		   parameter=DB.Get_parameters_ChanelTypes();
 		}else{
 		   parameter=" '"+DB.gameuid()+"','"+DB.useruid()+"',"+DB.GateYear();
