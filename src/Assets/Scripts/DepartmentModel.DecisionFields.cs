@@ -208,8 +208,8 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
-        int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
+        string firstItem = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
+        int ColsCount = firstItem.Split(new Char[] { ',' }).Length;  //每个小题项数量
         string[][] strArray = new string[stringCount][];
         for (int i = 0; i < stringCount; i++)
         {
@@ -238,8 +238,8 @@ public partial class DepartmentModel : WebView
             stringCount = (jsStr.Split(new Char[] { '}' }).Length - 1); //大题项
         }
 
-        string sss = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
-        int ColsCount = sss.Split(new Char[] { ',' }).Length;  //每个小题项数量
+        string firstItem = jsStr.Substring(0, Math.Max(jsStr.IndexOf("}") - 1, 0));
+        int ColsCount = firstItem.Split(new Char[] { ',' }).Length;  //每个小题项数量
 
         string[,] twoArray = new string[stringCount, ColsCount];
         for (int i = 0; i < stringCount; i++)
@@ -914,9 +914,7 @@ public partial class DepartmentModel : WebView
     }
     public int GetMaxValue_SpaceLimit(int index)
     {
-        int SpaceLimit = DB.StrToInt(SpaceNet);
-
-        return SpaceLimit;
+        return DB.StrToInt(SpaceNet);
     }
     public int GetMaxValue_CostLimit(int index)
     {
@@ -1180,8 +1178,7 @@ public partial class DepartmentModel : WebView
             }
             else
             {
-                string value = Decisions[i].desc;
-                return value;
+                return Decisions[i].desc;
             }
         }
         else
@@ -1200,8 +1197,7 @@ public partial class DepartmentModel : WebView
             }
             else
             {
-                string value = dec[i].desc;
-                return value;
+                return dec[i].desc;
             }
         }
         else
