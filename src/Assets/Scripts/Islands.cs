@@ -150,8 +150,8 @@ public void ParseGamers(string resultdata)
     //刷新岛屿页面坐标及岛屿顺序
 	void refreshxy()
 	{
-      float x=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x);
-      float y=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.y);
+      float x=GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x;
+      float y=GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.y;
     //限制所移控制范围
     if(x>=208)
     {
@@ -161,7 +161,7 @@ public void ParseGamers(string resultdata)
     {
          GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(-208,int.Parse(y.ToString("#######0")),0);
     }
-    x=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x);
+    x=GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x;
     if(y<=-74)
     {
         GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(int.Parse(x.ToString("#######0")),-74,0);
@@ -170,8 +170,8 @@ public void ParseGamers(string resultdata)
     {
          GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition=new Vector3(int.Parse(x.ToString("#######0")),328,0);
     }
-    x=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x);
-      y=(float)(GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.y);
+    x=GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.x;
+      y=GameObject.Find("Canvas/Scroll View/Viewport/Content").GetComponent<RectTransform>().localPosition.y;
  GameObject.Find("Canvas/Button_Find/InputField_X").GetComponent<InputField>().text= x.ToString("#######0");
 GameObject.Find("Canvas/Button_Find/InputField_Y").GetComponent<InputField>().text= y.ToString("########0");
 
@@ -210,8 +210,8 @@ if(Gamers.Length>0)
 	 public void SetBlankIsland()
 										 {
                                 //客户端获取岛屿列表，并刷新
-                       string IslandList=((object)DB.Get_SessionDefault("IslandList","")).ToString();
-					   print("IslandList="+((object)IslandList).ToString());
+                       string IslandList=DB.Get_SessionDefault("IslandList","").ToString();
+					   print("IslandList="+IslandList.ToString());
 					   if(IslandList.Trim().Length==0)
                        IslandList= "00000000-0000-0000-0000-000000000000";
                        if(IslandList.Length>0&&!IslandList.Equals("00000000-0000-0000-0000-000000000000"))
@@ -224,16 +224,16 @@ if(Gamers.Length>0)
 		  b.GetComponentInChildren<Text>().text="";
       }  
 					   
-					   print("IslandList="+((object)IslandList).ToString());
+					   print("IslandList="+IslandList.ToString());
 					    knowledgecnt=JsonMapper.ToObject(IslandList).Count;
 						bool bclose=false;
 						for(int i=0;i<JsonMapper.ToObject(IslandList).Count;i++)
 						{
 							//刷新每个按钮
-							string cuid=((object)JsonMapper.ToObject(IslandList)[i]["cuid"]).ToString();
-							string code=((object)JsonMapper.ToObject(IslandList)[i]["code"]).ToString();
-							string name=((object)JsonMapper.ToObject(IslandList)[i]["name"]).ToString();
-							string close=((object)JsonMapper.ToObject(IslandList)[i]["bclose"]).ToString();
+							string cuid=JsonMapper.ToObject(IslandList)[i]["cuid"].ToString();
+							string code=JsonMapper.ToObject(IslandList)[i]["code"].ToString();
+							string name=JsonMapper.ToObject(IslandList)[i]["name"].ToString();
+							string close=JsonMapper.ToObject(IslandList)[i]["bclose"].ToString();
                             bclose=close.Equals("1");
 							string obj1="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Text";
 							string obj2= "Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Image";

@@ -86,7 +86,7 @@ public class Marketing : WebView {
         viewnamesize = DB.NativeResolution;
         float screenWidth = Screen.width;
         float screenHeight = Screen.height;
-        float aspect = (float)screenWidth / (float)screenHeight;
+        float aspect = screenWidth / screenHeight;
         Vector3 offset = Vector3.zero;
 
         if (aspect < viewnamesize.x / viewnamesize.y)
@@ -659,7 +659,7 @@ public class Marketing : WebView {
         float w = float.Parse(System.Convert.ToString(126 * DB.Get_GuiScaleFactor()));
         float h = float.Parse(System.Convert.ToString(133.5 * DB.Get_GuiScaleFactor()));
         //产生实例
-        GameObject myPrefab = Instantiate(playerprefab, position, Quaternion.AngleAxis(yangle, Vector3.up)) as GameObject;
+        GameObject myPrefab = Instantiate(playerprefab, position, Quaternion.AngleAxis(yangle, Vector3.up));
         myPrefab.transform.parent = GameObject.Find(bagname).transform;
         myPrefab.name = System.Guid.NewGuid().ToString();                           //产生唯一编码      
         myPrefab.transform.localPosition = position;                                //相对按钮位置

@@ -496,7 +496,7 @@ public class Company : MonoBehaviour {
 
 	public void ShowToastUI(string str,Transform trans)
     {
-		GameObject InstToast = Instantiate(Toast, null, true) as GameObject;
+		GameObject InstToast = Instantiate(Toast, null, true);
 		InstToast.transform.parent = trans;
 		InstToast.transform.localScale = Vector3.one;
 		InstToast.transform.localPosition = Vector3.zero;
@@ -511,7 +511,7 @@ public class Company : MonoBehaviour {
 
 	public bool ShowMessageBox(string message, Transform trans, string ProcessId)
 	{
-		GameObject DialogBox = Instantiate(Confirm, null, true) as GameObject;
+		GameObject DialogBox = Instantiate(Confirm, null, true);
 		DialogBox.GetComponent<ConfirmBox>().SetProcessId(ProcessId);
 		DialogBox.transform.parent = trans;
 		DialogBox.transform.localScale = Vector3.one;
