@@ -344,8 +344,7 @@ public class Marketing : WebView {
         }
 
         Label_maxmake.GetComponent<Text>().text = "最大产能：" + max_make.ToString();
-        string showmaxsale = "最大销售能力：" + max_sales.ToString();
-        Label_maxsale.GetComponent<Text>().text = showmaxsale;
+        Label_maxsale.GetComponent<Text>().text = "最大销售能力：" + max_sales.ToString();
         SetProgress(now_sales, (max_make < max_sales ? max_make : max_sales));
     }
 

@@ -53,8 +53,7 @@ public class TaskModel : MonoBehaviour {
 	{
 		print ("解析数据，跟踪...." + resultdata);
 		JsonData js1 = LitJson.JsonMapper.ToObject (resultdata);
-		string Title = js1 ["data"].ToJson ();
-		DB.Set_Session ("TaskList", Title);
+		DB.Set_Session ("TaskList", js1 ["data"].ToJson ());
 	}
 
     public TaskModel.TTaskItem[] GetTaskList()

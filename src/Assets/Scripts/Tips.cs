@@ -93,11 +93,8 @@ public class Tips : MonoBehaviour {
 					base.GetComponent<Province>().pause=true;
 					string vv=Tips.QueueList[firstkey].ToString();
 					
-					string Title=firstkey;
-					string Desc = vv;
-
-					Tipsbox.transform.Find("TipTitle").GetComponent<Text>().text=Title;
-					Tipsbox.transform.Find("TipDesc").GetComponent<Text>().text=Desc;
+					Tipsbox.transform.Find("TipTitle").GetComponent<Text>().text=firstkey;
+					Tipsbox.transform.Find("TipDesc").GetComponent<Text>().text=vv;
 					Tipsbox.SetActive (true);
 					
 				}

@@ -26,8 +26,7 @@ public class Util : MonoBehaviour {
 	public string UTF8String(string input)
 	{
 		byte[] utf8Bytes = Encoding.Default.GetBytes(input);
-		string unicodeString = Encoding.Default.GetString(utf8Bytes);
-		return unicodeString;
+		return Encoding.Default.GetString(utf8Bytes);
 	}
 	
 	//此方法请注意：原字符中的Unicode编码必须是以“//u”开始

@@ -929,8 +929,7 @@ public class Web : MonoBehaviour {
 
 				case "Get_Shop1":					
 				if (v.Length>0){
-						string tmpV=v;						
-						if(tmpV.Equals("0")){
+						if(v.Equals("0")){
 							print("shop1 value===0 ?");				
 						}													
 						DB.Set_Session("Shop1",v);	

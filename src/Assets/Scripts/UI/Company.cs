@@ -161,15 +161,13 @@ public class Company : MonoBehaviour {
 
 	public string CompanyToStr(TCompany c)
 	{
-		string s;
-		s = "{\"companyname\":\"" + c.companyname
+		return "{\"companyname\":\"" + c.companyname
 		+ "\",\"iyear\":\"" + c.iyear
 		+ "\",\"compuid\":\"" + c.compuid
 		+ "\",\"gameuid\":\"" + c.gameuid 
 		+ "\",\"teamname\":\"" + c.teamname 
 		+ "\",\"role\":\"" + c.role 
 		+ "\",\"index\":\"" + c.index + "\"}";
-		return s;
 
 	}
     public void SetComp1(string value)
