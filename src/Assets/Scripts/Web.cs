@@ -226,18 +226,18 @@ public class Web : MonoBehaviour {
 		XmlNode nodesAll = xml.SelectSingleNode(path);
 
 		if(nodesAll.InnerText.IndexOf("version")<0){
-			string	InnerText2=nodesAll.InnerText;
-			if (InnerText2==null){
-				InnerText2="";
+			string	innerText=nodesAll.InnerText;
+			if (innerText==null){
+				innerText="";
 			}
 			
 			if(_type==Click_Type.SUBMIT){
 
-			if(InnerText2.ToUpper().Equals("True".ToUpper())){				
+			if(innerText.ToUpper().Equals("True".ToUpper())){				
 				DB.Set_Session("pagetaskid_"+pagetaskid, DB.Get_SessionDefault("pagetaskid_"+pagetaskid,"").Replace(Method,"TRUE"));				
-			}else if(InnerText2.ToUpper().Equals("False".ToUpper())){
+			}else if(innerText.ToUpper().Equals("False".ToUpper())){
 				DB.Set_Session("pagetaskid_"+pagetaskid, DB.Get_SessionDefault("pagetaskid_"+pagetaskid,"").Replace(Method,"FALSE"));	
-			}else {if (InnerText2.Trim().Length>0){
+			}else {if (innerText.Trim().Length>0){
 				getwebdone=true;
 				}				
 			}
@@ -603,15 +603,15 @@ public class Web : MonoBehaviour {
 		path = "/";
 		XmlNode nodesAll = xml.SelectSingleNode(path);
 		
-		foreach(XmlNode repoterInfo in nodesAll) 
+		foreach(XmlNode node in nodesAll) 
 		{
-			if(repoterInfo.InnerText.IndexOf("version")<0){
-			string	InnerText3=repoterInfo.InnerText;
-			if (InnerText3==null){
-				InnerText3="";
+			if(node.InnerText.IndexOf("version")<0){
+			string	innerText=node.InnerText;
+			if (innerText==null){
+				innerText="";
 			}			
 			
-			AfterQuery_new(Method,InnerText3);					
+			AfterQuery_new(Method,innerText);					
 			getwebdone=true;
 			getwebdone=true;
 			}
@@ -947,26 +947,26 @@ public class Web : MonoBehaviour {
 						if (replydeccode.Length==0){
 							break;
 						}
-						string Text_ButtonValue=replydeccode;												
+						string deccode=replydeccode;												
 						
-						int Text_TabIndex=int.Parse(Util.Get_TabIndexFromDec(Text_ButtonValue));
+						int tabindex=int.Parse(Util.Get_TabIndexFromDec(deccode));
 						
-						print("决策按钮xyz是:"+Text_ButtonValue);						
-						DB.Set_Session("LastSetClick",Text_ButtonValue);				
+						print("决策按钮xyz是:"+deccode);						
+						DB.Set_Session("LastSetClick",deccode);				
 						
-						ControlGroup cg =new ControlGroup(Text_ButtonValue);
+						ControlGroup cg =new ControlGroup(deccode);
 						
 						cg.PostOk();														
 						WSIO.WSR_BidsList12();				
 						
 						form_parameters.Clear();
-						form_parameters.Add("deccode", Text_ButtonValue);
+						form_parameters.Add("deccode", deccode);
 						string tmp_parameters="";
 						
 						//广告、渠道独立决策
-						if(Text_TabIndex==3){
+						if(tabindex==3){
 							tmp_parameters=DB.Get_parameters_Advert();
-						}else if(Text_TabIndex==2){
+						}else if(tabindex==2){
 							tmp_parameters=DB.Get_parameters_ChanelTypes();						
 						}else{
 							tmp_parameters=" '"+ DB.gameuid() + "','" + DB.useruid() + "'," + DB.GateYear();
