@@ -245,9 +245,9 @@ clicktimer+=Time.deltaTime;
     }
     public void MessageClick()
     {
-        string gameobjectname= GameObject.Find("Canvas/Message/BottomMessage/Text").GetComponent<Text>().text;
+        string message= GameObject.Find("Canvas/Message/BottomMessage/Text").GetComponent<Text>().text;
 
-          if(gameobjectname.Contains("任务"))
+          if(message.Contains("任务"))
           {
               Application.LoadLevel("Task");
           }

@@ -19,9 +19,9 @@ public class Islands : MonoBehaviour
         print("开始时间:"+System.DateTime.Now.ToLongTimeString());
         knowledgecnt=0;
         DB.Set_Session("IslandList","");
-        string round1002=DB.Get_CodeBalance("1002","0");
-        print("home money="+float.Parse(round1002).ToString("###,###,###,##0"));
-        GameObject.Find("Canvas/Top/Resource/Button_money/Text_money").GetComponent<Text>().text=float.Parse(round1002).ToString("###,###,###,##0");
+        string money=DB.Get_CodeBalance("1002","0");
+        print("home money="+float.Parse(money).ToString("###,###,###,##0"));
+        GameObject.Find("Canvas/Top/Resource/Button_money/Text_money").GetComponent<Text>().text=float.Parse(money).ToString("###,###,###,##0");
         binputing=false;
         //禁用非法输入
         GameObject.Find("Canvas/Button_Find/InputField_X").GetComponent<InputField>().characterValidation=InputField.CharacterValidation.Integer;

@@ -82,33 +82,33 @@ public class Marketing : WebView {
 
         //获取余额
         RefreshBalance();
-        Vector2 viewnamesize;
-        viewnamesize = DB.NativeResolution;
+        Vector2 nativeResolution;
+        nativeResolution = DB.NativeResolution;
         float screenWidth = Screen.width;
         float screenHeight = Screen.height;
         float aspect = screenWidth / screenHeight;
         Vector3 offset = Vector3.zero;
 
-        if (aspect < viewnamesize.x / viewnamesize.y)
+        if (aspect < nativeResolution.x / nativeResolution.y)
         {
             //This indicates the screen is taller than the aspect
             print("screen is taller");
-            DB._guiScaleFactor = (Screen.width / viewnamesize.x);
+            DB._guiScaleFactor = (Screen.width / nativeResolution.x);
             DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + aspect.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
 
-            offset.y += (Screen.height - viewnamesize.y * DB._guiScaleFactor) * 0.5f;
+            offset.y += (Screen.height - nativeResolution.y * DB._guiScaleFactor) * 0.5f;
         }
         else
         {
             //This indicates the screen is wider than the aspect.
             print("screen is wider");
-            DB._guiScaleFactor = Screen.height / viewnamesize.y;
+            DB._guiScaleFactor = Screen.height / nativeResolution.y;
             DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + aspect.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
-            offset.x += (Screen.width - viewnamesize.x * DB._guiScaleFactor) * 0.5f;
+            offset.x += (Screen.width - nativeResolution.x * DB._guiScaleFactor) * 0.5f;
         }
         //Vector3 offset: Isn't used in rest this example, doesn't produce any change in this example.
 

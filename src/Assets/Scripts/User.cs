@@ -257,25 +257,25 @@ public class User : WebPage{
 
 		if (Qry_Method.Equals("Get_Note"))
 		{
-			string[] temp6s = v.Split(',');
-			for(int i=0;i<temp6s.Length;i++)
+			string[] notes = v.Split(',');
+			for(int i=0;i<notes.Length;i++)
 			{
 				if(i<4)
 				{
 					this.noteindex = i+1;
 					if(!NoteList.ContainsKey(noteindex.ToString())){
-						NoteList.Add (noteindex.ToString(),temp6s[i]);
+						NoteList.Add (noteindex.ToString(),notes[i]);
 					}
 
-					(GameObject.Find(	"Canvas/Note/Background/Email_"+(i+1).ToString())).transform.name = temp6s[i];
+					(GameObject.Find(	"Canvas/Note/Background/Email_"+(i+1).ToString())).transform.name = notes[i];
 				}
 
 			}
 		}else if (Qry_Method.Equals("Get_Notes"))
 		{
-			string[] temp6s = v.Split(new string[]{"<cydarex1>"},System.StringSplitOptions.None);
-			string comp=temp6s[0];
-			string msg=temp6s[1];
+			string[] parts = v.Split(new string[]{"<cydarex1>"},System.StringSplitOptions.None);
+			string comp=parts[0];
+			string msg=parts[1];
 			GameObject.Find("Canvas/Note/Background/"+comp+"/Text").GetComponent<Text> ().text = msg;
 
 

@@ -42,7 +42,7 @@ public class Company : MonoBehaviour {
 	public static Dictionary<string, string> form_parameters = new Dictionary<string, string>();//定义名为form_parameters的字典数组，用于存setform数据
 	// Use this for initialization
 	void Start () {
-		string sVersion = DB.useruid();//用户标识符
+		string useruid = DB.useruid();//用户标识符
 
 		bdefaultdesc1 = true;
 		bdefaultdesc2 = true;
