@@ -418,8 +418,7 @@ public class Web : MonoBehaviour {
 			DB.Set_Session("Sales2",data["Sales2"].ToString());
 			DB.Set_Session("Sales3",data["Sales3"].ToString());
 			DB.Set_Session("Shop",data["Shop"].ToString());
-			string shop1=data["Shop1"].ToString();
-			DB.Set_Session("Shop1",shop1);
+			DB.Set_Session("Shop1",data["Shop1"].ToString());
 			DB.Set_Session("Shop2",data["Shop2"].ToString());
 			DB.Set_Session("Shop3",data["Shop3"].ToString());
 			DB.Set_Session("Make1",data["Make1"].ToString());
@@ -934,8 +933,7 @@ public class Web : MonoBehaviour {
 						}													
 						DB.Set_Session("Shop1",v);	
 						DB.Set_Session("Shop1@"+DB.GateYear(),v);	
-						string tmpmaxshopsales1 =int.Parse(DB.CalculatLimit(DepartmentModel.ParseDepartmentDecision("dept_sl.xml")[0].conditions_limit1)).ToString();
-						DB.Set_Session("maxshopsales1",tmpmaxshopsales1);
+						DB.Set_Session("maxshopsales1",int.Parse(DB.CalculatLimit(DepartmentModel.ParseDepartmentDecision("dept_sl.xml")[0].conditions_limit1)).ToString());
 				}
 					
 				break;
