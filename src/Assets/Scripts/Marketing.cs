@@ -82,33 +82,33 @@ public class Marketing : WebView {
 
         //获取余额
         RefreshBalance();
-        Vector2 viewnamesize;
-        viewnamesize = DB.NativeResolution;
+        Vector2 nativeResolution;
+        nativeResolution = DB.NativeResolution;
         float screenWidth = Screen.width;
         float screenHeight = Screen.height;
-        float aspect = (float)screenWidth / (float)screenHeight;
+        float aspect = screenWidth / screenHeight;
         Vector3 offset = Vector3.zero;
 
-        if (aspect < viewnamesize.x / viewnamesize.y)
+        if (aspect < nativeResolution.x / nativeResolution.y)
         {
             //This indicates the screen is taller than the aspect
             print("screen is taller");
-            DB._guiScaleFactor = (Screen.width / viewnamesize.x);
+            DB._guiScaleFactor = (Screen.width / nativeResolution.x);
             DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + aspect.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
 
-            offset.y += (Screen.height - viewnamesize.y * DB._guiScaleFactor) * 0.5f;
+            offset.y += (Screen.height - nativeResolution.y * DB._guiScaleFactor) * 0.5f;
         }
         else
         {
             //This indicates the screen is wider than the aspect.
             print("screen is wider");
-            DB._guiScaleFactor = Screen.height / viewnamesize.y;
+            DB._guiScaleFactor = Screen.height / nativeResolution.y;
             DB.Set_Session("guiScaleFactor", DB._guiScaleFactor.ToString());
             print("aspect:=" + aspect.ToString());
             print("_guiScaleFactor:=" + DB._guiScaleFactor.ToString());
-            offset.x += (Screen.width - viewnamesize.x * DB._guiScaleFactor) * 0.5f;
+            offset.x += (Screen.width - nativeResolution.x * DB._guiScaleFactor) * 0.5f;
         }
         //Vector3 offset: Isn't used in rest this example, doesn't produce any change in this example.
 
@@ -344,8 +344,7 @@ public class Marketing : WebView {
         }
 
         Label_maxmake.GetComponent<Text>().text = "最大产能：" + max_make.ToString();
-        string showmaxsale = "最大销售能力：" + max_sales.ToString();
-        Label_maxsale.GetComponent<Text>().text = showmaxsale;
+        Label_maxsale.GetComponent<Text>().text = "最大销售能力：" + max_sales.ToString();
         SetProgress(now_sales, (max_make < max_sales ? max_make : max_sales));
     }
 
@@ -659,7 +658,7 @@ public class Marketing : WebView {
         float w = float.Parse(System.Convert.ToString(126 * DB.Get_GuiScaleFactor()));
         float h = float.Parse(System.Convert.ToString(133.5 * DB.Get_GuiScaleFactor()));
         //产生实例
-        GameObject myPrefab = Instantiate(playerprefab, position, Quaternion.AngleAxis(yangle, Vector3.up)) as GameObject;
+        GameObject myPrefab = Instantiate(playerprefab, position, Quaternion.AngleAxis(yangle, Vector3.up));
         myPrefab.transform.parent = GameObject.Find(bagname).transform;
         myPrefab.name = System.Guid.NewGuid().ToString();                           //产生唯一编码      
         myPrefab.transform.localPosition = position;                                //相对按钮位置

@@ -42,7 +42,7 @@ public class Company : MonoBehaviour {
 	public static Dictionary<string, string> form_parameters = new Dictionary<string, string>();//定义名为form_parameters的字典数组，用于存setform数据
 	// Use this for initialization
 	void Start () {
-		string sVersion = DB.useruid();//用户标识符
+		string useruid = DB.useruid();//用户标识符
 
 		bdefaultdesc1 = true;
 		bdefaultdesc2 = true;
@@ -161,15 +161,13 @@ public class Company : MonoBehaviour {
 
 	public string CompanyToStr(TCompany c)
 	{
-		string s;
-		s = "{\"companyname\":\"" + c.companyname
+		return "{\"companyname\":\"" + c.companyname
 		+ "\",\"iyear\":\"" + c.iyear
 		+ "\",\"compuid\":\"" + c.compuid
 		+ "\",\"gameuid\":\"" + c.gameuid 
 		+ "\",\"teamname\":\"" + c.teamname 
 		+ "\",\"role\":\"" + c.role 
 		+ "\",\"index\":\"" + c.index + "\"}";
-		return s;
 
 	}
     public void SetComp1(string value)
@@ -496,7 +494,7 @@ public class Company : MonoBehaviour {
 
 	public void ShowToastUI(string str,Transform trans)
     {
-		GameObject InstToast = Instantiate(Toast, null, true) as GameObject;
+		GameObject InstToast = Instantiate(Toast, null, true);
 		InstToast.transform.parent = trans;
 		InstToast.transform.localScale = Vector3.one;
 		InstToast.transform.localPosition = Vector3.zero;
@@ -511,7 +509,7 @@ public class Company : MonoBehaviour {
 
 	public bool ShowMessageBox(string message, Transform trans, string ProcessId)
 	{
-		GameObject DialogBox = Instantiate(Confirm, null, true) as GameObject;
+		GameObject DialogBox = Instantiate(Confirm, null, true);
 		DialogBox.GetComponent<ConfirmBox>().SetProcessId(ProcessId);
 		DialogBox.transform.parent = trans;
 		DialogBox.transform.localScale = Vector3.one;
