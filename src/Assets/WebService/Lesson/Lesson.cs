@@ -39,7 +39,7 @@ public partial class Lesson : MonoBehaviour
 
     private DepartmentModel _Model()
     {
-        return (DepartmentModel)GameObject.Find("Main Camera").GetComponent<DepartmentModel>();
+        return GameObject.Find("Main Camera").GetComponent<DepartmentModel>();
     }
 
     public  void UpdateQrCode(string QRSting)

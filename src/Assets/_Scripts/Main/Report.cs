@@ -245,13 +245,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
                 DB.Set_Session("BankJournal@" + iyear, value);
                 SetView_BankJournal(value);
 
@@ -263,13 +263,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		        DB.Set_Session("Declog@" + iyear, value);
                 SetView_DecLog(value);
 
@@ -283,13 +283,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		         DB.Set_Session("GLBalance@" + iyear, value);
                 SetView_GLBalance(value);
 
@@ -302,13 +302,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		         DB.Set_Session("GLChange@" + iyear, value);
                 SetView_GLChange(value);
 	    		}
