@@ -107,14 +107,14 @@ public class UGUIOnClick : MonoBehaviour {
     /////////////////////////////////////////////地图对话框
     public void Onbtn_HideDialog()
     {
-        GameObject gmanimal = GameObject.Find("Dialog");
-        gmanimal.transform.SetSiblingIndex(GameObject.Find("Image_map").transform.GetSiblingIndex()-1);
+        GameObject dialog = GameObject.Find("Dialog");
+        dialog.transform.SetSiblingIndex(GameObject.Find("Image_map").transform.GetSiblingIndex()-1);
     }
 
     public void Onbtn_ShowDialog()
     {
-        GameObject gmanimal = GameObject.Find("Dialog");
-        gmanimal.transform.SetSiblingIndex(GameObject.Find("china_clickarea").transform.GetSiblingIndex() + 1);
+        GameObject dialog = GameObject.Find("Dialog");
+        dialog.transform.SetSiblingIndex(GameObject.Find("china_clickarea").transform.GetSiblingIndex() + 1);
     }
 
 }

@@ -412,23 +412,23 @@ public class Sales : MonoBehaviour
     private void viewbids(string bidsuid)
     {
         int currentmake1 = 0;
-        int raw1 = 0;
+        int soldqty = 0;
         if (DB.Get_SessionDefault("Province", "P1").Equals("P1"))
         {
             currentmake1 = int.Parse(DB.Get_SessionMake1());
-            raw1 = int.Parse(DB.Get_SessionSale1());
+            soldqty = int.Parse(DB.Get_SessionSale1());
 
         }
         else if (DB.Get_SessionDefault("Province", "P1").Equals("P2"))
         {
             currentmake1 = int.Parse(DB.Get_SessionMake2());
-            raw1 = int.Parse(DB.Get_SessionSale2());
+            soldqty = int.Parse(DB.Get_SessionSale2());
 
         }
         else if (DB.Get_SessionDefault("Province", "P1").Equals("P3"))
         {
             currentmake1 = int.Parse(DB.Get_SessionMake3());
-            raw1 = int.Parse(DB.Get_SessionSale3());
+            soldqty = int.Parse(DB.Get_SessionSale3());
 
         }
 
@@ -487,7 +487,7 @@ public class Sales : MonoBehaviour
         BidsVouch.transform.Find("SalesOrder/Text_accept").GetComponent<Text>().text = (float.Parse(BidsVouch.transform.Find("SalesOrder/Text_pric").GetComponent<Text>().text) * float.Parse(BidsVouch.transform.Find("SalesOrder/Text_qty").GetComponent<Text>().text) * 0.4).ToString("###########.##");
 
         //如果玩家的产量高于当前的生产能力切已经销售的产能，那么接标按钮无法使用
-        if ((raw1 + int.Parse(thebidqty)) > currentmake1)
+        if ((soldqty + int.Parse(thebidqty)) > currentmake1)
         {
             GameObject.Find("Canvas/Image_ViewBids/SalesOrder/Button_ok").SetActive(false);
         }
@@ -496,7 +496,7 @@ public class Sales : MonoBehaviour
             //判定销售是否超过最大产能
             int n = 0;
             n = int.Parse(DB.Get_Session("salemax"));
-            if ((raw1 + int.Parse(thebidqty)) > n)
+            if ((soldqty + int.Parse(thebidqty)) > n)
             {
                 GameObject.Find("Canvas/Image_ViewBids/SalesOrder/Button_ok").SetActive(false);
             }

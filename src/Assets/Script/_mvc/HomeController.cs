@@ -124,10 +124,10 @@ public class HomeController : MonoBehaviour
                     break;
                 case "Get_RankingList":
                     print("解析数据，跟踪...." + Method + "===" + resultdata);
-                    string t2_tmp = Util.UnicodeToString(JsonMapper.ToObject(resultdata)["data"].ToJson());
-                    print("RankingList=" + t2_tmp);
-                    model.RankingList = t2_tmp;
-                    DB.Set_Session("RankingList", t2_tmp);
+                    string rankinglist = Util.UnicodeToString(JsonMapper.ToObject(resultdata)["data"].ToJson());
+                    print("RankingList=" + rankinglist);
+                    model.RankingList = rankinglist;
+                    DB.Set_Session("RankingList", rankinglist);
                     break;
                 case "Get_ProductMarket":
                     print("解析数据，跟踪...." + Method + "===" + resultdata);

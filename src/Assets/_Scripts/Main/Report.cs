@@ -529,32 +529,32 @@ public class Report : WebView
 
             for (int i = 0; i < len; i++)
             {
-                GameObject t_GameObject1_1 = GameObject.Instantiate(Row3, thepos, Quaternion.AngleAxis(theAngle, Vector3.up));
+                GameObject row = GameObject.Instantiate(Row3, thepos, Quaternion.AngleAxis(theAngle, Vector3.up));
                 
-                t_GameObject1_1.transform.parent = Table.transform;//记住名称，转成GameObject或Transform
+                row.transform.parent = Table.transform;//记住名称，转成GameObject或Transform
                 string[] tArray = strArray[i].Split('|');
-               t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>().text = tArray[0];
-                t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+               row.transform.Find("Cell1").GetComponent<Text>().text = tArray[0];
+                row.transform.Find("Cell1").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 if (tArray.Length < 2)
                 {
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().text = "";
+                    row.transform.Find("Cell2").GetComponent<Text>().text = "";
                 }
                 else
                 {
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[1])); ;
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+                    row.transform.Find("Cell2").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[1])); ;
+                    row.transform.Find("Cell2").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 }
 
                 if (tArray.Length < 3)
                 {
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().text = "";
+                    row.transform.Find("Cell3").GetComponent<Text>().text = "";
                 }
                 else
                 { 
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[2]))+"      ";      
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+                    row.transform.Find("Cell3").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[2]))+"      ";      
+                    row.transform.Find("Cell3").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 }
-                SetUnderline(t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>());  
+                SetUnderline(row.transform.Find("Cell1").GetComponent<Text>());  
             }
 
         }
