@@ -132,8 +132,7 @@ public class Note : WebView
         else
         {
             JsonData jd = JsonMapper.ToObject(resultdata);
-            string vv = jd["code"].ToString();
-            if (vv != "0")
+            if (jd["code"].ToString() != "0")
             {
                 print(Method + ":" + jd["message"].ToString());
             }

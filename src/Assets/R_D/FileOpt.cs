@@ -29,8 +29,7 @@ public class FileOpt : MonoBehaviour {
 				int len = (int) sr.Length;
 				var buffer = new byte[len];
 				var rnum = sr.Read(buffer, 0, buffer.Length);
-				var results = System.Text.Encoding.UTF8.GetString(buffer);
-				dataholder = results;
+				dataholder = System.Text.Encoding.UTF8.GetString(buffer);
 				sr.Close();
 			}
 		}

@@ -742,9 +742,7 @@ public partial class DepartmentModel : WebView
         }
 
 
-        float reslut = totalspace - usedpace;
-
-        return reslut.ToString();
+        return (totalspace - usedpace).ToString();
 
     }
 

@@ -115,9 +115,8 @@ public class WebBrowser : MonoBehaviour {
         string s = "/";
 
         XmlNode xn = doc.SelectSingleNode(s);
-        string lyricCode = xn.InnerText;
 
-        AfterQuery(Method, lyricCode);
+        AfterQuery(Method, xn.InnerText);
     }
 
     public virtual void AfterQuery(string Method, string v)

@@ -95,8 +95,7 @@ public class HomeController : MonoBehaviour
                     break;
                 case "Get_LessonName":
                     print("解析数据，跟踪...." + Method + "===" + resultdata);
-                    string name_tmp = Util.UnicodeToString(JsonMapper.ToObject(resultdata)["data"].ToJson());
-                    model.Lessonname = name_tmp;
+                    model.Lessonname = Util.UnicodeToString(JsonMapper.ToObject(resultdata)["data"].ToJson());
                     break;
                 case "Get_Competitive":
                     print("解析数据，跟踪...." + Method + "===" + resultdata);
