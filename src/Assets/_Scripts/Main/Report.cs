@@ -245,13 +245,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
                 DB.Set_Session("BankJournal@" + iyear, value);
                 SetView_BankJournal(value);
 
@@ -263,13 +263,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		        DB.Set_Session("Declog@" + iyear, value);
                 SetView_DecLog(value);
 
@@ -283,13 +283,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		         DB.Set_Session("GLBalance@" + iyear, value);
                 SetView_GLBalance(value);
 
@@ -302,13 +302,13 @@ public class Report : WebView
 				print("resultdata="+resultdata);
 			}else{
 				if (resultdata.Contains("code")) {
-		            if (((JsonData)resultjson["code"]).ToString().Equals("1")){         
-		              print( "message="+((JsonData)resultjson["message"]).ToString());
+		            if (resultjson["code"].ToString().Equals("1")){         
+		              print( "message="+resultjson["message"].ToString());
 		              return; 
 		            }else{}
 		        }	
 				
-				string value= ((JsonData)resultjson["data"]).ToString();
+				string value= resultjson["data"].ToString();
 		         DB.Set_Session("GLChange@" + iyear, value);
                 SetView_GLChange(value);
 	    		}
@@ -529,32 +529,32 @@ public class Report : WebView
 
             for (int i = 0; i < len; i++)
             {
-                GameObject t_GameObject1_1 = GameObject.Instantiate(Row3, thepos, Quaternion.AngleAxis(theAngle, Vector3.up));
+                GameObject row = GameObject.Instantiate(Row3, thepos, Quaternion.AngleAxis(theAngle, Vector3.up));
                 
-                t_GameObject1_1.transform.parent = Table.transform;//记住名称，转成GameObject或Transform
+                row.transform.parent = Table.transform;//记住名称，转成GameObject或Transform
                 string[] tArray = strArray[i].Split('|');
-               t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>().text = tArray[0];
-                t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+               row.transform.Find("Cell1").GetComponent<Text>().text = tArray[0];
+                row.transform.Find("Cell1").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 if (tArray.Length < 2)
                 {
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().text = "";
+                    row.transform.Find("Cell2").GetComponent<Text>().text = "";
                 }
                 else
                 {
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[1])); ;
-                    t_GameObject1_1.transform.Find("Cell2").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+                    row.transform.Find("Cell2").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[1])); ;
+                    row.transform.Find("Cell2").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 }
 
                 if (tArray.Length < 3)
                 {
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().text = "";
+                    row.transform.Find("Cell3").GetComponent<Text>().text = "";
                 }
                 else
                 { 
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[2]))+"      ";      
-                    t_GameObject1_1.transform.Find("Cell3").GetComponent<Text>().alignment = TextAnchor.UpperRight;
+                    row.transform.Find("Cell3").GetComponent<Text>().text = string.Format("{0:N}", Convert.ToDecimal(tArray[2]))+"      ";      
+                    row.transform.Find("Cell3").GetComponent<Text>().alignment = TextAnchor.UpperRight;
                 }
-                SetUnderline(t_GameObject1_1.transform.Find("Cell1").GetComponent<Text>());  
+                SetUnderline(row.transform.Find("Cell1").GetComponent<Text>());  
             }
 
         }
