@@ -245,7 +245,7 @@ public class Note : WebView
         int pCount = Detail.Count;
         for (int i = 0; i < pCount; i++)
         {
-            GameObject Empty = (GameObject)GameObject.Instantiate(playerprefab, pos, Quaternion.AngleAxis(rotate, Vector3.up));
+            GameObject Empty = GameObject.Instantiate(playerprefab, pos, Quaternion.AngleAxis(rotate, Vector3.up));
 
             string p = "Canvas/Background/Scroll View/Viewport/Content";
 

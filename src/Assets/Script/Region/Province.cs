@@ -903,8 +903,8 @@ public class Province: WebView
 		Debug.Log(Method+"-->data:="+resultdata);
 		string result="";
 		LitJson.JsonData json = LitJson.JsonMapper.ToObject(resultdata);
-		if(((JsonData)json["code"]).ToString()!="0"){
-			print (((JsonData)json["message"]).ToString());
+		if(json["code"].ToString()!="0"){
+			print (json["message"].ToString());
 		}
 		else
 		{
@@ -912,112 +912,112 @@ public class Province: WebView
 
 				if(Method.Equals("Get_DecValues"))
 				{
-	                DB.Set_Session("Sales1", ((JsonData)json["data"]["Sales1"]).ToString());
-	                DB.Set_Session("Sales2", ((JsonData)json["data"]["Sales2"]).ToString());
-	                DB.Set_Session("Sales3", ((JsonData)json["data"]["Sales3"]).ToString());
-	                DB.Set_Session("Shop", ((JsonData)json["data"]["Shop"]).ToString());
-					string tmpshop1 = ((JsonData)json["data"]["Shop1"]).ToString();
+	                DB.Set_Session("Sales1", json["data"]["Sales1"].ToString());
+	                DB.Set_Session("Sales2", json["data"]["Sales2"].ToString());
+	                DB.Set_Session("Sales3", json["data"]["Sales3"].ToString());
+	                DB.Set_Session("Shop", json["data"]["Shop"].ToString());
+					string tmpshop1 = json["data"]["Shop1"].ToString();
 					if(tmpshop1.Equals("0")){
 					}
 	                DB.Set_Session("Shop1", tmpshop1);
-	                DB.Set_Session("Shop2", ((JsonData)json["data"]["Shop2"]).ToString());
-	                DB.Set_Session("Shop3", ((JsonData)json["data"]["Shop3"]).ToString());
-	                DB.Set_Session("Make1", ((JsonData)json["data"]["Make1"]).ToString());
-	                DB.Set_Session("Make2", ((JsonData)json["data"]["Make2"]).ToString());
-	                DB.Set_Session("Make3", ((JsonData)json["data"]["Make3"]).ToString());
-	                DB.Set_Session("Price1", ((JsonData)json["data"]["Price1"]).ToString());
-	                DB.Set_Session("Price2", ((JsonData)json["data"]["Price2"]).ToString());
-	                DB.Set_Session("Price3", ((JsonData)json["data"]["Price3"]).ToString());
+	                DB.Set_Session("Shop2", json["data"]["Shop2"].ToString());
+	                DB.Set_Session("Shop3", json["data"]["Shop3"].ToString());
+	                DB.Set_Session("Make1", json["data"]["Make1"].ToString());
+	                DB.Set_Session("Make2", json["data"]["Make2"].ToString());
+	                DB.Set_Session("Make3", json["data"]["Make3"].ToString());
+	                DB.Set_Session("Price1", json["data"]["Price1"].ToString());
+	                DB.Set_Session("Price2", json["data"]["Price2"].ToString());
+	                DB.Set_Session("Price3", json["data"]["Price3"].ToString());
 					
 					if(resultdata.ToUpper().IndexOf("RentPlant".ToUpper())>0){
-						DB.Set_Session("RentPlant", ((JsonData)json["data"]["RentPlant"]).ToString());
+						DB.Set_Session("RentPlant", json["data"]["RentPlant"].ToString());
 					}
 					if(resultdata.ToUpper().IndexOf("PurchasePlant".ToUpper())>0){
-						DB.Set_Session("PurchasePlant", ((JsonData)json["data"]["PurchasePlant"]).ToString());
+						DB.Set_Session("PurchasePlant", json["data"]["PurchasePlant"].ToString());
 					}
 					if(resultdata.ToUpper().IndexOf("Plantquantity".ToUpper())>0){
-						DB.Set_Session("Plantquantity", ((JsonData)json["data"]["Plantquantity"]).ToString());
+						DB.Set_Session("Plantquantity", json["data"]["Plantquantity"].ToString());
 					}
 					if(resultdata.ToUpper().IndexOf("Salary".ToUpper())>0){
-						DB.Set_Session("Salary", ((JsonData)json["data"]["Salary"]).ToString());
+						DB.Set_Session("Salary", json["data"]["Salary"].ToString());
 					}
 					if(resultdata.ToUpper().IndexOf("Performance".ToUpper())>0){
-						DB.Set_Session("Performance", ((JsonData)json["data"]["Performance"]).ToString());
+						DB.Set_Session("Performance", json["data"]["Performance"].ToString());
 					}
 				
 					if(resultdata.ToUpper().IndexOf("GL_1002\"".ToUpper())>0){
-						DB.Set_Session("GL_1002", ((JsonData)json["data"]["GL_1002"]).ToString());
+						DB.Set_Session("GL_1002", json["data"]["GL_1002"].ToString());
 					}
 					if(resultdata.IndexOf("GL_1131\"")>0){
-						DB.Set_Session("GL_1131", ((JsonData)json["data"]["GL_1131"]).ToString());
+						DB.Set_Session("GL_1131", json["data"]["GL_1131"].ToString());
 					}
 					if(resultdata.IndexOf("GL_1211")>0){
-						DB.Set_Session("GL_1211", ((JsonData)json["data"]["GL_1211"]).ToString());
+						DB.Set_Session("GL_1211", json["data"]["GL_1211"].ToString());
 					}
 					if(resultdata.IndexOf("GL_1243\"")>0){
-						DB.Set_Session("GL_1243", ((JsonData)json["data"]["GL_1243"]).ToString());
+						DB.Set_Session("GL_1243", json["data"]["GL_1243"].ToString());
 					}
 					if(resultdata.IndexOf("GL_1501\"")>0){
-						DB.Set_Session("GL_1501", ((JsonData)json["data"]["GL_1501"]).ToString());
+						DB.Set_Session("GL_1501", json["data"]["GL_1501"].ToString());
 					}
 					if(resultdata.IndexOf("GL_150101\"")>0){
-						DB.Set_Session("GL_150101", ((JsonData)json["data"]["GL_150101"]).ToString());
+						DB.Set_Session("GL_150101", json["data"]["GL_150101"].ToString());
 					}
 					if(resultdata.IndexOf("GL_150102\"")>0){
-						DB.Set_Session("GL_150102", ((JsonData)json["data"]["GL_150102"]).ToString());
+						DB.Set_Session("GL_150102", json["data"]["GL_150102"].ToString());
 					}
 					if(resultdata.IndexOf("GL_2121\"")>0){
-						DB.Set_Session("GL_2121", ((JsonData)json["data"]["GL_2121"]).ToString());
+						DB.Set_Session("GL_2121", json["data"]["GL_2121"].ToString());
 					}
 					if(resultdata.IndexOf("GL_3101\"")>0){
-						DB.Set_Session("GL_3101", ((JsonData)json["data"]["GL_3101"]).ToString());
+						DB.Set_Session("GL_3101", json["data"]["GL_3101"].ToString());
 					}
 					if(resultdata.IndexOf("GL_3131\"")>0){
-						DB.Set_Session("GL_3131", ((JsonData)json["data"]["GL_3131"]).ToString());
+						DB.Set_Session("GL_3131", json["data"]["GL_3131"].ToString());
 					}
 					if(resultdata.IndexOf("GL_4101\"")>0){
-						DB.Set_Session("GL_4101", ((JsonData)json["data"]["GL_4101"]).ToString());
+						DB.Set_Session("GL_4101", json["data"]["GL_4101"].ToString());
 					}
 					if(resultdata.IndexOf("GL_4105\"")>0){
-						DB.Set_Session("GL_4105", ((JsonData)json["data"]["GL_4105"]).ToString());
+						DB.Set_Session("GL_4105", json["data"]["GL_4105"].ToString());
 					}
 					if(resultdata.IndexOf("GL_5101\"")>0){
-						DB.Set_Session("GL_5101", ((JsonData)json["data"]["GL_5101"]).ToString());
+						DB.Set_Session("GL_5101", json["data"]["GL_5101"].ToString());
 					}
 					if(resultdata.IndexOf("GL_5501\"")>0){
-						DB.Set_Session("GL_5501", ((JsonData)json["data"]["GL_5501"]).ToString());
+						DB.Set_Session("GL_5501", json["data"]["GL_5501"].ToString());
 					}
 					if(resultdata.IndexOf("GL_5502\"")>0){
-						DB.Set_Session("GL_5502", ((JsonData)json["data"]["GL_5502"]).ToString());
+						DB.Set_Session("GL_5502", json["data"]["GL_5502"].ToString());
 					}
 					if(resultdata.IndexOf("GL_5503\"")>0){
-						DB.Set_Session("GL_5503", ((JsonData)json["data"]["GL_5503"]).ToString());
+						DB.Set_Session("GL_5503", json["data"]["GL_5503"].ToString());
 					}
-	                DB.Set_Session("Research1", ((JsonData)json["data"]["Research1"]).ToString());
-	                DB.Set_Session("Research2", ((JsonData)json["data"]["Research2"]).ToString());
-	                DB.Set_Session("Research3", ((JsonData)json["data"]["Research3"]).ToString());
+	                DB.Set_Session("Research1", json["data"]["Research1"].ToString());
+	                DB.Set_Session("Research2", json["data"]["Research2"].ToString());
+	                DB.Set_Session("Research3", json["data"]["Research3"].ToString());
 
-	                DB.Set_Session("Device1quantity", ((JsonData)json["data"]["Device1quantity"]).ToString());
-	                DB.Set_Session("Device2quantity", ((JsonData)json["data"]["Device2quantity"]).ToString());
-	                DB.Set_Session("Device3quantity", ((JsonData)json["data"]["Device3quantity"]).ToString());
+	                DB.Set_Session("Device1quantity", json["data"]["Device1quantity"].ToString());
+	                DB.Set_Session("Device2quantity", json["data"]["Device2quantity"].ToString());
+	                DB.Set_Session("Device3quantity", json["data"]["Device3quantity"].ToString());
 
-	                DB.Set_Session("cutprice", ((JsonData)json["data"]["cutprice"]).ToString());
-	                DB.Set_Session("DM", ((JsonData)json["data"]["DM"]).ToString());
-	                DB.Set_Session("NewsPaper", ((JsonData)json["data"]["NewsPaper"]).ToString());
-	                DB.Set_Session("TV", ((JsonData)json["data"]["TV"]).ToString());
-	                DB.Set_Session("BUS", ((JsonData)json["data"]["BUS"]).ToString());
-	                DB.Set_Session("Baidu", ((JsonData)json["data"]["Baidu"]).ToString());
-	                DB.Set_Session("Youku", ((JsonData)json["data"]["Youku"]).ToString());
-	                DB.Set_Session("EShop", ((JsonData)json["data"]["EShop"]).ToString());
-	                DB.Set_Session("Taobao", ((JsonData)json["data"]["Taobao"]).ToString());
-	                DB.Set_Session("Agent", ((JsonData)json["data"]["Agent"]).ToString());
+	                DB.Set_Session("cutprice", json["data"]["cutprice"].ToString());
+	                DB.Set_Session("DM", json["data"]["DM"].ToString());
+	                DB.Set_Session("NewsPaper", json["data"]["NewsPaper"].ToString());
+	                DB.Set_Session("TV", json["data"]["TV"].ToString());
+	                DB.Set_Session("BUS", json["data"]["BUS"].ToString());
+	                DB.Set_Session("Baidu", json["data"]["Baidu"].ToString());
+	                DB.Set_Session("Youku", json["data"]["Youku"].ToString());
+	                DB.Set_Session("EShop", json["data"]["EShop"].ToString());
+	                DB.Set_Session("Taobao", json["data"]["Taobao"].ToString());
+	                DB.Set_Session("Agent", json["data"]["Agent"].ToString());
 	
-	                DB.Set_Session("Opportunity1", ((JsonData)json["data"]["maxOpportunity1"]).ToString());
-	                DB.Set_Session("upt1", ((JsonData)json["data"]["maxupt1"]).ToString());
-					DB.Set_Session("maxsales1", ((JsonData)json["data"]["maxsales1"]).ToString());
-	                DB.Set_Session("bidlistcount", ((JsonData)json["data"]["maxbidlistcount"]).ToString());
-	                DB.Set_Session("userlevel", ((JsonData)json["data"]["userlevel"]).ToString());
-	                DB.Set_Session("income", ((JsonData)json["data"]["income"]).ToString());
+	                DB.Set_Session("Opportunity1", json["data"]["maxOpportunity1"].ToString());
+	                DB.Set_Session("upt1", json["data"]["maxupt1"].ToString());
+					DB.Set_Session("maxsales1", json["data"]["maxsales1"].ToString());
+	                DB.Set_Session("bidlistcount", json["data"]["maxbidlistcount"].ToString());
+	                DB.Set_Session("userlevel", json["data"]["userlevel"].ToString());
+	                DB.Set_Session("income", json["data"]["income"].ToString());
 	                
 	                DB.SaveYearSession(DB.GateYear());
 		
@@ -1636,8 +1636,8 @@ public class Province: WebView
             print("BidsList=" + BidsList + "(" + JsonBids.Count.ToString() + ")");//标书个数
             if (bid_index < JsonBids.Count)
             {
-                int quantity = int.Parse(((JsonData)JsonBids[bid_index])["quantity"].ToString());
-                string biduid = ((JsonData)JsonBids[bid_index])["biduid"].ToString();
+                int quantity = int.Parse(JsonBids[bid_index]["quantity"].ToString());
+                string biduid = JsonBids[bid_index]["biduid"].ToString();
                 CreateNewGoldbag2(anchor.name, biduid, quantity);
                 print("NextGoldbag=" + bag_index.ToString() + " | " + bid_index.ToString() + "=" + quantity + " @" + System.DateTime.Now.ToString());
             }
@@ -1679,9 +1679,9 @@ public class Province: WebView
                     JsonBids = LitJson.JsonMapper.ToObject(BidsList);
                     if (bid_index < JsonBids.Count)
                     {
-                        int quantity = int.Parse(((JsonData)JsonBids[bid_index])["quantity"].ToString());
-                        string biduid = ((JsonData)JsonBids[bid_index])["biduid"].ToString();
-                        string questionuid = ((JsonData)JsonBids[bid_index])["questionuid"].ToString();
+                        int quantity = int.Parse(JsonBids[bid_index]["quantity"].ToString());
+                        string biduid = JsonBids[bid_index]["biduid"].ToString();
+                        string questionuid = JsonBids[bid_index]["questionuid"].ToString();
                         CreateNewGoldbag3(anchor.name, biduid, quantity, questionuid);
                         this.bid_index++;
                     }
@@ -1757,9 +1757,9 @@ public class Province: WebView
         string questionuid = "";
         for (int i = 0; i < jsonbid.Count; i++)
         {
-            if (((JsonData)jsonbid[i])["biduid"].ToString().Equals(bidsuid))
+            if (jsonbid[i]["biduid"].ToString().Equals(bidsuid))
             {
-                questionuid = ((JsonData)jsonbid[i])["questionuid"].ToString();
+                questionuid = jsonbid[i]["questionuid"].ToString();
             }
         }
         print("我选了：" + questionuid);
@@ -1768,7 +1768,7 @@ public class Province: WebView
         if (result.Length > 0)
         {
             JsonData jsonquestion = JsonMapper.ToObject(result);
-            string answer1value = ((JsonData)jsonquestion["answer1value"]).ToString();
+            string answer1value = jsonquestion["answer1value"].ToString();
             print("我的回答：" + answer1value);
             if ((int)float.Parse(answer1value) > 0)
             {
@@ -1794,16 +1794,16 @@ public class Province: WebView
         string questionuid = "";
         for (int i = 0; i < jsonbid.Count; i++)
         {
-            if (((JsonData)jsonbid[i])["biduid"].ToString().Equals(bidsuid))
+            if (jsonbid[i]["biduid"].ToString().Equals(bidsuid))
             {
-                questionuid = ((JsonData)jsonbid[i])["questionuid"].ToString();
+                questionuid = jsonbid[i]["questionuid"].ToString();
             }
         }
         string result = DB.Get_SessionDefault(questionuid, "");
         if (result.Length > 0)
         {
             JsonData jsonquestion = JsonMapper.ToObject(result);
-            string answer2value = ((JsonData)jsonquestion["answer2value"]).ToString();
+            string answer2value = jsonquestion["answer2value"].ToString();
             if ((int)float.Parse(answer2value) > 0)
             {
                 AcceptBids();
@@ -2052,9 +2052,9 @@ public class Province: WebView
         string quantity = "0";
         for (int i = 0; i < jd.Count; i++)
         {
-            if (((JsonData)jd[i])["biduid"].ToString().Equals(bidsuid))
+            if (jd[i]["biduid"].ToString().Equals(bidsuid))
             {
-                quantity = ((JsonData)jd[i])["quantity"].ToString();
+                quantity = jd[i]["quantity"].ToString();
             }
         }
         quantity = quantity.Substring(quantity.IndexOf(":") + 1);

@@ -119,7 +119,7 @@ public class ListItemView : WebView
         {
             for (int i = 0; i < taskcount; i++)
             {
-                GameObject NewListItem = GameObject.Instantiate(playerprefab, startpos, Quaternion.AngleAxis(angle, Vector3.up)) as GameObject;
+                GameObject NewListItem = GameObject.Instantiate(playerprefab, startpos, Quaternion.AngleAxis(angle, Vector3.up));
                 string listframeobjpath = "Canvas/Background/Scroll View/Viewport/Content";
                 
                 NewListItem.transform.parent = listframeobj.transform;
