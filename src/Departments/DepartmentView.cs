@@ -18,7 +18,6 @@ public class DepartmentView : MonoBehaviour {
 	void Awake() {
         print("gameuid=" + DB.gameuid() + ",useruid=" + DB.useruid());
 
-        //L3
         _Model().OnLoan1Change += SetNowLoan1;
         _Model().OnLoan2Change += SetNowLoan2;
         _Model().OnLoan3Change += SetNowLoan3;
@@ -39,14 +38,12 @@ public class DepartmentView : MonoBehaviour {
         _Model().OnCreditnetChange += SetCreditBalance_Loan2;
         _Model().OnCreditnetChange += SetCreditBalance_Loan3;
 
-        //L4-product1
         _Model().OnRentPlantChange += SetNowRentPlant;
         _Model().OnRentPlantAddChange += SetAddRentPlant;
 
         _Model().OnPurchasePlantChange += SetNowPurchasePlant;
         _Model().OnPurchasePlantAddChange += SetAddPurchasePlant;
 
-        //L5-product2
         _Model().OnRentDevice1Change += SetNowRentDevice1;
         _Model().OnRentDevice1Change += SetPlantBalance_RentDevice1;
         _Model().OnRentDevice1AddChange += SetAddRentDevice1;
@@ -78,7 +75,6 @@ public class DepartmentView : MonoBehaviour {
         _Model().OnPurchaseRaw2Change += SetNowRaw2Purchase;
         _Model().OnPurchaseRaw2AddChange += SetAddRaw2Purchase;
 
-        //L6
         
         _Model().OnDeviceCapacity1Change += SetCapacity1Balance_View;
         _Model().OnDeviceCapacity2Change += SetCapacity2Balance_View;
@@ -116,7 +112,6 @@ public class DepartmentView : MonoBehaviour {
 
         _Model().OnRawChange += CalMaxmake; //注册原材料影响产能的事件
 
-        //L7
         _Model().OnPrice1AddChange += SetAddPrice1;
         _Model().OnPrice1Change += SetPrice1;
 
@@ -126,7 +121,6 @@ public class DepartmentView : MonoBehaviour {
         _Model().OnPrice3AddChange += SetAddPrice3;
         _Model().OnPrice3Change += SetPrice3;
 
-        //L8 research
         _Model().OnNewDecnameChange += SetDecFront;  //设置当前活动的决策frame，就要设置相应的最大值
 
         _Model().OnCommandChange += ExecCommand; //执行决策指令
@@ -151,10 +145,8 @@ public class DepartmentView : MonoBehaviour {
         _Model().OnResearch3AddChange += SetAddResearch3;
         _Model().OnResearch3Change += SetResearch3;
 
-        //L9
         _Model().OnPerformanceAddChange += SetAddPerformance;
         _Model().OnPerformanceChange += SetPerformance;
-        //L13
         _Model().OnSalaryAddChange += SetAddSalary;
         _Model().OnSalaryChange += SetSalary;
         _Model().OnGateYearChange += SetGateYear;//Closeyear
@@ -168,7 +160,6 @@ public class DepartmentView : MonoBehaviour {
         _Model().OnSpaceNetChange += SetSpaceNet;
         _Model().OnSpaceLimitChange += SetSpaceNet; //更改期初空间后重新计算剩余空间
         _Model().OnSpaceNetChange += SetMaxDevice; //设备设置最大值
-        //L6
         //在更改资金余额后，重新计算设备Maxvalue
         _Model().OnMoneyChange += SetMaxValue;
 
@@ -1415,209 +1406,171 @@ public class DepartmentView : MonoBehaviour {
     }
     public static string DecVouch4P_url(int tab_index, int dec_index)
     {
-        string url = "Canvas/DecOption/Tab" + tab_index + "/right/DecVouch" + Convert.ToString(dec_index);
-        return url;
+        return "Canvas/DecOption/Tab" + tab_index + "/right/DecVouch" + Convert.ToString(dec_index);
     }
     public static string DecRef4P_url(int tab_index, int dec_index)
     {
-        string url = "Canvas/DecOption/Tab" + tab_index + "/left/Decision" + Convert.ToString(dec_index);
-        return url;
+        return "Canvas/DecOption/Tab" + tab_index + "/left/Decision" + Convert.ToString(dec_index);
     }
     public static GameObject T_Desidename(int index)
     {
-        GameObject t_desidename = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Text_desidename");
-        return t_desidename;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Text_desidename");
     }
     public static GameObject T4P_Desidename(int tabindex, int decindex)
     {
-        GameObject t_desidename = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Text_desidename");
-        return t_desidename;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Text_desidename");
     }
     public static GameObject T_TimePercent(int index)
     {
-        GameObject t_timepercent = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/TimePercent");
-        return t_timepercent;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/TimePercent");
     }
     public static GameObject T4P_TimePercent(int tabindex, int decindex)
     {
-        GameObject t_timepercent = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent");
-        return t_timepercent;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent");
     }
     public static GameObject T_Time(int decindex)
     {
-        GameObject t_time = GameObject.Find(DecVouch_url(decindex) + "/Image_blackboard/TimePercent/Image_time/Text_time");
-        return t_time;
+        return GameObject.Find(DecVouch_url(decindex) + "/Image_blackboard/TimePercent/Image_time/Text_time");
     }
     public static Button Button_OK(int decindex)
     {
-        Button button_ok = GameObject.Find(DecVouch_url(decindex) + "/Button_ok").GetComponent<Button>();
-        return button_ok;
+        return GameObject.Find(DecVouch_url(decindex) + "/Button_ok").GetComponent<Button>();
     }
     public static GameObject T4P_Time(int tabindex, int decindex)
     {
-        GameObject t_time = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent/Image_time/Text_time");
-        return t_time;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent/Image_time/Text_time");
     }
     public static GameObject T_Rate(int index)
     {
-        GameObject t_rate = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/TimePercent/Image_rate/Text_rate");
-        return t_rate;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/TimePercent/Image_rate/Text_rate");
     }
     public static GameObject T4P_Rate(int tabindex, int decindex)
     {
-        GameObject t_rate = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent/Image_rate/Text_rate");
-        return t_rate;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/TimePercent/Image_rate/Text_rate");
     }
     public static GameObject T_CompetitivePower(int index)
     {
-        GameObject t_competitivepower = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_power/Text");
-        return t_competitivepower;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_power/Text");
     }
     public static GameObject T4P_CompetitivePower(int tabindex, int decindex)
     {
-        GameObject t_competitivepower = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_power/Text");
-        return t_competitivepower;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_power/Text");
     }
     public static GameObject T_Opportunity(int index)
     {
-        GameObject t_opportunity = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_opportunity/Text");
-        return t_opportunity;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_opportunity/Text");
     }
     public static GameObject T4P_Opportunity(int tabindex, int decindex)
     {
-        GameObject t_opportunity = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_opportunity/Text");
-        return t_opportunity;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_opportunity/Text");
     }
     public static GameObject T_Goodwill(int index)
     {
-        GameObject t_goodwill = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_goodwill/Text");
-        return t_goodwill;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_border/ResourcePara/Button_goodwill/Text");
     }
     public static GameObject T4P_Goodwill(int tabindex, int decindex)
     {
-        GameObject t_goodwill = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_goodwill/Text");
-        return t_goodwill;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_border/ResourcePara/Button_goodwill/Text");
     }
     //获取货币资金模型
 
     public static GameObject T_MoneyBalanceFrame(int index)
     {
-        GameObject t_moneyframe = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_money");
-        return t_moneyframe;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_money");
     }
     public static GameObject T4P_MoneyBalanceFrame(int tabindex, int decindex)
     {
-        GameObject t_moneyframe = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_money");
-        return t_moneyframe;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_money");
     }
     public static GameObject T_MoneyBalance(int index)
     {
-        GameObject t_moneybalance = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_money/Text_moneybalance");
-        return t_moneybalance;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_money/Text_moneybalance");
     }
     public static GameObject T4P_MoneyBalance(int tabindex, int decindex)
     {
-        GameObject t_moneybalance = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_money/Text_moneybalance");
-        return t_moneybalance;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_money/Text_moneybalance");
     }
 
     //厂房资源余额
     public static GameObject T_PlantBalance(int index)
     {
         string url = (DecVouch_url(index) + "/Image_blackboard/Image_plant/Text_plantbalance");
-        GameObject t_plantbalance = GameObject.Find(url);
-        return t_plantbalance;
+        return GameObject.Find(url);
     }
     public static GameObject T4P_PlantBalance(int tabindex, int decindex)
     {
         string url = (DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_plant/Text_plantbalance");
-        GameObject t_plantbalance = GameObject.Find(url);
-        return t_plantbalance;
+        return GameObject.Find(url);
     }
     //设备资源余额
     public static GameObject T_DeviceBalance(int index)
     {
         string url = (DecVouch_url(index) + "/Image_blackboard/Image_device/Text_devicebalance");
-        GameObject t_devicebalance = GameObject.Find(url);
-        return t_devicebalance;
+        return GameObject.Find(url);
     }
     public static GameObject T4P_DeviceBalance(int tabindex, int decindex)
     {
         string url = (DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_device/Text_devicebalance");
-        GameObject t_devicebalance = GameObject.Find(url);
-        return t_devicebalance;
+        return GameObject.Find(url);
     }
     //信用余额
     public static GameObject T_CreditBalance(int index)
     {
         string url = (DecVouch_url(index) + "/Image_blackboard/Image_credit/Text_creditbalance");
-        GameObject t_devicebalance = GameObject.Find(url);
-        return t_devicebalance;
+        return GameObject.Find(url);
     }
     public static GameObject T4P_CreditBalance(int tabindex, int decindex)
     {
         string url = (DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_credit/Text_creditbalance");
-        GameObject t_devicebalance = GameObject.Find(url);
-        return t_devicebalance;
+        return GameObject.Find(url);
     }
     public static GameObject T_RawBalanceFrame(int index)
     {
-        GameObject t_rawframe = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_Raw");
-        return t_rawframe;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_Raw");
     }
     public static GameObject T4P_RawBalanceFrame(int tabindex, int decindex)
     {
-        GameObject t_rawbalance = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_Raw");
-        return t_rawbalance;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_Raw");
     }
     public static GameObject T_RawBalance(int index)
     {
-        GameObject t_rawbalance = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_Raw/Text_Balance");
-        return t_rawbalance;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Image_Raw/Text_Balance");
     }
     //存货余额
 
     public static GameObject T_StockBalance(int index)
     {
-        GameObject t_stockbalance = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_stock");
-        return t_stockbalance;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_stock");
     }
     public static GameObject T4P_RawBalance(int tabindex, int decindex)
     {
-        GameObject t_rawbalance = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_Raw/Text_Balance");
-        return t_rawbalance;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Image_Raw/Text_Balance");
     }
     public static GameObject T_Add(int index)
     {
-        GameObject t_add = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_add");
-        return t_add;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_add");
     }
     public static GameObject T4P_Add(int tabindex, int decindex)
     {
-        GameObject t_add = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Label_value/Text_add");
-        return t_add;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Label_value/Text_add");
     }
     //变化值对象
     public static GameObject T_Change(int index)
     {
-        GameObject t_change = GameObject.Find(DecVouch_url(index) + "/Button_ok/Text_sdvalue");
-        return t_change;
+        return GameObject.Find(DecVouch_url(index) + "/Button_ok/Text_sdvalue");
     }
     public static GameObject T4P_Change(int tabindex, int decindex)
     {
-        GameObject t_change = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Button_ok/Text_sdvalue");
-        return t_change;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Button_ok/Text_sdvalue");
     }
 
     public static GameObject T_Value(int index)
     {
-        GameObject t_value = GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_value");
-        return t_value;
+        return GameObject.Find(DecVouch_url(index) + "/Image_blackboard/Label_value/Text_value");
     }
     public static GameObject T4P_Value(int tabindex, int decindex)
     {
-        GameObject t_value = GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Label_value/Text_value");
-        return t_value;
+        return GameObject.Find(DecVouch4P_url(tabindex, decindex) + "/Image_blackboard/Label_value/Text_value");
     }
     //隐藏对象
     public static void T_TimePercent_hide(int index)

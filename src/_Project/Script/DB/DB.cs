@@ -17,14 +17,12 @@ public class DB : MonoBehaviour {
 	}
 	
 	public static string WebServerUrl(){
-		string result="http://www.lorvalor.com:7788/comm/MG_WebService.asmx";
-		return result;
+		return "http://www.lorvalor.com:7788/comm/MG_WebService.asmx";
 	}
 
     public static string WebDownloadUrl()
     {
-        string result = MakerGameUrl()+"/download/";
-        return result;
+        return MakerGameUrl()+"/download/";
     }
 
     public static string  Cal_CompetitivePower()
@@ -159,8 +157,7 @@ public class DB : MonoBehaviour {
 
 
 	public static string GateToken(){
-		string token= DB.Get_SessionDefault("token","");
-		return token;
+		return DB.Get_SessionDefault("token","");
 	}
 
     public static string  GatePeriod()
@@ -338,8 +335,7 @@ public class DB : MonoBehaviour {
     
     public static string Get_GameUid(){
 
-        string gameuid = DB.Get_SessionDefault("gameuid", "00000000-0000-0000-0000-000000000000");
-        return gameuid;
+        return DB.Get_SessionDefault("gameuid", "00000000-0000-0000-0000-000000000000");
     }
 
 	public static string Get_NewGameUid(){
@@ -655,8 +651,7 @@ public class DB : MonoBehaviour {
 
 
 	public static string Get_VerifyCode(){
-        string v = DB.Get_SessionDefault("VerifyCode", "");
-        return v;
+        return DB.Get_SessionDefault("VerifyCode", "");
 	}
 	
 	public static string NewRandnumber(){
@@ -680,8 +675,7 @@ public class DB : MonoBehaviour {
 
     public static string Get_Phonenumber()
     {
-        string v1 = DB.Get_SessionDefault("phonenumber", "12345678901");
-        return v1;
+        return DB.Get_SessionDefault("phonenumber", "12345678901");
     }
 	
 	
