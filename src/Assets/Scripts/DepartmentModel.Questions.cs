@@ -64,21 +64,21 @@ public partial class DepartmentModel : WebView {
       TQuestion TQuestion1 = TQuestions[index];
       QuestionUid = TQuestion1.questionuid;
       DB.Set_Session("thisquestionuid", QuestionUid);
-      string strtcom = TQuestion1.question;
-      Question = strtcom;
-      string tcom1 = TQuestion1.answer1;
-      Answer1 = tcom1;
-      string tcom2 = TQuestion1.answer2;
-      Answer2 = tcom2;
-      DB.Set_Session("question@" + (QuestionUid), strtcom);
-      DB.Set_Session("answer1@" + (QuestionUid), tcom1);
-      DB.Set_Session("answer2@" + (QuestionUid), tcom2);
-      string TcomRightnumber = TQuestion1.correctanswer;
-      DB.Set_Session("Rightnumber@" + (QuestionUid), TcomRightnumber);
-      string a1 = TQuestion1.answer1value;
-      string a2 = TQuestion1.answer2value;
-      DB.Set_Session("answer1value@" + (QuestionUid), a1);
-      DB.Set_Session("answer2value@" + (QuestionUid), a2);
+      string questiontext = TQuestion1.question;
+      Question = questiontext;
+      string answer1text = TQuestion1.answer1;
+      Answer1 = answer1text;
+      string answer2text = TQuestion1.answer2;
+      Answer2 = answer2text;
+      DB.Set_Session("question@" + (QuestionUid), questiontext);
+      DB.Set_Session("answer1@" + (QuestionUid), answer1text);
+      DB.Set_Session("answer2@" + (QuestionUid), answer2text);
+      string rightnumber = TQuestion1.correctanswer;
+      DB.Set_Session("Rightnumber@" + (QuestionUid), rightnumber);
+      string value1 = TQuestion1.answer1value;
+      string value2 = TQuestion1.answer2value;
+      DB.Set_Session("answer1value@" + (QuestionUid), value1);
+      DB.Set_Session("answer2value@" + (QuestionUid), value2);
       string paperuid = TQuestion1.paperuid;
       DB.Set_Session("paperuid", paperuid);
     } else {
@@ -95,36 +95,36 @@ public partial class DepartmentModel : WebView {
       if (JsonMapper.ToObject(resultdata) ["data"].ToJson().Replace("\"", "").Replace("\"", "").Trim().Length == 0) {
         print("question 为空 ");
       } else {
-        string a1 = JsonMapper.ToObject(resultdata) ["data"] ["questionuid"].ToJson().Replace("\"", "").Replace("\"", "");
-        QuestionUid = a1;
-        DB.Set_Session("thisquestionuid", a1);
-        string a2 = JsonMapper.ToObject(resultdata) ["data"] ["question"].ToJson().Replace("\"", "").Replace("\"", "");
+        string uid = JsonMapper.ToObject(resultdata) ["data"] ["questionuid"].ToJson().Replace("\"", "").Replace("\"", "");
+        QuestionUid = uid;
+        DB.Set_Session("thisquestionuid", uid);
+        string questiontext = JsonMapper.ToObject(resultdata) ["data"] ["question"].ToJson().Replace("\"", "").Replace("\"", "");
         Regex regex = new Regex(@"(?i)\\[uU]([0-9a-f]{4})");
-        a2 = regex.Replace(a2, delegate (Match m) {
+        questiontext = regex.Replace(questiontext, delegate (Match m) {
           return ((char) Convert.ToInt32(m.Groups[1].Value, 16)).ToString();
         });
-        Question = a2;
+        Question = questiontext;
 
-        string b1 = JsonMapper.ToObject(resultdata) ["data"] ["answer1"].ToJson().Replace("\"", "").Replace("\"", "");
-        b1 = regex.Replace(b1, delegate (Match m) {
+        string answer1text = JsonMapper.ToObject(resultdata) ["data"] ["answer1"].ToJson().Replace("\"", "").Replace("\"", "");
+        answer1text = regex.Replace(answer1text, delegate (Match m) {
           return ((char) Convert.ToInt32(m.Groups[1].Value, 16)).ToString();
         });
-        Answer1 = b1;
-        string b2 = JsonMapper.ToObject(resultdata) ["data"] ["answer2"].ToJson().Replace("\"", "").Replace("\"", "");
-        b2 = regex.Replace(b2, delegate (Match m) {
+        Answer1 = answer1text;
+        string answer2text = JsonMapper.ToObject(resultdata) ["data"] ["answer2"].ToJson().Replace("\"", "").Replace("\"", "");
+        answer2text = regex.Replace(answer2text, delegate (Match m) {
           return ((char) Convert.ToInt32(m.Groups[1].Value, 16)).ToString();
         });
-        Answer2 = b2;
+        Answer2 = answer2text;
 
-        DB.Set_Session("question@" + (a1), a2);
-        DB.Set_Session("answer1@" + (a1), b1);
-        DB.Set_Session("answer2@" + (a1), b2);
+        DB.Set_Session("question@" + (uid), questiontext);
+        DB.Set_Session("answer1@" + (uid), answer1text);
+        DB.Set_Session("answer2@" + (uid), answer2text);
         string rightnumber = JsonMapper.ToObject(resultdata) ["data"] ["rightnumber"].ToJson().Replace("\"", "").Replace("\"", "");
-        DB.Set_Session("Rightnumber@" + (a1), rightnumber);
-        string a3 = JsonMapper.ToObject(resultdata) ["data"] ["answer1value"].ToJson().Replace("\"", "").Replace("\"", "");
-        string a4 = JsonMapper.ToObject(resultdata) ["data"] ["answer2value"].ToJson().Replace("\"", "").Replace("\"", "");
-        DB.Set_Session("answer1value@" + (a1), a3);
-        DB.Set_Session("answer2value@" + (a1), a4);
+        DB.Set_Session("Rightnumber@" + (uid), rightnumber);
+        string value1 = JsonMapper.ToObject(resultdata) ["data"] ["answer1value"].ToJson().Replace("\"", "").Replace("\"", "");
+        string value2 = JsonMapper.ToObject(resultdata) ["data"] ["answer2value"].ToJson().Replace("\"", "").Replace("\"", "");
+        DB.Set_Session("answer1value@" + (uid), value1);
+        DB.Set_Session("answer2value@" + (uid), value2);
         string paperuid = JsonMapper.ToObject(resultdata) ["data"] ["paperuid"].ToJson().Replace("\"", "").Replace("\"", "");
         DB.Set_Session("paperuid", paperuid);
 
@@ -141,8 +141,8 @@ public partial class DepartmentModel : WebView {
         '"'
       }) .Equals("0")) {
       print("question :=" + resultdata);
-      string a1 = JsonMapper.ToObject(resultdata) ["data"].ToJson().Replace("\"", "").Replace("\"", "");
-      DB.Set_Session("thisquestionuid", a1);
+      string uid = JsonMapper.ToObject(resultdata) ["data"].ToJson().Replace("\"", "").Replace("\"", "");
+      DB.Set_Session("thisquestionuid", uid);
     } else {
       print(JsonMapper.ToObject(resultdata) ["result"].ToJson().Trim(new char[] {
         '"'
@@ -210,9 +210,9 @@ public partial class DepartmentModel : WebView {
         '"'
       }) .Equals("0")) {
       print("next questionuid :=" + resultdata);
-      string a1 = JsonMapper.ToObject(resultdata) ["data"].ToJson().Replace("\"", "").Replace("\"", "");
-      DB.Set_Session("thisquestionuid", a1);
-      QuestionUid = a1;
+      string uid = JsonMapper.ToObject(resultdata) ["data"].ToJson().Replace("\"", "").Replace("\"", "");
+      DB.Set_Session("thisquestionuid", uid);
+      QuestionUid = uid;
     } else {
       print(JsonMapper.ToObject(resultdata) ["result"].ToJson().Trim(new char[] {
         '"'
