@@ -116,8 +116,8 @@ public class Dept4P: DepartmentModel{
 		UnityEngine.MonoBehaviour.print("_maxDecision=" + _maxDecision);
 		GameObject jc3=GameObject.Find("Canvas/DecOption/Tab1");
 		int d=Dec4P.transform.Find("Tab3/right").transform.childCount;//第三个tab的right的子对象的个数
-		GameObject obj2=GameObject.Find("DecVouch1");//第一个识量单
-		obj2.transform.SetSiblingIndex(d-1);//放在最后
+		GameObject firstvouch=GameObject.Find("DecVouch1");//第一个识量单
+		firstvouch.transform.SetSiblingIndex(d-1);//放在最后
 			
 		RefreshDecView();//刷新决策界面，主要是当前值和改变数
 		Refresh_CompetitivePower();//刷新竞争力
@@ -612,12 +612,12 @@ public class Dept4P: DepartmentModel{
 					WebView.LogDec(Deccode, value);//点击后才进行刷新，得到决策参数
 					DB.SaveYearSession(DB.GateYear());//保存本年session
 					if (dialog) {//dialog
-						GameObject obj2 = GameObject.Instantiate(DialogBox);//dialog提示框摆放的参照物
-						obj2.transform.parent =GameObject.Find (ddectemp).transform;
-						(obj2.GetComponent<RectTransform> ()).localPosition = new Vector3 (203f, -97f, 0f);
-						(obj2.GetComponent<RectTransform> ()).localScale = new Vector3 (1f, 1f, 1f);
-						obj2.transform.SetAsLastSibling();//放到最后（保证简单提示框也是第一）
-						UnityEngine.Object.Destroy(obj2, 2f);//决策执行提示框，2秒后消失
+						GameObject dialogbox = GameObject.Instantiate(DialogBox);//dialog提示框摆放的参照物
+						dialogbox.transform.parent =GameObject.Find (ddectemp).transform;
+						(dialogbox.GetComponent<RectTransform> ()).localPosition = new Vector3 (203f, -97f, 0f);
+						(dialogbox.GetComponent<RectTransform> ()).localScale = new Vector3 (1f, 1f, 1f);
+						dialogbox.transform.SetAsLastSibling();//放到最后（保证简单提示框也是第一）
+						UnityEngine.Object.Destroy(dialogbox, 2f);//决策执行提示框，2秒后消失
 					}
 					RefClick(Deccode);//刷新值			
 					DecIndex=int.Parse(Util.Get_IndexFromDec(Deccode));//决策参数

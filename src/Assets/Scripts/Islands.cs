@@ -192,16 +192,16 @@ if(Gamers.Length>0)
         string qcuid=gamers[i][2].ToString();
         string title=gamers[i][3].ToString();
         //刷新各个按钮
-        string obj1="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(knowledgecnt+i+1)+"/Text";
-        string obj2="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(knowledgecnt+i+1)+"/Image";
-        if(GameObject.Find(obj1)!=null)
+        string textpath="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(knowledgecnt+i+1)+"/Text";
+        string imagepath="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(knowledgecnt+i+1)+"/Image";
+        if(GameObject.Find(textpath)!=null)
 		 {
-			GameObject.Find(obj1).GetComponent<Text>().text=title;
-			GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(false);
-			GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
-            GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para2(rowgameuid);
-            GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para3(title);
-            GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para4("gamers");
+			GameObject.Find(textpath).GetComponent<Text>().text=title;
+			GameObject.Find(textpath).transform.parent.Find("Image").gameObject.SetActive(false);
+			GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
+            GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para2(rowgameuid);
+            GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para3(title);
+            GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para4("gamers");
 		 }
     }
 }
@@ -235,33 +235,33 @@ if(Gamers.Length>0)
 							string name=JsonMapper.ToObject(IslandList)[i]["name"].ToString();
 							string close=JsonMapper.ToObject(IslandList)[i]["bclose"].ToString();
                             bclose=close.Equals("1");
-							string obj1="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Text";
-							string obj2= "Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Image";
-							if(GameObject.Find(obj1)!=null)
+							string textpath="Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Text";
+							string imagepath= "Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Image";
+							if(GameObject.Find(textpath)!=null)
 							 {
                                if(bclose)
                                {
-								GameObject.Find(obj1).GetComponent<Text>().text="<color=#FF0000>"+name+"（已占领！）</color>";
-                                    GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(true);
+								GameObject.Find(textpath).GetComponent<Text>().text="<color=#FF0000>"+name+"（已占领！）</color>";
+                                    GameObject.Find(textpath).transform.parent.Find("Image").gameObject.SetActive(true);
                                DB.Set_Session(cuid+"_QuestionStatus","1");
                                }
                                else 
                                {
-                                   GameObject.Find(obj1).GetComponent<Text>().text=name;
-								GameObject.Find(obj1).transform.parent.Find("Image").gameObject.SetActive(false);
+                                   GameObject.Find(textpath).GetComponent<Text>().text=name;
+								GameObject.Find(textpath).transform.parent.Find("Image").gameObject.SetActive(false);
                                }
-								GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
-                                 GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para2(code);
-                                  GameObject.Find(obj1).transform.parent.GetComponent<ParameterList>().set_para3(name);
+								GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para1(cuid);
+                                 GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para2(code);
+                                  GameObject.Find(textpath).transform.parent.GetComponent<ParameterList>().set_para3(name);
 							 }
 						}
 					   //清除空白地皮标识
 						 for(int i=JsonMapper.ToObject(IslandList).Count;i<26;i++)
 						{
-							string obj2= "Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Image";
-							if(GameObject.Find(obj2)!=null)
+							string imagepath= "Canvas/Scroll View/Viewport/Content/Islands/Button_"+System.Convert.ToString(i+1)+"/Image";
+							if(GameObject.Find(imagepath)!=null)
 							{
-                                GameObject.Find(obj2).SetActive(false);
+                                GameObject.Find(imagepath).SetActive(false);
                             }
 							
 						}

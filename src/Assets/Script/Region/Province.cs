@@ -1496,14 +1496,14 @@ public class Province: WebView
         Position.x = anchor.transform.parent.transform.localPosition.x + Mathf.RoundToInt((float)(newwidth / 2));
         Position.y = 0;
         Position.z = 0;
-        float num2 = 0f;
+        float angle = 0f;
         int num10 = 0;
 
         num10 = 10;
         double Scatter = (float)num10/10;
         float buttonx = float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
         float buttony = float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
-        GameObject aBag = (GameObject)UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(num2, Vector3.up));
+        GameObject aBag = UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(angle, Vector3.up));
 
         aBag.transform.parent = GameObject.Find(bagname).transform;
 
@@ -1537,13 +1537,13 @@ public class Province: WebView
         Position.x = anchor.transform.parent.transform.localPosition.x + Mathf.RoundToInt((float)(newwidth / 2));
         Position.y = 0;
         Position.z = 0;
-        float num2 = 0f;
+        float angle = 0f;
         int num10 = 0;
         num10 = 10;
         double Scatter = (float)num10/10;
         float buttonx = float.Parse (System.Convert.ToString(126*DB.Get_GuiScaleFactor()));
         float buttony = float.Parse (System.Convert.ToString(133.5*DB.Get_GuiScaleFactor()));
-        GameObject aBag = (GameObject)UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(num2, Vector3.up));
+        GameObject aBag = UnityEngine.Object.Instantiate(this.playerprefab, Position, Quaternion.AngleAxis(angle, Vector3.up));
         aBag.transform.parent = GameObject.Find(bagname).transform;
 
         aBag.name = biduid;

@@ -517,51 +517,51 @@ public partial class Lesson : MonoBehaviour
 
     public void Cnt_Add()
     {
-        string Tast = GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text;
-        if (Tast.Length == 0) Tast = "0";
-        Tast = (int.Parse(Tast) + 1).ToString();
-        GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text = Tast;
+        string count = GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text;
+        if (count.Length == 0) count = "0";
+        count = (int.Parse(count) + 1).ToString();
+        GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text = count;
     }
 
     public void Cnt_Reduce()
     {
-        string Tast = GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text;
-        if (Tast.Length == 0) Tast = "2";
-        if (int.Parse(Tast) > 3)
+        string count = GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text;
+        if (count.Length == 0) count = "2";
+        if (int.Parse(count) > 3)
         {
-            Tast = (int.Parse(Tast) - 1).ToString();
+            count = (int.Parse(count) - 1).ToString();
         }
-        else if (int.Parse(Tast) > 2)//2 以下（开始时是 1）减少时保持原值，不再变成 2
+        else if (int.Parse(count) > 2)//2 以下（开始时是 1）减少时保持原值，不再变成 2
         {
-            Tast = "2";
+            count = "2";
         }
-        GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text = Tast;
+        GameObject.Find("Canvas/Panel/PanelR/Panel1/InputField").GetComponent<UnityEngine.UI.InputField>().text = count;
     }
 
     public void Device_Add()
     {
-        string Tast = GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text;
-        if (Tast.Length == 0) Tast = "0";
-        if (!(int.Parse(Tast) > 5))
+        string count = GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text;
+        if (count.Length == 0) count = "0";
+        if (!(int.Parse(count) > 5))
         {
-            Tast = (int.Parse(Tast) + 1).ToString();
+            count = (int.Parse(count) + 1).ToString();
         }
-        GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text = Tast;
+        GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text = count;
     }
 
     public void Device_Reduce()
     {
-        string Tast = GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text;
-        if (Tast.Length == 0) Tast = "1";
-        if (int.Parse(Tast) > 2)
+        string count = GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text;
+        if (count.Length == 0) count = "1";
+        if (int.Parse(count) > 2)
         {
-            Tast = (int.Parse(Tast) - 1).ToString();
+            count = (int.Parse(count) - 1).ToString();
         }
         else
         {
-            Tast = "1";
+            count = "1";
         }
-        GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text = Tast;
+        GameObject.Find("Canvas/Background/Panel/PanelR/Panel5/InputField").GetComponent<UnityEngine.UI.InputField>().text = count;
     }
 
     public void SelfDefine()
